@@ -1,0 +1,20 @@
+public class ExamCheatA : ExamCheatSheet
+{
+    public ExamA cReference;
+    public int iSelection;
+
+    public ExamCheatA(Word word, ExamA exam)
+    {
+        cWord = word;
+        cReference = exam;
+        iSelection = 0;
+    }
+
+    /// <summary>
+    /// Correct when the chosen option matches the answer; the selection starts at 0.
+    /// </summary>
+    public override bool IsCorrect()
+    {
+        return cReference.iAnswer == iSelection;
+    }
+}

@@ -1,0 +1,141 @@
+using SimpleJSON;
+using UnityEngine;
+using Themes;
+using UnityEngine.Networking;
+
+/// <summary>
+/// Notice list screen. Entries are fetched by the controller once the second awake step runs.
+/// </summary>
+public class NoticeListView : BaseView
+{
+    [Space(35)]
+    public static NoticeListView I = null;
+
+    public NoticeListModel cModel;
+
+    [HideInInspector]
+    public NoticeListController cController;
+
+    // Prefab에서 자동으로 Binding 되기 원하는 property 및 method 설정
+    //設定想要從Prefab中自動結合的property和method
+    private const string cszResourcePath = "P_NoticeListView";
+
+    /// <summary>
+    /// These are not set in this file; each cell keeps its own url and tag.
+    /// </summary>
+    public string url;
+    public string noticeTag;
+
+    public GameObject noticeCell;
+    /// <summary>
+    /// A Transform is used here, whereas the more-apps view uses a UIGrid; the controller calls
+    /// GetComponent to reach the UIGrid.
+    /// </summary>
+    public Transform ulgrid;
+    public UIScrollView ulholder;
+
+    /// <summary>
+    /// 在objectPool存在的狀態下，使用AwakeView后的awake功能
+    /// </summary>
+    public override void Awake()
+    {
+        // Unity transaction I方便呼叫和管理的變數
+        I = this;
+        // base.Awake一定要在一開始的時候做初始化
+        base.Awake();
+
+        // 初始化Model
+        cModel = new NoticeListModel();
+        // M連結C，將Controller binding另一個view上的Controller
+        cController = GetComponent<NoticeListController>();
+        // V連結C和M
+        cModel.LinkGroup(this, cController);
+        // The controller must be linked before SetupView starts loading.
+        cController.LinkGroup(this, cModel);
+
+        // 指定全域的TopMenu的按鍵
+        // (在各個View中，直接設定全域的TopMenu的按鍵和title內容)
+        TopMenuController.SetInterfaceTypes(
+            TopMenuLeft.BackButton,
+            TopMenuRight.None,
+            TopMenuTitle.TextTitle);
+
+        // 設定 全域的TopMenu的文字(上方那列)
+        TopMenuController.SetTextTitle("Notice");
+
+        // 設定 全域的TopMenu的Callback(上方那列)
+        TopMenuController.SetBackButtonCallback(OnTopMenuBack);
+    }
+
+    /// <summary>
+    /// 第二輪Awake會進行的方法
+    /// </summary>
+    public override void LateAwake(Belvovo.ObjectMap parameters)
+    {
+        // LateAwake一定要在最前面執行BaseView的LateAwake
+        base.LateAwake(parameters);
+
+        // 設定Model的參數
+        cModel.LinkParameters(parameters);
+        SetupView();
+    }
+
+    public override void OnDestroy()
+    {
+
+    }
+
+    public override ViewTypes GetViewType()
+    {
+        return ViewTypes.NoticeListView;
+    }
+
+    public override void ApplyThemeColor(BaseTheme theme)
+    {
+        // 必須要把theme的資訊帶過去BaseView
+        base.ApplyThemeColor(theme);
+    }
+
+    /// <summary>
+    /// 在這個Script中50%的功能應該都寫在這
+    /// </summary>
+    private void SetupView()
+    {
+        // Every time this view is created, it fetches the list again.
+        cController.LoadNotice();
+    }
+
+    /// <summary>
+    /// 創建新的game object，在這個game object中做binding
+    /// </summary>
+    /// <param name="parameters">很多時候要帶些parameters進來</param>
+    /// <returns>此intializer創造的Object</returns>
+    public static BaseView Initializer(Belvovo.ObjectMap parameters)
+    {
+        // 自動產新的game object與root(北極)做parent child綁定
+        // 與設定對應的座標
+        NoticeListView _newView = Belvovo.ResourceLoader.LoadUI(Root.Object, cszResourcePath, true).GetComponent<NoticeListView>();
+
+        // 初始化模型綁定另一個view的參數
+        _newView.CallLateAwake(parameters);
+
+        // Returned only after LateAwake has started the load.
+        return _newView;
+    }
+
+    /// <summary>
+    /// Passes nothing to the next screen.
+    /// </summary>
+    public static Belvovo.ObjectMap Destroyer()
+    {
+        return null;
+    }
+
+    public void OnTopMenuBack()
+    {
+        ViewTypes _viewType = ViewTypes.NoticeView;
+
+        // Back always returns to NoticeView.
+        AppController.TransitionView(I, _viewType, true);
+    }
+}
