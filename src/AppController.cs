@@ -1,8 +1,8 @@
 using UnityEngine;
-using Msg;
 using System;
 using Mono.Data;
 using System.Collections.Generic;
+using Stores.Connect;
 
 public class AppController : MonoBehaviour
 {
@@ -163,7 +163,7 @@ public class AppController : MonoBehaviour
       /// Replaces a view with a new one. Input is blocked until the animation ends. Returns null if
       /// either view type is not registered.
       /// </summary>
-      public static BaseView TransitionView(BaseView from, ViewTypes to, bool reverse, Belvovo.ObjectMap parameters)
+      public static BaseView TransitionView(BaseView from, ViewTypes to, bool reverse = false, Belvovo.ObjectMap parameters = null)
       {
             Blocker.Show();
 
@@ -210,7 +210,7 @@ public class AppController : MonoBehaviour
       /// <summary>
       /// Creates a view with no outgoing view to animate away.
       /// </summary>
-      public static BaseView TransitionView(ViewTypes to, bool reverse, Belvovo.ObjectMap parameters)
+      public static BaseView TransitionView(ViewTypes to, bool reverse = false, Belvovo.ObjectMap parameters = null)
       {
             Blocker.Show();
 
@@ -237,7 +237,7 @@ public class AppController : MonoBehaviour
       /// <summary>
       /// Removes a view without showing a replacement and returns its destroy parameters.
       /// </summary>
-      public static Belvovo.ObjectMap TransitionHide(BaseView view, bool reverse)
+      public static Belvovo.ObjectMap TransitionHide(BaseView view, bool reverse = false)
       {
             Blocker.Show();
             
@@ -286,7 +286,7 @@ public class AppController : MonoBehaviour
       /// <summary>
       /// Shows a view on top of the current one without destroying it.
       /// </summary>
-      public static BaseView OverlayView(ViewTypes to, Belvovo.ObjectMap parameters)
+      public static BaseView OverlayView(ViewTypes to, Belvovo.ObjectMap parameters = null)
       {
             Blocker.Show();
 

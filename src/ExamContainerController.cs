@@ -1,4 +1,5 @@
 using UnityEngine;
+using Stores.Connect;
 
 /// <summary>
 /// The view fetches this component with GetComponent in its Awake, so it must sit on the same

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Stores.Connect;
 
 /// <summary>
 /// State of one exam run: the question list, current page and type, and per-question writing
@@ -353,7 +354,7 @@ public class ExamContainerModel
             // Nothing is moved between the stored lists when the current act is Writing.
             if (AppController.GetAct() != "Writing")
             {
-                if (miss.emCategory == Categories.Basic)
+                if (miss.emCategory == Categories.Standard)
                 {
                     PDMissedWords.AddWord(miss);
                     PDLongTermWords.RemoveWord(miss); // 틀린 단어는 longterm단어 단어장에서 삭제

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 using SimpleJSON;
 using Belvovo;
+using Stores.Connect;
 
 /// <summary>
 /// Field names become the JSON keys of one uploaded study record, so they must match what the
@@ -48,13 +49,13 @@ public class ExamResultController : MonoBehaviour
 	// EventListener - When the view missed words button is clciked.
 	public void OnViewMissedWords()
 	{
-		AppController.OverlayView(ViewTypes.MissedWordView);
+		AppController.OverlayView(ViewTypes.MissedWordView, new Belvovo.ObjectMap().SetValue(MapKeys.MissedWord_Words, ProcessModel.I.lcMissedWords));
 	}
 
 	// EventListener - When the view missed sentences button is clciked.
 	public void OnViewMissedSentences()
 	{
-		AppController.OverlayView(ViewTypes.MissedSentenceView);
+		AppController.OverlayView(ViewTypes.MissedSentenceView, new Belvovo.ObjectMap().SetValue(MapKeys.MissedSentence_Words, ProcessModel.I.lcMissedWords));
 	}
 
 	/// <summary> Send the learning data </summary>
@@ -269,7 +270,7 @@ public class ExamResultController : MonoBehaviour
 
 		// Uploads only when data linking is on and the process is one of the three study types.
 		if (PlayerData.SettingsDataLink)
-		if ((ProcessModel.I.ProcessType == ProcessTypes.LearningVocabulary) || (ProcessModel.I.ProcessType == ProcessTypes.ShortTerm) || (ProcessModel.I.ProcessType == ProcessTypes.LongTerm))
+		if ((ProcessModel.I.ProcessType == ProcessTypes.Normal) || (ProcessModel.I.ProcessType == ProcessTypes.ShortTerm) || (ProcessModel.I.ProcessType == ProcessTypes.LongTerm))
 		{
 			StartCoroutine("SendStudyData");
 		}

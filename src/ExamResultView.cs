@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using Stores.Connect;
 
 public class ExamResultView : BaseView
 {
@@ -77,7 +78,7 @@ public class ExamResultView : BaseView
 		// Prepare to extrating data from DB
 		AppController.db.OpenDB(AppController.dbName);
 
-		if(ProcessModel.I.ProcessType == ProcessTypes.LearningVocabulary || ProcessModel.I.ProcessType == ProcessTypes.ShortTerm || ProcessModel.I.ProcessType == ProcessTypes.LongTerm)
+		if(ProcessModel.I.ProcessType == ProcessTypes.Normal || ProcessModel.I.ProcessType == ProcessTypes.ShortTerm || ProcessModel.I.ProcessType == ProcessTypes.LongTerm)
 		{
 			AppController.SaveStudyCount();
 			AppController.SaveStudyDate();
@@ -88,21 +89,21 @@ public class ExamResultView : BaseView
 		{
 			aulScoreLabel[inx].text = ExamContainerView.I.cModel.Score.ToString();
 
-			if(ProcessModel.I.ProcessType == ProcessTypes.LearningVocabulary || ProcessModel.I.ProcessType == ProcessTypes.ShortTerm || ProcessModel.I.ProcessType == ProcessTypes.LongTerm)
+			if(ProcessModel.I.ProcessType == ProcessTypes.Normal || ProcessModel.I.ProcessType == ProcessTypes.ShortTerm || ProcessModel.I.ProcessType == ProcessTypes.LongTerm)
 				AppController.SaveTestScore(ExamContainerView.I.cModel.Score);
 		}
 
 		// Odd layout indexes record a score of 100 and a pass, overwriting the score saved above.
 		if(inx % 2 == 1)
 		{
-			if(ProcessModel.I.ProcessType == ProcessTypes.LearningVocabulary || ProcessModel.I.ProcessType == ProcessTypes.ShortTerm || ProcessModel.I.ProcessType == ProcessTypes.LongTerm)
+			if(ProcessModel.I.ProcessType == ProcessTypes.Normal || ProcessModel.I.ProcessType == ProcessTypes.ShortTerm || ProcessModel.I.ProcessType == ProcessTypes.LongTerm)
 			{
 				AppController.SaveTestScore(100);
 				AppController.SavePassed();
 			}
 		}
 
-		if(ProcessModel.I.ProcessType == ProcessTypes.LearningVocabulary || ProcessModel.I.ProcessType == ProcessTypes.ShortTerm || ProcessModel.I.ProcessType == ProcessTypes.LongTerm)
+		if(ProcessModel.I.ProcessType == ProcessTypes.Normal || ProcessModel.I.ProcessType == ProcessTypes.ShortTerm || ProcessModel.I.ProcessType == ProcessTypes.LongTerm)
 		{
 			AppController.SaveStudyTime();
 		}    
@@ -196,7 +197,7 @@ public class ExamResultView : BaseView
 
 		print("CloseDB");
 
-		if ((ProcessModel.I.ProcessType == ProcessTypes.LearningVocabulary) || (ProcessModel.I.ProcessType == ProcessTypes.ShortTerm) || (ProcessModel.I.ProcessType == ProcessTypes.LongTerm))
+		if ((ProcessModel.I.ProcessType == ProcessTypes.Normal) || (ProcessModel.I.ProcessType == ProcessTypes.ShortTerm) || (ProcessModel.I.ProcessType == ProcessTypes.LongTerm))
 		{
 			cController.SetSendDate();
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Stores.Connect;
 
 /// GameDialogController
 /// 

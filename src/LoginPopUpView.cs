@@ -3,6 +3,25 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
+/// <summary>
+/// The values LoginPopUpView.viewmode takes: where the pop-up was opened from, and so what a
+/// successful log-in goes on to open.
+/// </summary>
+public enum eViewMode
+{
+    ActServerError = 1,
+    ActVideoJoin,
+    ActLogoutUnit,
+    ActSetLogin,
+    ActQuickStudy,
+    ActMyPage,
+    ActWordBook,
+    ActVoca3,
+    ActStudyGuide,
+    ActNoticeList,
+    ActMoreApps
+}
+
 public class LoginPopUpView : BaseView
 {
     [Space(35)]

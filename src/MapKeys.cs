@@ -201,3 +201,40 @@ public enum WordType
     Conjunction,   // 접속사      Conjunction
     End
 }
+
+public enum GradeSelectorModes
+{
+    RandomExam,
+    WritingPractice,
+    Home
+}
+
+public enum LearningViewModes
+{
+    Test,
+    Writing,
+    Spelling
+}
+
+public enum WordAudioModes
+{
+    Custom,
+    SubjectInGrade
+}
+
+public enum WordsListModes
+{
+    AllWords,
+    Missed,
+    Bookmarked
+}
+
+/// <summary>
+/// The word book's grade filter: ALL keeps every word, 1 to 4 keep one grade each (see
+/// WordsListModel.FilterWords).
+/// </summary>
+public enum WordPopupFilter
+{
+    ALL = 0,
+    ANSWER = 4
+}

@@ -1,4 +1,4 @@
-using Themes;
+using static Themes;
 using UnityEngine;
 
 /// <summary>

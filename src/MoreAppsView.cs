@@ -1,6 +1,6 @@
 using SimpleJSON;
 using UnityEngine;
-using Themes;
+using static Themes;
 using UnityEngine.Networking;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Themes;
+using static Themes;
 
 /// <summary>
 /// One view serves four web pages, chosen by the static viewmode, and shows a login prompt when

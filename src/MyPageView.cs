@@ -1,5 +1,5 @@
 using UnityEngine;
-using Themes;
+using static Themes;
 
 /// <summary>
 /// Personal page menu. The back button goes to the main screen.

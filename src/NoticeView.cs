@@ -1,5 +1,5 @@
 using UnityEngine;
-using Themes;
+using static Themes;
 
 /// <summary>
 /// Notice hub screen. The back button goes to the main screen.

@@ -37,7 +37,7 @@ public static class PDLongTermWords
 		if(lcWords.Contains(word))
 			return;
 
-		if (word.emCategory != Word.Category.Range) return;
+		if (word.emCategory != Categories.Standard) return;
 		
 		lcWords.Add(word);
 	}
@@ -54,7 +54,7 @@ public static class PDLongTermWords
 					continue;
 				}
 
-				if (word.emCategory != Word.Category.Range) {
+				if (word.emCategory != Categories.Standard) {
 					continue;
 				}
 				lcWords.Add(word);

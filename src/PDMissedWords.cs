@@ -49,7 +49,7 @@ public static class PDMissedWords
 					continue;
 				}
 
-				if (word.emCategory != Word.Category.Range) {
+				if (word.emCategory != Categories.Standard) {
 					continue;
 				}
 				lcWords.Add(word);

@@ -1,8 +1,9 @@
 using UnityEngine;
 using Belvovo;
-using Themes;
+using static Themes;
 using System;
 using SettingsGroup;
+using Stores.Connect;
 
 /// <summary>
 /// Settings screen that loads values from PlayerData when opened and writes the toggle values back

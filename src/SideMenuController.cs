@@ -1,4 +1,5 @@
 using UnityEngine;
+using Belvovo;
 
 /// <summary>
 /// Side menu actions. Most items need a login that holds the lecture code VOC01; otherwise a login

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Belvovo;
-using Themes;
+using static Themes;
 
 /// <summary>
 /// Side menu that slides in from the left when created, showing the last access time and the login

@@ -292,7 +292,7 @@ public class SplashView : BaseView
 
 		bool downloaded = false;
 		Netko.Item item = Netko.RequestBytes( null, packURL, null, Netko.HttpVerbs.GET, 300f );
-		item.OnFinished += ( ResponseData obj ) =>
+		item.OnFinished += ( Netko.ResponseData obj ) =>
 		{
 			if(!obj.isSuccess)
 			{

@@ -1,5 +1,6 @@
 using UnityEngine;
 using SimpleJSON;
+using Stores.Connect;
 
 [RequireComponent(typeof(StartView))]
 public class StartController : MonoBehaviour

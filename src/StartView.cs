@@ -16,6 +16,21 @@ public class StartView : BaseView
 	// constants
 	private const string cszResourcePath = "P_StartView";
 	
+	/// <summary>
+	/// Indexes aobjViewTypes; the titles are in StartModel.GetTopMenuTitle.
+	/// </summary>
+	public enum NextModes
+	{
+		ShortTermIdiomStart,
+		RandomExamStart,
+		ShortTermWordStart,
+		LongTermWordStart,
+		Retry,
+		WritingPracticeStart,
+		NormalStart,
+		LongTermIdiomStart
+	}
+
 	// hotkeys
 	public GameObject[] aobjViewTypes;
 	public UIButton[] aubThemedButtons;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using SimpleJSON;
+using Stores.Connect;
 
 [RequireComponent(typeof(StudyContainerView))]
 public class StudyContainerController : MonoBehaviour

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Belvovo;
 using SimpleJSON;
+using Stores.Connect;
 
 public class StudyContainerModel
 {

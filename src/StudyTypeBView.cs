@@ -1,40 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Belvovo;
-using UHP;
-
-[RequireComponent(typeof(StudyTypeBView))]
-public class StudyTypeBController : MonoBehaviour
-{
-	[HideInInspector]
-	public StudyTypeBView cView;
-	public StudyTypeBModel cModel;
-	public void LinkGroup(StudyTypeBView view, StudyTypeBModel model)
-	{
-		cView = view;
-		cModel = model;
-	}
-}
-
-public class StudyTypeBModel
-{
-	public StudyTypeBView cView;
-	public StudyTypeBController cController;
-	public ObjectMap cPrevParameters;
-
-	public Word TargetWord { get { return cPrevParameters.GetValue<Word>("study_types_word", null); } }
-
-	public void LinkParameters(ObjectMap parameters)
-	{
-		cPrevParameters = parameters;
-	}
-
-	public void LinkGroup(StudyTypeBView view, StudyTypeBController controller)
-	{
-		cView = view;
-		cController = controller;
-	}
-}
 
 public class StudyTypeBView : BaseView
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Belvovo;
-using UHP;
 
 [RequireComponent(typeof(StudyTypeCView))]
 public class StudyTypeCController : MonoBehaviour

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Belvovo;
 using TMPro;
-using UHP;
+using Stores.Connect;
 
 [RequireComponent(typeof(StudyTypeDView))]
 public class StudyTypeDController : MonoBehaviour
@@ -236,7 +236,7 @@ public class StudyTypeDView : BaseView
 		cModel.LinkParameters(parameters);
 
 		// initialize TopMenu
-		TopMenuController.SetInterfaceTypes((cModel.IsFromSearch ? TopMenuLeft.CloseButton : TopMenuLeft.HomeButton), TopMenuRight.None, TopMenuTitle.TextTitle);
+		TopMenuController.SetInterfaceTypes((cModel.IsFromSearch ? TopMenuLeft.BackButton : TopMenuLeft.HomeButton), TopMenuRight.None, TopMenuTitle.TextTitle);
 		TopMenuController.SetHomeButton(true);
 		// The back callback is set here, not in Awake, because the close or home choice depends on
 		// parameters.
@@ -431,7 +431,7 @@ public class StudyTypeDView : BaseView
 								aulAlters[i].text = aulAlters[i].text.Remove(0, aulAlters[i].text.IndexOf(">") + 1);
 							}
 
-							if (target.emType == WordType.ToBe)
+							if (target.emType == WordType.None)
 							{
 								hasAlterWord = true;
 							}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Belvovo;
-using UHP;
 
 [RequireComponent(typeof(SubjectSelectorView))]
 public class SubjectSelectorController : MonoBehaviour

@@ -4,6 +4,7 @@ using SimpleJSON;
 using UnityEngine.Networking;
 using System.Collections;
 using System.Collections.Generic;
+using Stores.Connect;
 
 [RequireComponent(typeof(TopMenuView))]
 public class TopMenuController : MonoBehaviour
@@ -100,7 +101,7 @@ public class TopMenuController : MonoBehaviour
             case TopMenuRight.None:                                     // 오른쪽 null버튼
                 break;
 
-            case TopMenuRight.SearchIcon:
+            case TopMenuRight.SearchButton:
                 TopMenuView.I.objRight_Search.SetActive(true);          // 오른쪽 검색 버튼
                 break;
         }
@@ -192,9 +193,9 @@ public class TopMenuController : MonoBehaviour
         // words.
         if (GameObject.Find("P_ProcessView") != null )
         {
-            if (ProcessModel.I.ProcessType == ProcessType.Study)
+            if (ProcessModel.I.ProcessType == ProcessTypes.Normal)
             {
-                if (ProcessModel.I.CurCategory == WordCategory.AllWords)
+                if (ProcessModel.I.CurCategory == Categories.Standard)
                 {
                     List<string> getWords = new List<string>();
 
@@ -265,7 +266,7 @@ public class TopMenuController : MonoBehaviour
         // session.
         if (PlayerData.SettingsDataLink == true)
         {
-            if (ProcessModel.I.ProcessType == ProcessType.Study)
+            if (ProcessModel.I.ProcessType == ProcessTypes.Normal)
             {
                 StartCoroutine("SendStudyData");
             }

@@ -134,7 +134,7 @@ namespace CardGameGroup
             ubCard.normalSprite = szCardType;
         }
 
-        public void Flip(bool toRealCard)
+        public void Flip(bool toRealCard = false)
         {
             // The selected state is set at the start of the flip, before the animation ends.
             bIsSelected = toRealCard;

@@ -31,9 +31,9 @@ namespace WordsListGroup
             ulWord.text = word.szWord;
 
             // Counts how many of the word's type variants exist, looking only below
-            // WordType.General.
+            // WordType.End.
             int wcont = 0;
-            for (int i = 0; i < (int)WordType.General; i++)
+            for (int i = 0; i < (int)WordType.End; i++)
             {
                 Word tmp = word.GetWordFromType((WordType)i);
                 if (tmp != null)
@@ -67,7 +67,7 @@ namespace WordsListGroup
             // slot, and any higher one goes in the second.
             for (int i = 0; i < wcont; i++)
             {
-                for (int k = 0; k < (int)WordType.General; k++)
+                for (int k = 0; k < (int)WordType.End; k++)
                 {
                     Word tmpWord = word.GetWordFromType((WordType)k);
 
@@ -78,7 +78,7 @@ namespace WordsListGroup
                             // An irregular word gets a wider icon, 100 instead of 42, so its
                             // definition starts 58 units further right and is 58 narrower, 406
                             // instead of 464.
-                            if (word.emType == WordType.Irregular)
+                            if (word.emType == WordType.None)
                             {
                                 usType.SetDimensions(100, 42);
 
@@ -105,7 +105,7 @@ namespace WordsListGroup
                         }
                         else
                         {
-                            for (int j = 0; j < (int)WordType.General; j++)
+                            for (int j = 0; j < (int)WordType.End; j++)
                             {
                                 Word alterWord = word.GetWordFromType((WordType)j);
 
@@ -126,7 +126,7 @@ namespace WordsListGroup
                                     {
                                         Debug.Log("1.........................................." + word.szWord);
                                         Debug.Log("alterWord.szDefinition : " + tmpWord.szDefinition);
-                                        if (alterWord.emType == WordType.Irregular)
+                                        if (alterWord.emType == WordType.None)
                                         {
                                             usType2.SetDimensions(100, 42);
                                             ulDefinition2.transform.localPosition = new Vector2(-142, -51);

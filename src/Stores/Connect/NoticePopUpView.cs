@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using Belvovo;
-using Stores.Themes;
+using static Themes;
 
 namespace Stores.Connect
 {

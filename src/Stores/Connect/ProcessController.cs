@@ -34,12 +34,12 @@ namespace Stores.Connect
 
                 case ProcessTypes.ShortTerm:
                     targetView = ViewTypes.StartView;
-                    parameters.SetValue("start_view_modes", ProcessModel.I.CurCategory == Categories.Word ? StartView.NextModes.ShortTermWordStart : StartView.NextModes.ShortTermIdiomStart);
+                    parameters.SetValue("start_view_modes", ProcessModel.I.CurCategory == Categories.Standard ? StartView.NextModes.ShortTermWordStart : StartView.NextModes.ShortTermIdiomStart);
                     break;
 
                 case ProcessTypes.LongTerm:
                     targetView = ViewTypes.StartView;
-                    parameters.SetValue("start_view_modes", ProcessModel.I.CurCategory == Categories.Word ? StartView.NextModes.LongTermWordStart : StartView.NextModes.LongTermIdiomStart);
+                    parameters.SetValue("start_view_modes", ProcessModel.I.CurCategory == Categories.Standard ? StartView.NextModes.LongTermWordStart : StartView.NextModes.LongTermIdiomStart);
                     break;
 
                 case ProcessTypes.RandomExam:

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Belvovo;
 using UnityEngine;
-using Belvovo.Audio;
 using Stores;
 
 namespace Stores.Connect
@@ -81,7 +80,7 @@ namespace Stores.Connect
             
             if (addToPlayerData)
             {
-                if (word.emCategory == Categories.Word)
+                if (word.emCategory == Categories.Standard)
                 {
                     PDMissedWords.AddWord(word);
 
@@ -158,7 +157,7 @@ namespace Stores.Connect
                         targetView = ViewTypes.ExamContainerView;
                         // Phrasal words match neither branch, so no exam flag is set for them
                         // here.
-                        if (CurCategory == Categories.Word)
+                        if (CurCategory == Categories.Standard)
                         {
                             parameters.SetValue("exam_container_exam_b", true);
                             parameters.SetValue("exam_container_exam_c", true);
@@ -183,7 +182,7 @@ namespace Stores.Connect
                     {
                         targetView = ViewTypes.ExamContainerView;
                         // 단어라면 3시제
-                        if (CurCategory == Categories.Word)
+                        if (CurCategory == Categories.Standard)
                         {
                             parameters.SetValue("exam_container_exam_b", true);
                             parameters.SetValue("exam_container_exam_c", true);
@@ -214,7 +213,7 @@ namespace Stores.Connect
 
                     // 단어라면 4시제가 진행가능
                     // 숙어라면 **이전의 기억이 유효**하다는 전제하에 3시제를 제공
-                    if (CurCategory == Categories.Word || CurCategory == Categories.Phrasal)
+                    if (CurCategory == Categories.Standard || CurCategory == Categories.Phrasal)
                     {
                         parameters.SetValue("exam_container_exam_a", true);
                         parameters.SetValue("exam_container_exam_b", true);
@@ -228,7 +227,7 @@ namespace Stores.Connect
                 case ProcessTypes.ShortTerm:
 
                     // 단어라면 3시제, 숙어라면 1시제
-                    if (CurCategory == Categories.Word)
+                    if (CurCategory == Categories.Standard)
                     {
                         parameters.SetValue("exam_container_exam_b", true);
                         parameters.SetValue("exam_container_exam_c", true);
@@ -240,7 +239,7 @@ namespace Stores.Connect
                 case ProcessTypes.LongTerm:
                     
                     // 단어라면 3시제, 숙어라면 4시제
-                    if (CurCategory == Categories.Word)
+                    if (CurCategory == Categories.Standard)
                     {
                         parameters.SetValue("exam_container_exam_b", true);
                         parameters.SetValue("exam_container_exam_c", true);

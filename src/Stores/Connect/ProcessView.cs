@@ -1,6 +1,7 @@
 using System;
 using Belvovo;
 using Stores;
+using static Themes;
 using UnityEngine;
 
 namespace Stores.Connect

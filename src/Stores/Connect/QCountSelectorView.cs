@@ -1,6 +1,6 @@
 using System;
 using Belvovo;
-using Stores.Themes;
+using static Themes;
 using UnityEngine;
 
 namespace Stores.Connect

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Belvovo;
-using Stores.Themes;
+using static Themes;
 
 namespace Stores.Connect
 {

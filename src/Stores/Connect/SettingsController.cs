@@ -118,7 +118,7 @@ namespace Stores.Connect
             {
                 LoginPopUpView.viewmode = 4;
                 ObjectMap parameters = new ObjectMap();
-                parameters.SetValue("game_dialog_modes", GameDialogView.Modes.None);
+                parameters.SetValue("game_dialog_modes", 0);
                 AppController.OverlayView(ViewTypes.LoginPopUpView, parameters);
             }
         }

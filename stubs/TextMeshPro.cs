@@ -1,0 +1,8 @@
+// Stand-in for TextMeshPro: a component that holds its text.
+namespace TMPro
+{
+    public class TextMeshPro : UnityEngine.MonoBehaviour
+    {
+        public string text { get; set; } = string.Empty;
+    }
+}

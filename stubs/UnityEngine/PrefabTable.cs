@@ -1,0 +1,73 @@
+// Stand-in for the app's prefabs (not in this repo): the plain table that Resources.Load builds
+// them from. One entry per path the code loads: the component types on the root (a view's
+// controller brings its view through RequireComponent, and every view is an NGUI panel), the cell
+// prefab a GameObject field holds, the array lengths and named children the code assumes, and what
+// starts hidden. Every other serialized field gets a blank placeholder child named after it.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class PrefabTable
+    {
+        static PrefabEntry View<TController>() { return new PrefabEntry(typeof(UIPanel), typeof(TController)); }
+
+        static PrefabEntry Cell<TCell>() { return new PrefabEntry(typeof(TCell)); }
+
+        public static readonly Dictionary<string, PrefabEntry> Entries = new Dictionary<string, PrefabEntry>
+        {
+            { "_UI/P_SplashView", View<SplashController>().Hidden("uslProgress").Hidden("ulProgress") },
+            { "_UI/P_TopMenuView", View<TopMenuController>().Child("objTitle_Text/ulTitle_Text", typeof(UILabel)).Child("objTitle_Search/uiTitle_Search", typeof(UIInput)).Child("objLeft_Home", typeof(UIButton)) },
+            { "_UI/P_MainView", View<MainController>() },
+            { "_UI/P_MessageBox_OkCancel", new PrefabEntry(typeof(UIPanel), typeof(MessageBox)).Child("LB_Message", typeof(UILabel)).Child("B_Ok/ulButtonLabel0", typeof(UILabel)).Child("B_Cancel/ulButtonLabel1", typeof(UILabel)).Child("B_Ok", typeof(UIButton)).Child("B_Cancel", typeof(UIButton)) },
+            { "_UI/P_MessageBox_Ok", new PrefabEntry(typeof(UIPanel), typeof(MessageBoxOK)).Child("ulTitle", typeof(UILabel)).Child("Scroll View/LB_Message", typeof(UILabel)).Child("B_Ok", typeof(UIButton)) },
+            { "_UI/P_SearchView", View<Stores.Connect.SearchController>().Prefab("pfSearchCell", "_UI/P_SearchCell") },
+            { "_UI/P_SearchCell", Cell<Stores.Connect.SearchGroup.SearchCell>() },
+            { "_UI/P_StudySubjectView", View<StudySubjectController>().Prefab("pfCell", "_UI/P_StudySubjectCell").Hidden("dark") },
+            { "_UI/P_StudySubjectCell", Cell<StudySubjectGroup.StudySubjectCell>() },
+            { "_UI/P_GradeSelectorView", View<GradeSelectorController>() },
+            { "_UI/P_SubjectSelectorView", View<SubjectSelectorController>().Prefab("pfCell", "_UI/P_SubjectSelectorCell") },
+            { "_UI/P_SubjectSelectorCell", Cell<SubjectSelectorGroup.SubjectSelectorCell>() },
+            { "_UI/P_QCountSelectorView", View<Stores.Connect.QCountSelectorController>() },
+            { "_UI/P_WordRangeSelectorView", View<WordRangeSelectorController>() },
+            { "_UI/P_ProcessView", View<Stores.Connect.ProcessController>() },
+            { "_UI/P_StartView", View<StartController>().Length("aobjViewTypes", 8) },
+            { "_UI/P_StudyContainerView", View<StudyContainerController>() },
+            { "_UI/P_StudyTypeAView", View<StudyTypeAController>() },
+            { "_UI/P_StudyTypeBView", View<StudyTypeBController>() },
+            { "_UI/P_StudyTypeCView", View<StudyTypeCController>() },
+            { "_UI/P_StudyTypeDView", View<StudyTypeDController>().Length("aobjAlters", 8).Length("aulAlters", 8).Length("aobjRels", 3).Length("ausRelTypes", 3).Length("aulRelWords", 3) },
+            { "_UI/P_CardGameView", View<CardGameController>() },
+            { "_UI/P_ExamContainerView", View<ExamContainerController>() },
+            { "_UI/P_ExamTypeAView", View<ExamTypeAController>() },
+            { "_UI/P_ExamTypeBView", View<ExamTypeBController>() },
+            { "_UI/P_ExamTypeCView", View<ExamTypeCController>() },
+            { "_UI/P_ExamTypeDView", View<ExamTypeDController>() },
+            { "_UI/P_ExamTypeEView", View<ExamTypeEController>() },
+            { "_UI/P_ExamSentenceView", View<ExamSentenceController>().Length("aubSelections", 9).Length("aulSelections", 9) },
+            { "_UI/P_ExamResultView", View<ExamResultController>().Length("aobjViewTypes", 14).Length("aulScoreLabel", 14).Length("aubConfirm", 14) },
+            { "_UI/P_MissedWordView", View<MissedWordController>().Prefab("pfCell", "_UI/P_MissedWordCell") },
+            { "_UI/P_MissedSentenceView", new PrefabEntry(typeof(UIPanel), typeof(MissedSentenceView), typeof(MissedWordController)).Prefab("pfCell", "_UI/P_MissedWordCell") },
+            { "_UI/P_MissedWordCell", Cell<MissedWordCell>() },
+            { "_UI/P_MyPageView", View<MyPageController>() },
+            { "_UI/P_MyPageSubView", View<MyPageSubController>().Child("webView", typeof(WebViewController)) },
+            { "_UI/P_WordsListView", View<WordsListController>().Prefab("udpHolder/ItemPrefab", "_UI/P_WordsListCell") },
+            { "_UI/P_WordsListCell", Cell<WordsListGroup.WordsListCell>() },
+            { "_UI/P_WordAudioView", View<WordAudioController>() },
+            { "_UI/P_SettingsView", View<Stores.Connect.SettingsController>() },
+            { "_UI/P_MoreAppsView", View<MoreAppsController>().Prefab("moreAppCell", "_UI/P_MoreAppCell").Child("popup", typeof(MoreAppsPopUpController)).Hidden("popup") },
+            { "_UI/P_MoreAppCell", Cell<MoreAppCell>() },
+            { "_UI/P_MoreAppPopUpView", View<MoreAppsPopUpController>() },
+            { "_UI/P_SideMenuView", View<SideMenuController>() },
+            { "_UI/P_GameDialogView", View<GameDialogController>() },
+            { "_UI/P_LoginPopUpView", View<LoginPopUpController>() },
+            { "_UI/P_BadgeCollectionView", View<BadgeCollectionController>() },
+            { "_UI/P_NoticeView", View<NoticeController>() },
+            { "_UI/P_NoticeListView", View<NoticeListController>().Prefab("noticeCell", "_UI/P_NoticeCell") },
+            { "_UI/P_NoticeCell", Cell<SetUrl>() },
+            { "_UI/P_NoticePopUp", View<Stores.Connect.NoticePopUpController>().Child("webView", typeof(WebViewController)) },
+            { "_UI/P_FAQView", View<FAQController>() },
+            { "_UI/P_StudyGuideView", View<StudyGuideController>() },
+        };
+    }
+}
