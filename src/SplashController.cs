@@ -17,7 +17,7 @@ public class SplashController : MonoBehaviour
 
         MessageBox messageBox;
 
-        messageBox = MessageBox.Show(string.Format("콘텐츠 초기 데이터를 다운 받습니다.\n총 {0}{1} 데이터로 \nWIFI 환경이 아닌 경우\n데이터 이용료가 부과될 수 있습니다.", isKb ? sizeKb.ToString("N0") : sizeMb.ToString("N1"), isKb ? "KB" : "MB")
+        messageBox = MessageBox.Show(string.Format("콘텐츠 초기 데이터를 다운 받습니다.\n총 {0}{1} 데이터로 \nWIFI 환경이 아닌 경우\n데이터 이용료가 부과될 수 있습니다.", isKb ? (sizeKb / 1024).ToString("N0") : sizeMb.ToString("N1"), isKb ? "KB" : "MB")
                                       , MessageBox.Types.OkCancel, 2.0f,
                                       SplashView.I.cModel.DetermineDownloadAction,
                                       OnRequireDownload_Cancel);

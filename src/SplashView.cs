@@ -318,9 +318,18 @@ public class SplashView : BaseView
 		yield return null;
 
 		bool extracted = false;
+		bool unzipFailed = false;
 		Background.DoTask( ()=>
 		{
-			BelvovoZip.UnzipToDirectory( zipPath, extractPath );
+			try
+			{
+				BelvovoZip.UnzipToDirectory( zipPath, extractPath );
+			}
+			catch (Exception e)
+			{
+				Debug.LogError("SplashView - unzip failed: " + e.Message);
+				unzipFailed = true;
+			}
 			extracted = true;
 		});
 
@@ -331,6 +340,13 @@ public class SplashView : BaseView
 		}
 
         HideProgress();
+
+        // A broken pack is offered for download again.
+        if (unzipFailed)
+        {
+            cController.OnDownloadFail();
+            yield break;
+        }
 
 
 

@@ -23,6 +23,15 @@ public class dbAccess : MonoBehaviour
 	string szOpenedPath;
 	string szLastName;
 
+	/// <summary>
+	/// The database is made from the shipped script on the first start.
+	/// </summary>
+	void Start()
+	{
+		OpenDB(AppController.dbName);
+		CloseDB();
+	}
+
 	void OnDestroy()
 	{
 		CloseDB();

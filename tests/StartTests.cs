@@ -1,0 +1,51 @@
+using System.IO;
+using Xunit;
+
+namespace VocaTests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void FirstStartDownloadsThePacksAndShowsTheMainScreen()
+        {
+            using (PlayerSession app = new PlayerSession(serverUp: true, packsInPlace: false))
+            {
+                string screen = app.WaitFor("P_MessageBox_OkCancel/B_Ok");
+                Assert.Contains("콘텐츠 초기 데이터를 다운 받습니다.", screen);
+
+                app.Run("send UI Root/_Root/P_MessageBox_OkCancel/B_Ok OnClick");
+                screen = app.WaitFor("P_MainView");
+
+                Assert.Contains("P_TopMenuView/objLeft_Menu", screen);
+                Assert.Contains("P_MainView/ulGradeA  \"0 / 10\"", screen);
+                Assert.True(File.Exists(Path.Combine(app.Data, "Data", "TextData", "GradeA.txt")));
+                Assert.True(File.Exists(Path.Combine(app.Data, "Data", "AudioData", "Day1", "a_family_01.mp3")));
+                Assert.True(File.Exists(Path.Combine(app.Data, "VOCA_TEST.db")));
+            }
+        }
+
+        [Fact]
+        public void FirstStartWithTheServerDownOffersARetryThatWorksOnceItIsUp()
+        {
+            using (PlayerSession app = new PlayerSession(serverUp: false, packsInPlace: false))
+            {
+                string screen = app.WaitFor("네트워크를 확인하고 다시 실행하세요.");
+                Assert.Contains("\"다시 시도하기\"", screen);
+
+                app.Server.Start();
+                app.Run("send UI Root/_Root/P_MessageBox_OkCancel/B_Ok OnClick");
+                app.WaitFor("콘텐츠 초기 데이터를 다운 받습니다.");
+            }
+        }
+
+        [Fact]
+        public void StartWithThePacksInPlaceGoesStraightToTheMainScreen()
+        {
+            using (PlayerSession app = new PlayerSession())
+            {
+                string screen = app.WaitFor("P_MainView");
+                Assert.DoesNotContain("P_MessageBox", screen);
+            }
+        }
+    }
+}
