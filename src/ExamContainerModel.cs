@@ -125,11 +125,9 @@ public class ExamContainerModel
         for (int i = 0; i < list.Count; i++)
             //	선택된 유형 개수만큼 문제 수 추가
             iPageCount += (ExamTypeA ? 1 : 0) + (ExamTypeB ? 1 : 0) + (ExamTypeC ? 1 : 0) + (ExamTypeD ? 1 : 0) + (ExamTypeSentence ? 1 : 0);
-        //	Irregular 단어 수에 *3 해준 거랑 합쳐주기
-        iPageCount += ProcessModel.I.lcMissedWords.FindAll(word => word.emCategory == Categories.Irregular).Count * 3;
+        //	Irregular 단어는 E 유형 3문제와 문장 유형 문제
+        iPageCount += (AppController.restart ? ProcessModel.I.lcMissedWords : ProcessModel.I.lcCompleteWords).FindAll(word => word.emCategory == Categories.Irregular).Count * ((ExamTypeE ? 3 : 0) + (ExamTypeSentence ? 1 : 0));
 
-        // Irregular words are counted from the missed list here even when not restarting, while
-        // the cheats are built from the chosen list.
         SetupExamCheats();
     }
 
@@ -486,8 +484,7 @@ public class ExamContainerModel
             
             Debug.Log(sb2.ToString());
 
-            // Single quotes are doubled before the text reaches the save call.
-            AppController.SaveCorrectWordFromSubject(longTermWordFromSubject.Count, sb2.ToString().Replace("'","''"), correctionWordSubject[i]);
+            AppController.SaveCorrectWordFromSubject(longTermWordFromSubject.Count, sb2.ToString(), correctionWordSubject[i]);
         }
 
 
@@ -532,7 +529,7 @@ public class ExamContainerModel
                         Debug.Log(sb2);
                     }
                     
-                    AppController.SaveMissedWordFromSubject(sb2.ToString().Replace("'","''"), missWordSubject[j]);
+                    AppController.SaveMissedWordFromSubject(sb2.ToString(), missWordSubject[j]);
                 }
             }
             

@@ -185,8 +185,7 @@ public class ExamResultView : BaseView
 					print(temp[i]);
 					print(sb);
 				}
-				// Single quotes are doubled so the comma list fits inside a quoted SQL string.
-				AppController.SaveMissedWordFromSubject(sb.ToString().Replace("'", "''"), temp[i]);
+				AppController.SaveMissedWordFromSubject(sb.ToString(), temp[i]);
 			}			
 		}
 

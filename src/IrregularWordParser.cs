@@ -51,6 +51,8 @@ public static class IrregularWordParser
 				cNewWord.szPastWord = aszSplit[6].Trim();
 				cNewWord.szContWord = aszSplit[7].Trim();
 				cNewWord.szDefinition = aszSplit[8].Trim();
+				// Irregular verbs come with no example sentence.
+				cNewWord.szSentence = cNewWord.szSentenceTrans = string.Empty;
 				cLast = cNewWord;
 				cNewWord.cGrade = cGrade;
 

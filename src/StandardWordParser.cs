@@ -105,7 +105,7 @@ public static class StandardWordParser {
 					word.szRelType = atts[11].Trim();
 					word.szRelWord = atts[12].Trim();
 					word.szSentence = atts[13].Trim();
-                    word.wordCount = cnt;
+                    word.wordCount = cnt++;
 				}
 			}
 		}

@@ -54,7 +54,7 @@ public class StudyTypeBView : BaseView
 
 	public override ViewTypes GetViewType()
 	{
-		return ViewTypes.StudyTypeAView;
+		return ViewTypes.StudyTypeBView;
 	}
 
 	public override void ApplyThemeColor(Themes.BaseTheme theme)

@@ -87,7 +87,7 @@ public class StudyTypeCView : BaseView
 
 	public override ViewTypes GetViewType()
 	{
-		return ViewTypes.StudyTypeAView;
+		return ViewTypes.StudyTypeCView;
 	}
 
 	public override void ApplyThemeColor(Themes.BaseTheme theme)

@@ -27,11 +27,11 @@ INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VAL
 INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (2, 'School', 1, 2, 2, 0);
 INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (3, 'Food', 1, 3, 3, 0);
 INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (4, 'Animals', 1, 4, 4, 0);
-INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (5, 'Colors', 1, 5, 5, 0);
+INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (5, 'Time', 1, 5, 5, 0);
 INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (6, 'Weekly Review', 1, 6, 6, 1);
 INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (7, 'Body', 1, 7, 7, 0);
 INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (8, 'Weather', 1, 8, 8, 0);
-INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (9, 'Time', 1, 9, 9, 0);
+INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (9, 'Colors', 1, 9, 9, 0);
 INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (10, 'Sports', 1, 10, 10, 0);
 INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (11, 'Feelings', 1, 11, 11, 0);
 INSERT INTO Voca1StudyList (No, subject_name, prg_idx, unit, ps_idx, sec_no) VALUES (12, 'Weekly Review', 1, 12, 12, 1);

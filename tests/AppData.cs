@@ -27,6 +27,15 @@ namespace VocaTests
             File.WriteAllLines(AppPath.TextBasePath(name), lines);
         }
 
+        /// <summary>The server's sample text pack, parsed as the app parses it after the download.</summary>
+        public void LoadSampleContent()
+        {
+            Directory.CreateDirectory(AppPath.TextBasePath());
+            foreach (string file in Directory.GetFiles(Path.Combine(VocaServer.ReplacementServer.FindDataFolder(), "TextData")))
+                File.Copy(file, AppPath.TextBasePath(Path.GetFileName(file)));
+            PackManager.Initialize();
+        }
+
         public void Dispose()
         {
             try { Directory.Delete(Folder, true); } catch (IOException) { }

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Data.Sqlite;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -22,13 +25,13 @@ namespace VocaTests
         public readonly string Data;
         public readonly string State;
         public ReplacementServer Server { get; private set; }
-        readonly Process player;
+        Process player;
         readonly BlockingCollection<string> lines = new BlockingCollection<string>();
         readonly StringBuilder log = new StringBuilder();
 
         /// <param name="serverUp">false starts the app with its server not running.</param>
         /// <param name="packsInPlace">true starts from a data folder that already holds the packs.</param>
-        public PlayerSession(bool serverUp = true, bool packsInPlace = true)
+        public PlayerSession(bool serverUp = true, bool packsInPlace = true, params string[] playerPrefs)
         {
             string id = Guid.NewGuid().ToString("N");
             Data = Path.Combine(Path.GetTempPath(), "voca-data-" + id);
@@ -36,7 +39,19 @@ namespace VocaTests
             Server = new ReplacementServer(ReplacementServer.FindDataFolder(), FreePort(), State);
             if (serverUp) Server.Start();
             if (packsInPlace) CopyFolder(PreparedData(), Data);
+            if (playerPrefs.Length > 0) File.AppendAllLines(Path.Combine(Data, "PlayerPrefs.txt"), playerPrefs);
+            player = StartPlayer();
+        }
 
+        /// <summary>PlayerPrefs lines of a stored lecture (VOC01 still in its period): tests that start behind the licence.</summary>
+        public static readonly string[] StoredLecture =
+        {
+            "user_id\tsample", "user_pw\tsample1234", "user_name\t홍길동", "lec_code\tVOC01", "al_idx\t1,2,3,4",
+            "study_sdate\t2026-01-01", "study_edate\t2099-12-31",
+        };
+
+        Process StartPlayer()
+        {
             ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
             {
                 RedirectStandardInput = true,
@@ -46,12 +61,22 @@ namespace VocaTests
             };
             info.Environment["VOCA_DATA"] = Data;
             info.Environment["VOCA_SERVER"] = Server.BaseUrl;
-            player = Process.Start(info);
-            player.OutputDataReceived += (s, e) => { if (e.Data != null) { lock (log) log.AppendLine(e.Data); lines.Add(e.Data); } };
-            player.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (log) log.AppendLine(e.Data); };
-            player.BeginOutputReadLine();
-            player.BeginErrorReadLine();
-            player.StandardInput.AutoFlush = true;
+            Process p = Process.Start(info);
+            p.OutputDataReceived += (s, e) => { if (e.Data != null) { lock (log) log.AppendLine(e.Data); lines.Add(e.Data); } };
+            p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (log) log.AppendLine(e.Data); };
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            p.StandardInput.AutoFlush = true;
+            return p;
+        }
+
+        /// <summary>Quits the app and starts it again on the same data, as a learner opens it again.</summary>
+        public void Restart()
+        {
+            Do("quit");
+            if (!player.WaitForExit(20000)) player.Kill();
+            while (lines.TryTake(out string _)) { }
+            player = StartPlayer();
         }
 
         /// <summary>Everything the player printed so far.</summary>
@@ -88,15 +113,20 @@ namespace VocaTests
         /// <summary>Looks at the screen until it shows the text; fails with the last screen.</summary>
         public string WaitFor(string text, float seconds = 20f)
         {
+            return WaitFor(s => s.Contains(text), seconds, text);
+        }
+
+        public string WaitFor(Func<string, bool> shows, float seconds, string what = "what was awaited")
+        {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             string screen;
             do
             {
                 screen = Screen();
-                if (screen.Contains(text)) return screen;
+                if (shows(screen)) return screen;
                 Do("wait 0.3");
             } while (DateTime.Now < end);
-            throw new TimeoutException("The screen never showed \"" + text + "\":\n" + screen + "\n--- log ---\n" + Log);
+            throw new TimeoutException("The screen never showed " + what + ":\n" + screen + "\n--- log ---\n" + Log);
         }
 
         public void Dispose()
@@ -132,6 +162,30 @@ namespace VocaTests
                     }
                 }
                 return prepared;
+            }
+        }
+
+        /// <summary>A PlayerPrefs value the app saved.</summary>
+        public string Pref(string key)
+        {
+            string line = File.ReadAllLines(Path.Combine(Data, "PlayerPrefs.txt")).LastOrDefault(l => l.StartsWith(key + "\t"));
+            return line == null ? null : line.Substring(key.Length + 1);
+        }
+
+        /// <summary>One row of the app's Voca1StudyList, column name to value.</summary>
+        public Dictionary<string, string> Row(int no)
+        {
+            using (SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(Data, "VOCA_TEST.db") + ";Pooling=False"))
+            {
+                db.Open();
+                SqliteCommand cmd = db.CreateCommand();
+                cmd.CommandText = "SELECT * FROM Voca1StudyList WHERE No = $no";
+                cmd.Parameters.AddWithValue("$no", no);
+                using (SqliteDataReader r = cmd.ExecuteReader())
+                {
+                    r.Read();
+                    return Enumerable.Range(0, r.FieldCount).ToDictionary(r.GetName, i => r.IsDBNull(i) ? null : Convert.ToString(r.GetValue(i)));
+                }
             }
         }
 

@@ -91,13 +91,15 @@ public class UIWidget : UIRect
 
 public class UILabel : UIWidget
 {
-    public string text { get; set; } = string.Empty;
+    string mText = string.Empty;
+    public string text { get { return mText; } set { mText = value ?? string.Empty; } }
     public int fontSize { get; set; } = 20;
 }
 
 public class UISprite : UIWidget
 {
-    public string spriteName { get; set; } = string.Empty;
+    string mSpriteName = string.Empty;
+    public string spriteName { get { return mSpriteName; } set { mSpriteName = value ?? string.Empty; } }
     public Vector4 drawRegion { get; set; } = new Vector4(0, 0, 1, 1);
 }
 
@@ -121,7 +123,8 @@ public class UIButton : UIButtonColor
 {
     public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    public string normalSprite { get; set; } = string.Empty;
+    string mNormalSprite = string.Empty;
+    public string normalSprite { get { return mNormalSprite; } set { mNormalSprite = value ?? string.Empty; } }
     public bool isEnabled { get; set; } = true;
 
     /// <summary>What NGUI's UICamera sends on a tap: runs the onClick list.</summary>

@@ -158,10 +158,15 @@ namespace VocaPlayer
             StringBuilder sb = new StringBuilder();
             foreach (Component c in go.GetComponents<Component>())
             {
+                if (c is UIWidget hidden && !hidden.enabled)
+                {
+                    sb.Append("  off");
+                    continue;
+                }
                 switch (c)
                 {
-                    case UILabel l when l.text.Length > 0 && l.enabled: sb.Append("  \"").Append(l.text.Replace("\n", "\\n")).Append('"'); break;
-                    case UISprite s when s.spriteName.Length > 0 && s.enabled: sb.Append("  sprite:").Append(s.spriteName); break;
+                    case UILabel l when l.text.Length > 0: sb.Append("  \"").Append(l.text.Replace("\n", "\\n")).Append('"'); break;
+                    case UISprite s when s.spriteName.Length > 0: sb.Append("  sprite:").Append(s.spriteName); break;
                     case UI2DSprite s when s.sprite2D != null: sb.Append("  sprite:").Append(s.sprite2D.name); break;
                     case UITexture tex when tex.mainTexture != null: sb.Append("  texture:").Append(tex.mainTexture.width).Append('x').Append(tex.mainTexture.height); break;
                     case UIButton b when b.normalSprite.Length > 0: sb.Append("  button:").Append(b.normalSprite); break;
@@ -169,7 +174,7 @@ namespace VocaPlayer
                     case UIToggle tg: sb.Append("  toggle:").Append(tg.value ? "on" : "off"); break;
                     case UIPopupList p: sb.Append("  popup:").Append(p.value); break;
                     case UIProgressBar bar: sb.Append("  value:").Append(bar.value.ToString("0.00", CultureInfo.InvariantCulture)); break;
-                    case TMPro.TextMeshPro tmp when tmp.text.Length > 0: sb.Append("  \"").Append(tmp.text.Replace("\n", "\\n")).Append('"'); break;
+                    case TMPro.TextMeshPro tmp when !string.IsNullOrEmpty(tmp.text): sb.Append("  \"").Append(tmp.text.Replace("\n", "\\n")).Append('"'); break;
                     case WebViewController w: sb.Append("  web:").Append(w.url).Append("  page:\"").Append(w.PageText).Append('"'); break;
                 }
             }

@@ -14,6 +14,52 @@ namespace UnityEngine
 
         static PrefabEntry Cell<TCell>() { return new PrefabEntry(typeof(TCell)); }
 
+        /// <summary>An exam page: its question and three choices sit in a scroll view, the first child.</summary>
+        static PrefabEntry Choices<TController>(string question)
+        {
+            PrefabEntry e = View<TController>().Child("Scroll View", typeof(UIScrollView)).Child("Scroll View/" + question, typeof(UILabel));
+            foreach (string c in new[] { "A", "B", "C" }) e.Child("Scroll View/ubSelection" + c + "/ulSelection" + c, typeof(UILabel));
+            return e;
+        }
+
+        /// <summary>The grade selector: a row per grade, its highlight first and its arrow fourth.</summary>
+        static PrefabEntry GradeRows()
+        {
+            PrefabEntry e = View<GradeSelectorController>();
+            foreach (string g in new[] { "A", "B", "C", "D" })
+                e.Child("Grade" + g + "/usSelected" + g, typeof(UISprite)).Child("Grade" + g + "/Title").Child("Grade" + g + "/Icon").Child("Grade" + g + "/Arrow");
+            return e;
+        }
+
+        /// <summary>The result: fourteen layouts (see ExamContainerController), each with its score and confirm button.</summary>
+        static PrefabEntry Result()
+        {
+            PrefabEntry e = View<ExamResultController>().Length("aobjViewTypes", 14).Length("aulScoreLabel", 14).Length("aubConfirm", 14);
+            for (int i = 0; i < 14; i++) e.Child("aobjViewTypes" + i + "/aulScoreLabel" + i, typeof(UILabel)).Child("aobjViewTypes" + i + "/aubConfirm" + i, typeof(UIButton));
+            return e;
+        }
+
+        /// <summary>The sentence page: nine word buttons, each with its label, wired to the keypad handler.</summary>
+        static PrefabEntry Sentence()
+        {
+            PrefabEntry e = View<ExamSentenceController>().Length("aubSelections", 9).Length("aulSelections", 9).On("aubSelections", "onClick", "OnKeypadPress");
+            for (int i = 0; i < 9; i++) e.Child("aubSelections" + i + "/aulSelections" + i, typeof(UILabel));
+            return e;
+        }
+
+        /// <summary>The word card: each meaning row is [type icon, meaning], each relation row [type, word].</summary>
+        static PrefabEntry WordCard()
+        {
+            PrefabEntry e = View<StudyTypeDController>().Length("aobjAlters", 8).Length("aulAlters", 8).Length("aobjRels", 3).Length("ausRelTypes", 3).Length("aulRelWords", 3)
+                .Child("upWordMode/ulWord", typeof(UILabel));
+            for (int i = 0; i < 8; i++) e.Child("upWordMode/objStandardMode/utAlterStand/aobjAlters" + i + "/usType", typeof(UISprite)).Child("upWordMode/objStandardMode/utAlterStand/aobjAlters" + i + "/aulAlters" + i, typeof(UILabel));
+            for (int i = 0; i < 3; i++) e.Child("upWordMode/objStandardMode/utAlterStand/aobjRels" + i + "/ausRelTypes" + i, typeof(UISprite)).Child("upWordMode/objStandardMode/utAlterStand/aobjRels" + i + "/aulRelWords" + i, typeof(UILabel));
+            foreach (string f in new[] { "ulPhrasalDefinition", "transPhrasal", "utAlter" }) e.Child("upWordMode/objPhrasalMode/" + f);
+            foreach (string f in new[] { "ulIrregularBase", "ulIrregularPast", "ulIrregularCont", "ulIrregularDefinition" }) e.Child("upWordMode/objIrregularMode/" + f, typeof(UILabel));
+            foreach (string f in new[] { "ulSentence", "ulSentenceTrans", "ulSentenceTrans2" }) e.Child("upSentenceMode/" + f);
+            return e.Child("objToggle/ubMode", typeof(UIButton)).Child("objProcessModeOnly/ulProgress", typeof(UILabel)).Child("objProcessModeOnly/ubPrevWord", typeof(UIButton)).Child("objProcessModeOnly/ubNextWord", typeof(UIButton));
+        }
+
         public static readonly Dictionary<string, PrefabEntry> Entries = new Dictionary<string, PrefabEntry>
         {
             { "_UI/P_SplashView", View<SplashController>().Hidden("uslProgress").Hidden("ulProgress") },
@@ -25,7 +71,7 @@ namespace UnityEngine
             { "_UI/P_SearchCell", Cell<Stores.Connect.SearchGroup.SearchCell>() },
             { "_UI/P_StudySubjectView", View<StudySubjectController>().Prefab("pfCell", "_UI/P_StudySubjectCell").Hidden("dark") },
             { "_UI/P_StudySubjectCell", Cell<StudySubjectGroup.StudySubjectCell>() },
-            { "_UI/P_GradeSelectorView", View<GradeSelectorController>() },
+            { "_UI/P_GradeSelectorView", GradeRows() },
             { "_UI/P_SubjectSelectorView", View<SubjectSelectorController>().Prefab("pfCell", "_UI/P_SubjectSelectorCell") },
             { "_UI/P_SubjectSelectorCell", Cell<SubjectSelectorGroup.SubjectSelectorCell>() },
             { "_UI/P_QCountSelectorView", View<Stores.Connect.QCountSelectorController>() },
@@ -36,16 +82,16 @@ namespace UnityEngine
             { "_UI/P_StudyTypeAView", View<StudyTypeAController>() },
             { "_UI/P_StudyTypeBView", View<StudyTypeBController>() },
             { "_UI/P_StudyTypeCView", View<StudyTypeCController>() },
-            { "_UI/P_StudyTypeDView", View<StudyTypeDController>().Length("aobjAlters", 8).Length("aulAlters", 8).Length("aobjRels", 3).Length("ausRelTypes", 3).Length("aulRelWords", 3) },
-            { "_UI/P_CardGameView", View<CardGameController>() },
+            { "_UI/P_StudyTypeDView", WordCard() },
+            { "_UI/P_CardGameView", View<CardGameController>().Length("cMain/acCard", 16) },
             { "_UI/P_ExamContainerView", View<ExamContainerController>() },
-            { "_UI/P_ExamTypeAView", View<ExamTypeAController>() },
-            { "_UI/P_ExamTypeBView", View<ExamTypeBController>() },
-            { "_UI/P_ExamTypeCView", View<ExamTypeCController>() },
-            { "_UI/P_ExamTypeDView", View<ExamTypeDController>() },
-            { "_UI/P_ExamTypeEView", View<ExamTypeEController>() },
-            { "_UI/P_ExamSentenceView", View<ExamSentenceController>().Length("aubSelections", 9).Length("aulSelections", 9) },
-            { "_UI/P_ExamResultView", View<ExamResultController>().Length("aobjViewTypes", 14).Length("aulScoreLabel", 14).Length("aubConfirm", 14) },
+            { "_UI/P_ExamTypeAView", Choices<ExamTypeAController>("ulWord") },
+            { "_UI/P_ExamTypeBView", Choices<ExamTypeBController>("ulWord") },
+            { "_UI/P_ExamTypeCView", View<ExamTypeCController>().Length("aubKeypads", 9).On("aubKeypads", "onClick", "OnKeypadPress") },
+            { "_UI/P_ExamTypeDView", Choices<ExamTypeDController>("ulTranslate") },
+            { "_UI/P_ExamTypeEView", Choices<ExamTypeEController>("ulWord").Length("aulGuides", 3) },
+            { "_UI/P_ExamSentenceView", Sentence() },
+            { "_UI/P_ExamResultView", Result() },
             { "_UI/P_MissedWordView", View<MissedWordController>().Prefab("pfCell", "_UI/P_MissedWordCell") },
             { "_UI/P_MissedSentenceView", new PrefabEntry(typeof(UIPanel), typeof(MissedSentenceView), typeof(MissedWordController)).Prefab("pfCell", "_UI/P_MissedWordCell") },
             { "_UI/P_MissedWordCell", Cell<MissedWordCell>() },

@@ -22,6 +22,8 @@ namespace UnityEngine
         public Dictionary<string, Type[]> Children { get; } = new Dictionary<string, Type[]>();
         /// <summary>Fields or child paths whose object starts inactive.</summary>
         public HashSet<string> Inactive { get; } = new HashSet<string>();
+        /// <summary>Widget field (or array field) → its event list and the root's method it calls.</summary>
+        public List<Tuple<string, string, string>> Events { get; } = new List<Tuple<string, string, string>>();
 
         public PrefabEntry(params Type[] components) { Components = components; }
 
@@ -29,6 +31,8 @@ namespace UnityEngine
         public PrefabEntry Length(string field, int length) { Lengths[field] = length; return this; }
         public PrefabEntry Child(string path, params Type[] components) { Children[path] = components; return this; }
         public PrefabEntry Hidden(string name) { Inactive.Add(name); return this; }
+        /// <summary>The widget's event (onClick, onChange) calls the root's method, as the prefab wires it.</summary>
+        public PrefabEntry On(string field, string eventList, string method) { Events.Add(Tuple.Create(field, eventList, method)); return this; }
     }
 
     public static class Resources
@@ -90,12 +94,24 @@ namespace UnityEngine
                 foreach (Type t in child.Value) if (c.GetComponent(t) == null) c.AddComponent(t);
             }
             Fill(go, entry, string.Empty, 0);
+            foreach (var wire in entry.Events) Wire(go, wire.Item1, wire.Item2, wire.Item3);
             foreach (string name in entry.Inactive)
             {
                 Transform t = go.transform.Find(name);
                 if (t != null) t.gameObject.SetActive(false);
             }
             return go;
+        }
+
+        static void Wire(GameObject root, string field, string eventList, string method)
+        {
+            MonoBehaviour target = root.GetComponents<MonoBehaviour>().First(c => EngineLoop.FindMethod(c.GetType(), method) != null);
+            object value = root.components.Select(c => c.GetType().GetField(field)?.GetValue(c)).First(v => v != null);
+            foreach (object widget in value is Array many ? many.Cast<object>() : new[] { value })
+            {
+                IList list = (IList)widget.GetType().GetField(eventList).GetValue(widget);
+                list.Add(Activator.CreateInstance(list.GetType().GetGenericArguments()[0], target, method));
+            }
         }
 
         static GameObject ChildAt(GameObject root, string path)
@@ -179,10 +195,14 @@ namespace UnityEngine
             if (!IsUnityRef(type) || depth >= MaxDepth) return null;
             if (type == typeof(GameObject) && entry.Prefabs.TryGetValue(prefix + name, out string prefabPath))
                 return Resources.Load(prefabPath, typeof(GameObject));
-            if (type != typeof(Transform) && type != typeof(GameObject))
+            if (typeof(MonoBehaviour).IsAssignableFrom(type) && !typeof(UIRect).IsAssignableFrom(type))
             {
-                Component same = go.GetComponent(type);
-                if (same != null && same != owner) return same;
+                // A component of that type on this object or above it, as an owner the prefab links.
+                for (Transform t = go.transform; t != null; t = t.parent)
+                {
+                    Component above = t.gameObject.components.FirstOrDefault(c => type.IsInstanceOfType(c) && c != owner);
+                    if (above != null) return above;
+                }
             }
             return Child(go, type, name, entry, prefix, depth);
         }

@@ -16,9 +16,8 @@ namespace Stores.Connect
         /// </summary>
         public void OnCountSubmit()
         {
-            // int.Parse throws on empty or non-numeric text, including text that still has the
-            // label prefix on it.
-            int input = int.Parse(cView.uiCount.value);
+            // The field holds the label prefix and the number, as ApplyQuestionCount reads it.
+            int input = int.Parse(cView.uiCount.value.Remove(0, 15));
             int min = cModel.MinWordCount;
             int max = cModel.MaxWordCount;
 
