@@ -10,6 +10,12 @@ using UnityEngine;
 public class EditorVocaAudio : VocaAudio
 {
     private EditorVocaAudioSource cAudio;
+    private List<Word> lcWords = new List<Word>();
+    /// <summary>
+    /// Playlist entries per word: the settings' repeat count, each time with the sentence after the
+    /// word when both are to be played.
+    /// </summary>
+    private int iEntriesPerWord = 1;
 
     public EditorVocaAudio()
     {
@@ -20,17 +26,38 @@ public class EditorVocaAudio : VocaAudio
     {
         // A single path is sent as a one-item playlist with singleAudio set, so previous, next and
         // the clip's end stop playback instead of advancing.
+        this.iEntriesPerWord = 1;
         this.cAudio.Play(new[] { path }, true);
     }
 
+    /// <summary>
+    /// The word list's playlist follows the settings, as the phone players do: each word is played
+    /// AudioRepeatCount times, and unless AudioWordOnly is set its sentence follows it each time.
+    /// </summary>
     public override void PlayAudio(String[] paths)
     {
-        this.cAudio.Play(paths, false);
+        bool withSentence = !PlayerData.AudioWordOnly && lcWords.Count == paths.Length;
+        iEntriesPerWord = PlayerData.AudioRepeatCount * (withSentence ? 2 : 1);
+
+        List<string> playlist = new List<string>();
+        for (int i = 0; i < paths.Length; i++)
+        {
+            for (int r = 0; r < PlayerData.AudioRepeatCount; r++)
+            {
+                playlist.Add(paths[i]);
+                if (withSentence)
+                {
+                    // A word with no sentence audio plays its word again in its place.
+                    playlist.Add(string.IsNullOrEmpty(lcWords[i].szSentenceAudioFile) ? paths[i] : AppPath.GetSentenceAudioPath(lcWords[i]));
+                }
+            }
+        }
+        this.cAudio.Play(playlist.ToArray(), false);
     }
 
     public override void SetupWords(List<Word> words)
     {
-        // The editor has no native player to receive the word list, so it is only logged.
+        this.lcWords = words;
         Debug.Log(string.Format("{0}.SetupWords - Words: {1}\nDefinitions: {2}", GetType().Name, BuildWordsString(words), BuildDefinitionsString(words)));
     }
 
@@ -76,8 +103,11 @@ public class EditorVocaAudio : VocaAudio
         return this.cAudio.IsPlaying();
     }
 
+    /// <summary>
+    /// The word being played: playlist entries come iEntriesPerWord to a word.
+    /// </summary>
     public override int CurrentIndex()
     {
-        return this.cAudio.iCurIndex;
+        return this.cAudio.iCurIndex / iEntriesPerWord;
     }
 }

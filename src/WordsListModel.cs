@@ -21,8 +21,7 @@ public class WordsListModel
 	}
 
 	/// <summary>
-	/// Built from PDFavWords in modes 0 and 2, so an index here matches an index in PDFavWords only
-	/// while no grade filter has removed rows.
+	/// Built from PDFavWords in modes 0 and 2, then filtered by grade.
 	/// </summary>
 	public List<Item> lcWords;
 	public ObjectMap cPrevParameters;
@@ -170,8 +169,7 @@ public class WordsListModel
 		string[] itemarr = null;
 		string[] scripts = new string[1];
 
-		// Backwards walk keeps index i pointing at the same word in both lists as rows are
-		// removed.
+		// Backwards walk keeps index i valid as rows are removed.
 		for (int i = lcWords.Count - 1; i >= 0; i--)
 		{
 			if (lcWords[i].bIsSelected)
@@ -183,7 +181,7 @@ public class WordsListModel
 					lcsubject.Add(lcWords[i].cWord.szSubject);
 				}
 
-				PDFavWords.RemoveAt(i);
+				PDFavWords.RemoveWord(lcWords[i].cWord);
 				lcWords.RemoveAt(i);
 			}
 		}

@@ -83,12 +83,21 @@ namespace VocaTests
         {
             for (int page = 1; ; page++)
             {
-                string screen = app.WaitFor(s => Regex.IsMatch(s, @"P_Exam(Type[A-E]|Sentence|Result)View/"), 20f);
+                string screen = app.WaitFor(s => s.Contains("P_ExamResultView/") || PageReady(s, page), 20f, "exam page " + page);
                 if (screen.Contains("P_ExamResultView/")) return screen;
                 foreach (string command in key.Answer(screen, wrongPages.Contains(page))) app.Run(command);
                 app.Run("send " + Root + "P_ExamContainerView OnExamWordNext");
                 app.Do("wait 0.4");
             }
+        }
+
+        /// <summary>No transition runs, the page's number is on the progress bar and its question is filled in.</summary>
+        static bool PageReady(string screen, int page)
+        {
+            if (screen.Contains("UI Root/_Root/Blocker\n") || !Regex.IsMatch(screen, @"P_ExamContainerView/ulProgress  ""\[\w+\]" + page + @"\[-\]")) return false;
+            string view = Regex.Match(screen, @"P_Exam(Type[A-E]|Sentence)View").Value;
+            string filled = view == "P_ExamTypeCView" ? "P_ExamTypeCView/ulDefinition" : view == "P_ExamSentenceView" ? "P_ExamSentenceView/ulTranslation" : "ulSelectionA";
+            return view.Length > 0 && Shown(screen, filled).Length > 0;
         }
 
         /// <summary>The right (or a wrong) answer to an exam page, from the word data.</summary>

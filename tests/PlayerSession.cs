@@ -107,7 +107,14 @@ namespace VocaTests
                 else if (line == "=== end ===" && sb != null) return sb.ToString();
                 else if (sb != null) sb.AppendLine(line);
             }
-            throw new TimeoutException("The player printed no screen.\n" + Log);
+            throw new TimeoutException("The player printed no screen (" + Threads() + ").\n" + Log);
+        }
+
+        /// <summary>What the player's threads wait on, for a player that stopped answering.</summary>
+        string Threads()
+        {
+            if (player.HasExited) return "it exited with " + player.ExitCode;
+            return string.Join(", ", Directory.GetDirectories("/proc/" + player.Id + "/task").Select(t => File.ReadAllText(t + "/comm").Trim() + ":" + File.ReadAllText(t + "/wchan").Trim()));
         }
 
         /// <summary>Looks at the screen until it shows the text; fails with the last screen.</summary>
@@ -170,6 +177,18 @@ namespace VocaTests
         {
             string line = File.ReadAllLines(Path.Combine(Data, "PlayerPrefs.txt")).LastOrDefault(l => l.StartsWith(key + "\t"));
             return line == null ? null : line.Substring(key.Length + 1);
+        }
+
+        /// <summary>Runs a statement on the app's database, as earlier use of the app would have left it.</summary>
+        public void Sql(string statement)
+        {
+            using (SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(Data, "VOCA_TEST.db") + ";Pooling=False"))
+            {
+                db.Open();
+                SqliteCommand cmd = db.CreateCommand();
+                cmd.CommandText = statement;
+                cmd.ExecuteNonQuery();
+            }
         }
 
         /// <summary>One row of the app's Voca1StudyList, column name to value.</summary>

@@ -22,6 +22,8 @@ namespace UnityEngine
         public Dictionary<string, Type[]> Children { get; } = new Dictionary<string, Type[]>();
         /// <summary>Fields or child paths whose object starts inactive.</summary>
         public HashSet<string> Inactive { get; } = new HashSet<string>();
+        /// <summary>Field → a member of its component and the value the prefab gives it.</summary>
+        public List<Tuple<string, string, object>> Values { get; } = new List<Tuple<string, string, object>>();
         /// <summary>Widget field (or array field) → its event list and the root's method it calls.</summary>
         public List<Tuple<string, string, string>> Events { get; } = new List<Tuple<string, string, string>>();
 
@@ -33,6 +35,8 @@ namespace UnityEngine
         public PrefabEntry Hidden(string name) { Inactive.Add(name); return this; }
         /// <summary>The widget's event (onClick, onChange) calls the root's method, as the prefab wires it.</summary>
         public PrefabEntry On(string field, string eventList, string method) { Events.Add(Tuple.Create(field, eventList, method)); return this; }
+        /// <summary>A value the prefab holds, such as a popup list's items.</summary>
+        public PrefabEntry Set(string field, string member, object value) { Values.Add(Tuple.Create(field, member, value)); return this; }
     }
 
     public static class Resources
@@ -94,6 +98,13 @@ namespace UnityEngine
                 foreach (Type t in child.Value) if (c.GetComponent(t) == null) c.AddComponent(t);
             }
             Fill(go, entry, string.Empty, 0);
+            foreach (var value in entry.Values)
+            {
+                object widget = FieldValue(go, value.Item1);
+                FieldInfo field = widget.GetType().GetField(value.Item2);
+                if (field != null) field.SetValue(widget, value.Item3);
+                else widget.GetType().GetProperty(value.Item2).SetValue(widget, value.Item3);
+            }
             foreach (var wire in entry.Events) Wire(go, wire.Item1, wire.Item2, wire.Item3);
             foreach (string name in entry.Inactive)
             {
@@ -106,12 +117,17 @@ namespace UnityEngine
         static void Wire(GameObject root, string field, string eventList, string method)
         {
             MonoBehaviour target = root.GetComponents<MonoBehaviour>().First(c => EngineLoop.FindMethod(c.GetType(), method) != null);
-            object value = root.components.Select(c => c.GetType().GetField(field)?.GetValue(c)).First(v => v != null);
+            object value = FieldValue(root, field);
             foreach (object widget in value is Array many ? many.Cast<object>() : new[] { value })
             {
                 IList list = (IList)widget.GetType().GetField(eventList).GetValue(widget);
                 list.Add(Activator.CreateInstance(list.GetType().GetGenericArguments()[0], target, method));
             }
+        }
+
+        static object FieldValue(GameObject root, string field)
+        {
+            return root.components.Select(c => c.GetType().GetField(field)?.GetValue(c)).First(v => v != null);
         }
 
         static GameObject ChildAt(GameObject root, string path)
