@@ -71,9 +71,9 @@ public class LoginPopUpController : MonoBehaviour
             vm.StartLoadDB();
         }
 
-        if (null != GameObject.Find("P_SettingView"))
+        if (null != GameObject.Find("P_SettingsView"))
         {
-            SettingsView vm = GameObject.Find("P_SettingView").GetComponent<SettingsView>();
+            SettingsView vm = GameObject.Find("P_SettingsView").GetComponent<SettingsView>();
             vm.Awake();
         }
 

@@ -89,7 +89,7 @@ public class LoginPopUpView : BaseView
 
     public override ViewTypes GetViewType()
     {
-        return ViewTypes.GameDialogView;
+        return ViewTypes.LoginPopUpView;
     }
 
     public override void ApplyThemeColor(Themes.BaseTheme theme)

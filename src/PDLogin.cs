@@ -25,6 +25,11 @@ public class PDLogin : MonoBehaviour {
 	public static void GetLoginInfo()
 	{
 		print("GetLoginInfo");
+		// The lists are read again from the stored values, not added to.
+		lec_code.Clear();
+		al_idx.Clear();
+		study_sdate.Clear();
+		study_edate.Clear();
 		if(PlayerPrefs.HasKey("user_id"))
 		{
 			PDLogin.id = PlayerPrefs.GetString("user_id");

@@ -34,6 +34,15 @@ namespace VocaTests
                 .Select(l => l.Split('\t')).Where(r => r.Length > 8 && r[0].Length > 0 && r[8] == word).Select(r => int.Parse(r[0])).First();
         }
 
+        /// <summary>Opens the side menu from the main screen and taps one of its items.</summary>
+        public void SideMenu(string item)
+        {
+            app.WaitFor("P_MainView");
+            app.Run("send " + Root + "P_TopMenuView OnMenuButton");
+            app.WaitFor("P_SideMenuView/Scroll View/ulCount");
+            app.Run("send " + Root + "P_SideMenuView " + item);
+        }
+
         public string OpenGrade(char grade)
         {
             app.WaitFor("P_MainView");

@@ -179,6 +179,15 @@ namespace VocaTests
             return line == null ? null : line.Substring(key.Length + 1);
         }
 
+        /// <summary>Posts a form to the server's appDataCommService.php, as the app does; returns the answer.</summary>
+        public string Post(params string[] fields)
+        {
+            var form = new List<KeyValuePair<string, string>>();
+            for (int i = 0; i < fields.Length; i += 2) form.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
+            using (var client = new System.Net.Http.HttpClient())
+                return client.PostAsync(Server.BaseUrl + "/app/appDataCommService.php", new System.Net.Http.FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+        }
+
         /// <summary>Runs a statement on the app's database, as earlier use of the app would have left it.</summary>
         public void Sql(string statement)
         {

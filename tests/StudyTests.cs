@@ -65,9 +65,9 @@ namespace VocaTests
         [Theory]
         [InlineData(0, "go,eat,see,take,give")]
         [InlineData(5, "get up,wake up,put on,turn off")]
-        public void AnIrregularOrPhrasalSubjectIsStudiedPlayedAndPassed(int cell, string words)
+        public void AnIrregularOrPhrasalSubjectIsStudiedPlayedAndPassedAndItsRowUploaded(int cell, string words)
         {
-            using (PlayerSession app = new PlayerSession())
+            using (PlayerSession app = new PlayerSession(true, true, "user_id\tsample"))
             {
                 Learner learner = new Learner(app);
                 learner.OpenGrade('D');
@@ -78,6 +78,7 @@ namespace VocaTests
                 Assert.Contains("aulScoreLabel3  \"100\"", learner.TakeExam());
                 app.Run("send UI Root/_Root/P_ExamResultView OnConfirm");
                 Assert.Contains("P_StudySubjectCell#" + cell + "/usCheck\n", app.WaitFor("P_StudySubjectView/ugHolder").Replace("\r", ""));
+                Assert.Matches("\"unit\":\"" + (cell + 1) + "\",\"ps_idx\":\"" + (cell + 1) + "\",[^}]*\"is_passed\":\"Y\"", app.Post("proc_flag", "STUDY_CALL", "user_id", "sample", "al_idx", "4"));
             }
         }
 

@@ -15,10 +15,7 @@ namespace VocaTests
 
         static string OpenRangeSelector(PlayerSession app)
         {
-            app.WaitFor("P_MainView");
-            app.Run("send " + Root + "P_TopMenuView OnMenuButton");
-            app.WaitFor("P_SideMenuView/Scroll View/ulCount");
-            app.Run("send " + Root + "P_SideMenuView OnAudio");
+            new Learner(app).SideMenu("OnAudio");
             return app.WaitFor("P_WordRangeSelectorView");
         }
 

@@ -226,22 +226,23 @@ namespace VocaServer
                 return Result("OK", "초기화 완료: " + store.Reset(user, List(Field(f, "al_idxs"))) + "건");
             if (flag == "STUDY_CALL")
             {
-                // A lecture's rows are those of its program: al_idx is matched with prg_idx (all rows when empty).
-                string al = Field(f, "al_idx");
+                // A lecture's rows are those of its course (al_idx is matched with prg_idx): every row of
+                // the course in order, as the app numbers them by place, the saved ones as saved.
+                var saved = store.Load(user);
                 var o = Result("OK", "학습 기록");
-                o["cmi_list"] = new JsonArray(store.Load(user).Where(r => al.Length == 0 || r["prg_idx"] == al)
-                    .OrderBy(r => Number(r["prg_idx"])).ThenBy(r => Number(r["ps_idx"])).ThenBy(r => Number(r["unit"])).ThenBy(r => Number(r["sec_no"]))
+                o["cmi_list"] = new JsonArray(Rows("courses.txt").Where(c => Col(c, 1) == Field(f, "al_idx"))
+                    .SelectMany(c => Col(c, 2).Select((sec, i) => saved.FirstOrDefault(r => r["prg_idx"] == Col(c, 1) && r["unit"] == (i + 1).ToString()) ?? StudyStore.Empty(Col(c, 1), i + 1, sec)))
                     .Select(r => (JsonNode)StudyStore.ToJson(r)).ToArray());
                 return o;
             }
-            // BADGE_CALL: one string per course of data/courses.txt; character i is 'O' when the user's
-            // row of that program with ps_idx i+1 is passed (is_passed Y), else 'X'.
-            var saved = store.Load(user);
+            // BADGE_CALL: one string per course of grades A to C; character i is 'O' when the user's row of
+            // that course with ps_idx i+1 is passed (is_passed Y), else 'X'.
+            var passedRows = store.Load(user);
             var badges = Result("OK", "배지 목록");
-            badges["badge_list"] = new JsonArray(Rows("courses.txt").Select(c =>
+            badges["badge_list"] = new JsonArray(Rows("courses.txt").Where(c => Col(c, 0) != "D").Select(c =>
             {
-                var passed = new HashSet<long>(saved.Where(r => r["prg_idx"] == Col(c, 1) && r["is_passed"] == "Y").Select(r => Number(r["ps_idx"])));
-                string info = new string(Enumerable.Range(1, int.Parse(Col(c, 2))).Select(i => passed.Contains(i) ? 'O' : 'X').ToArray());
+                var passed = new HashSet<long>(passedRows.Where(r => r["prg_idx"] == Col(c, 1) && r["is_passed"] == "Y").Select(r => Number(r["ps_idx"])));
+                string info = new string(Enumerable.Range(1, Col(c, 2).Length).Select(i => passed.Contains(i) ? 'O' : 'X').ToArray());
                 return (JsonNode)new JsonObject { ["grade"] = Col(c, 0), ["prg_idx"] = Col(c, 1), ["badge_info"] = info };
             }).ToArray());
             return badges;

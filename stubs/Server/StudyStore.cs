@@ -1,6 +1,6 @@
 // Replacement for the app's back-end server: the study rows that STUDY_SAVE stores, one JSON file per
 // user in the state folder (<escaped user id>.json: an array of rows, each the 17 cmi columns as
-// strings). A row is known by prg_idx, unit, ps_idx and sec_no; saving it again replaces it.
+// strings). A row is known by prg_idx and unit; saving it again replaces it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,7 +25,21 @@ namespace VocaServer
 
         string FileOf(string user) { return Path.Combine(folder, Uri.EscapeDataString(user) + ".json"); }
 
-        static string Key(Dictionary<string, string> r) { return r["prg_idx"] + "\t" + r["unit"] + "\t" + r["ps_idx"] + "\t" + r["sec_no"]; }
+        static string Key(Dictionary<string, string> r) { return r["prg_idx"] + "\t" + r["unit"]; }
+
+        /// <summary>A row nothing was saved for: not studied yet.</summary>
+        public static Dictionary<string, string> Empty(string program, int unit, char section)
+        {
+            var r = Columns.ToDictionary(c => c, c => "");
+            r["prg_idx"] = program;
+            r["unit"] = r["ps_idx"] = unit.ToString();
+            r["sec_no"] = section.ToString();
+            foreach (string c in new[] { "attend_time", "attend_cnt", "score", "correct_word_cnt" }) r[c] = "0";
+            foreach (string c in new[] { "attend_first_date", "attend_last_date", "pass_date" }) r[c] = "0000-00-00";
+            r["is_passed"] = "N";
+            r["study_word_cnt"] = "null";
+            return r;
+        }
 
         /// <summary>A posted row with every column, missing ones empty, numbers and null as text.</summary>
         public static Dictionary<string, string> Row(JsonObject o)

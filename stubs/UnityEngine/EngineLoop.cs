@@ -150,6 +150,9 @@ namespace UnityEngine
         public static bool Call(MonoBehaviour mb, string name, object arg)
         {
             MethodInfo m = FindMethod(mb.GetType(), name);
+            if (arg != null && m != null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsInstanceOfType(arg))
+                m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(o => o.Name == name && o.GetParameters().Length == 1 && o.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) ?? m;
             if (m == null) return false;
             try
             {

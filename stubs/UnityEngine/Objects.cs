@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -303,8 +304,13 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            IEnumerator routine = (IEnumerator)EngineLoop.FindMethod(GetType(), methodName).Invoke(this, null);
-            return EngineLoop.StartCoroutine(this, routine, methodName);
+            MethodInfo method = EngineLoop.FindMethod(GetType(), methodName);
+            if (method == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            return EngineLoop.StartCoroutine(this, (IEnumerator)method.Invoke(this, null), methodName);
         }
 
         public void StopCoroutine(string methodName)

@@ -31,6 +31,16 @@ namespace UnityEngine
             return e;
         }
 
+        /// <summary>Settings: each panel's content sits in its view object, which the panel shows and hides.</summary>
+        static PrefabEntry Settings()
+        {
+            PrefabEntry e = View<Stores.Connect.SettingsController>();
+            foreach (string panel in new[] { "cAudioRepeat/objView/ulCount", "cAudioType/objView/utgWord", "cAudioType/objView/utgBoth", "cPurchaseLog/objView/ulMessage",
+                "cPurchaseLog/objView/ulButtonText", "cStudyReset/objView", "cLanguageType/ulLanguage", "cTermsOfUse/objView/scrollBar" })
+                e.Child(panel);
+            return e;
+        }
+
         /// <summary>The result: fourteen layouts (see ExamContainerController), each with its score and confirm button.</summary>
         static PrefabEntry Result()
         {
@@ -101,13 +111,13 @@ namespace UnityEngine
                 .Set("uplGradeSelection", "items", new List<string> { "전체", "3, 4학년", "5, 6학년", "예비 중학", "불규칙 변화 동사 / 구동사" }).On("uplGradeSelection", "onChange", "OnGradeSelection").Child("bottomView1/selectAll1", typeof(UILabel)).Child("bottomView2/selectAll2", typeof(UILabel)) },
             { "_UI/P_WordsListCell", Cell<WordsListGroup.WordsListCell>().On("utgSelect", "onChange", "OnToggled") },
             { "_UI/P_WordAudioView", View<WordAudioController>().Set("uslVolume", "value", 1f).On("uslVolume", "onChange", "OnVolumeChange") },
-            { "_UI/P_SettingsView", View<Stores.Connect.SettingsController>() },
+            { "_UI/P_SettingsView", Settings() },
             { "_UI/P_MoreAppsView", View<MoreAppsController>().Prefab("moreAppCell", "_UI/P_MoreAppCell").Child("popup", typeof(MoreAppsPopUpController)).Hidden("popup") },
             { "_UI/P_MoreAppCell", Cell<MoreAppCell>() },
             { "_UI/P_MoreAppPopUpView", View<MoreAppsPopUpController>() },
             { "_UI/P_SideMenuView", View<SideMenuController>().Child("Background").Child("Scroll View", typeof(UIScrollView)).Child("Scroll View/ulLastTime", typeof(UILabel)).Child("Scroll View/ulCount", typeof(UILabel)) },
             { "_UI/P_GameDialogView", View<GameDialogController>() },
-            { "_UI/P_LoginPopUpView", View<LoginPopUpController>() },
+            { "_UI/P_LoginPopUpView", View<LoginPopUpController>().Child("loginPopUp0/idLB", typeof(UIInput)).Child("loginPopUp0/pwLB", typeof(UIInput)).Child("loginPopUp1/couponNum", typeof(UIInput)) },
             { "_UI/P_BadgeCollectionView", View<BadgeCollectionController>() },
             { "_UI/P_NoticeView", View<NoticeController>() },
             { "_UI/P_NoticeListView", View<NoticeListController>().Prefab("noticeCell", "_UI/P_NoticeCell") },
