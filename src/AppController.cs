@@ -46,6 +46,8 @@ public class AppController : MonoBehaviour
       void Start()
       {
             isDatalink = PlayerData.SettingsDataLink;
+            // The session a log-in with lectures stored is taken up again at start.
+            PDLogin.sess_id = PlayerPrefs.GetString("sess_id", PDLogin.sess_id);
       }
 
 

@@ -70,11 +70,12 @@ namespace VocaTests
             return p;
         }
 
-        /// <summary>Quits the app and starts it again on the same data, as a learner opens it again.</summary>
-        public void Restart()
+        /// <summary>Quits the app and starts it again on the same data (with the PlayerPrefs lines given added), as a learner opens it again.</summary>
+        public void Restart(params string[] playerPrefs)
         {
             Do("quit");
             if (!player.WaitForExit(20000)) player.Kill();
+            File.AppendAllLines(Path.Combine(Data, "PlayerPrefs.txt"), playerPrefs);
             while (lines.TryTake(out string _)) { }
             player = StartPlayer();
         }

@@ -2,7 +2,8 @@
 // "UI Root/_Root" and one object carrying AppController and dbAccess), runs frames in real time, and
 // reads typed commands, one a line, in place of touches:
 //   screen                              prints the active UI under "UI Root"
-//   send <object path> <method> [arg]   GameObject.SendMessage, as an NGUI button's onClick does
+//   send <object path> <method> [arg]   GameObject.SendMessage, as an NGUI button's onClick does (an
+//                                       argument that is an object's path passes that object)
 //   set <object path> <text>            types into a UIInput (or sets a toggle, popup list or slider)
 //   key Escape                          the phone's back key
 //   wait <seconds>                      runs frames
@@ -88,7 +89,9 @@ namespace VocaPlayer
                     else
                     {
                         int space = rest.IndexOf(' ');
-                        target.SendMessage(space < 0 ? rest : rest.Substring(0, space), space < 0 ? null : rest.Substring(space + 1));
+                        string arg = space < 0 ? null : rest.Substring(space + 1);
+                        // An argument that is an object's path passes that object, as a button that hands one on.
+                        target.SendMessage(space < 0 ? rest : rest.Substring(0, space), arg == null ? null : (object)Find(arg) ?? arg);
                     }
                     return true;
                 case "quit":

@@ -41,6 +41,44 @@ namespace UnityEngine
             return e;
         }
 
+        /// <summary>The FAQ: under the table a header, then each entry's title row (its arrow fourth) and its hidden contents.</summary>
+        static PrefabEntry Faq()
+        {
+            PrefabEntry e = View<FAQController>().Child("table/Header");
+            for (int i = 0; i < 3; i++)
+                e.Child("table/_FAQTitle" + i + "/Background").Child("table/_FAQTitle" + i + "/Label").Child("table/_FAQTitle" + i + "/Icon").Child("table/_FAQTitle" + i + "/_FAQArrow" + i)
+                    .Child("table/_FAQContents" + i).Hidden("table/_FAQContents" + i);
+            return e;
+        }
+
+        /// <summary>The badges: a panel per grade holding its word, weekly and long-term badges, as many as the controller reads.</summary>
+        static PrefabEntry Badges()
+        {
+            PrefabEntry e = View<BadgeCollectionController>().Length("grade", 3).Length("scrollbar", 3).Length("trophy", 3);
+            int[] words = { 40, 40, 20 }, weeks = { 8, 8, 4 }, longs = { 7, 7, 3 };
+            for (int g = 0; g < 3; g++)
+            {
+                string grade = "ABC".Substring(g, 1), panel = "grade" + g + "/";
+                for (int i = 0; i < words[g]; i++) e.Child(panel + "word" + grade + "/word" + grade + "Sprite" + i, typeof(UI2DSprite));
+                for (int i = 0; i < weeks[g]; i++) e.Child(panel + "weekly" + grade + "/weekly" + grade + "Sprite" + i, typeof(UI2DSprite));
+                for (int i = 0; i < longs[g]; i++) e.Child(panel + "long" + grade + "/Long" + grade + "Sprite" + i, typeof(UI2DSprite));
+            }
+            return e;
+        }
+
+        /// <summary>The study guide: five pages, each with its scroll bar; pages two to five show one picture at a time and a dot per picture.</summary>
+        static PrefabEntry StudyGuide()
+        {
+            int[] pictures = { 2, 8, 5, 3 };
+            PrefabEntry e = View<StudyGuideController>().Length("ut_guide", 4).Length("guide_dots", 4).Child("guides0/scrollbar0", typeof(UIScrollBar));
+            for (int g = 1; g < 5; g++)
+            {
+                e.Length("guide" + (g + 1) + "Img", pictures[g - 1]).Child("guides" + g + "/scrollbar" + g, typeof(UIScrollBar)).Child("guides" + g + "/ut_guide" + (g - 1), typeof(UI2DSprite));
+                for (int i = 0; i < pictures[g - 1]; i++) e.Child("guides" + g + "/guide_dots" + (g - 1) + "/dot" + i, typeof(UI2DSprite));
+            }
+            return e;
+        }
+
         /// <summary>The result: fourteen layouts (see ExamContainerController), each with its score and confirm button.</summary>
         static PrefabEntry Result()
         {
@@ -118,13 +156,13 @@ namespace UnityEngine
             { "_UI/P_SideMenuView", View<SideMenuController>().Child("Background").Child("Scroll View", typeof(UIScrollView)).Child("Scroll View/ulLastTime", typeof(UILabel)).Child("Scroll View/ulCount", typeof(UILabel)) },
             { "_UI/P_GameDialogView", View<GameDialogController>() },
             { "_UI/P_LoginPopUpView", View<LoginPopUpController>().Child("loginPopUp0/idLB", typeof(UIInput)).Child("loginPopUp0/pwLB", typeof(UIInput)).Child("loginPopUp1/couponNum", typeof(UIInput)) },
-            { "_UI/P_BadgeCollectionView", View<BadgeCollectionController>() },
+            { "_UI/P_BadgeCollectionView", Badges() },
             { "_UI/P_NoticeView", View<NoticeController>() },
-            { "_UI/P_NoticeListView", View<NoticeListController>().Prefab("noticeCell", "_UI/P_NoticeCell") },
+            { "_UI/P_NoticeListView", View<NoticeListController>().Prefab("noticeCell", "_UI/P_NoticeCell").Child("ulgrid", typeof(UIGrid)) },
             { "_UI/P_NoticeCell", Cell<SetUrl>() },
             { "_UI/P_NoticePopUp", View<Stores.Connect.NoticePopUpController>().Child("webView", typeof(WebViewController)) },
-            { "_UI/P_FAQView", View<FAQController>() },
-            { "_UI/P_StudyGuideView", View<StudyGuideController>() },
+            { "_UI/P_FAQView", Faq() },
+            { "_UI/P_StudyGuideView", StudyGuide() },
         };
     }
 }

@@ -98,6 +98,7 @@ namespace UnityEngine
                 foreach (Type t in child.Value) if (c.GetComponent(t) == null) c.AddComponent(t);
             }
             Fill(go, entry, string.Empty, 0);
+            foreach (var child in entry.Children.Where(c => c.Value.Length > 0)) Fill(ChildAt(go, child.Key), entry, child.Key + "/", 1);
             foreach (var value in entry.Values)
             {
                 object widget = FieldValue(go, value.Item1);
