@@ -5,8 +5,6 @@ using System.Linq;
 using Microsoft.Data.Sqlite;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using VocaServer;
@@ -36,7 +34,7 @@ namespace VocaTests
             string id = Guid.NewGuid().ToString("N");
             Data = Path.Combine(Path.GetTempPath(), "voca-data-" + id);
             State = Path.Combine(Path.GetTempPath(), "voca-state-" + id);
-            Server = new ReplacementServer(ReplacementServer.FindDataFolder(), FreePort(), State);
+            Server = new ReplacementServer(ReplacementServer.FindDataFolder(), ReplacementServer.FreePort(), State);
             if (serverUp) Server.Start();
             if (packsInPlace) CopyFolder(PreparedData(), Data);
             if (playerPrefs.Length > 0) File.AppendAllLines(Path.Combine(Data, "PlayerPrefs.txt"), playerPrefs);
@@ -192,21 +190,26 @@ namespace VocaTests
         /// <summary>Runs a statement on the app's database, as earlier use of the app would have left it.</summary>
         public void Sql(string statement)
         {
-            using (SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(Data, "VOCA_TEST.db") + ";Pooling=False"))
+            using (SqliteConnection db = OpenDatabase())
             {
-                db.Open();
                 SqliteCommand cmd = db.CreateCommand();
                 cmd.CommandText = statement;
                 cmd.ExecuteNonQuery();
             }
         }
 
+        SqliteConnection OpenDatabase()
+        {
+            SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(Data, "VOCA_TEST.db") + ";Pooling=False");
+            db.Open();
+            return db;
+        }
+
         /// <summary>One row of the app's Voca1StudyList, column name to value.</summary>
         public Dictionary<string, string> Row(int no)
         {
-            using (SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(Data, "VOCA_TEST.db") + ";Pooling=False"))
+            using (SqliteConnection db = OpenDatabase())
             {
-                db.Open();
                 SqliteCommand cmd = db.CreateCommand();
                 cmd.CommandText = "SELECT * FROM Voca1StudyList WHERE No = $no";
                 cmd.Parameters.AddWithValue("$no", no);
@@ -216,15 +219,6 @@ namespace VocaTests
                     return Enumerable.Range(0, r.FieldCount).ToDictionary(r.GetName, i => r.IsDBNull(i) ? null : Convert.ToString(r.GetValue(i)));
                 }
             }
-        }
-
-        static int FreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         static void CopyFolder(string from, string to)

@@ -56,9 +56,9 @@ namespace VocaServer
                 foreach (string[] cols in WordRows(file))
                 {
                     int day;
-                    if (!ParseDay(Col(cols, dayCol), out day)) continue;
-                    Add(image, day, Col(cols, imageCol), ".png");
-                    foreach (int a in audioCols) Add(audio, day, Col(cols, a), ".mp3");
+                    if (!ParseDay(ReplacementServer.Col(cols, dayCol), out day)) continue;
+                    Add(image, day, ReplacementServer.Col(cols, imageCol), ".png");
+                    foreach (int a in audioCols) Add(audio, day, ReplacementServer.Col(cols, a), ".mp3");
                 }
             }
             byte[] mp3 = File.ReadAllBytes(Path.Combine(data, "placeholder.mp3"));
@@ -71,7 +71,7 @@ namespace VocaServer
                 var entries = name == "audio" ? audio.Select(n => Tuple.Create(n, mp3))
                             : name == "image" ? image.Select(n => Tuple.Create(n, png))
                             : TextFiles().Select(f => Tuple.Create(Path.GetFileName(f), File.ReadAllBytes(f)));
-                packs.Add(new Pack { Name = name, Version = Col(v, 1), File = Col(v, 2), Bytes = Zip(entries) });
+                packs.Add(new Pack { Name = name, Version = ReplacementServer.Col(v, 1), File = ReplacementServer.Col(v, 2), Bytes = Zip(entries) });
             }
             return packs;
         }
@@ -103,8 +103,6 @@ namespace VocaServer
         {
             if (name.Length > 0) names.Add("Day" + day + "/" + name + extension);
         }
-
-        static string Col(string[] cols, int i) { return i < cols.Length ? cols[i].Trim() : ""; }
 
         static byte[] Zip(IEnumerable<Tuple<string, byte[]>> entries)
         {

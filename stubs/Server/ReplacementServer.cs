@@ -70,13 +70,7 @@ namespace VocaServer
         public void Start()
         {
             if (listener != null) return;
-            if (Port == 0)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-            }
+            if (Port == 0) Port = FreePort();
             packs.Get();
             var l = new HttpListener();
             l.Prefixes.Add(BaseUrl + "/");
@@ -91,6 +85,16 @@ namespace VocaServer
                     _ = Task.Run(() => Serve(c));
                 }
             });
+        }
+
+        /// <summary>A port on 127.0.0.1 that nothing listens on now.</summary>
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         public void Stop()
@@ -138,8 +142,7 @@ namespace VocaServer
                 if (path.EndsWith("/" + page[0], StringComparison.Ordinal)) return MyPage(page, query);
             foreach (var pack in packs.Get())
                 if (path == "/voca/" + pack.File) return new Reply(200, "application/zip", pack.Bytes);
-            if (path.StartsWith("/", StringComparison.Ordinal) && path.Contains("/more_apps/")
-                && Rows("moreapps.txt").Any(r => path.EndsWith("/more_apps/" + Col(r, 1), StringComparison.Ordinal) || path.EndsWith("/more_apps/" + Col(r, 2), StringComparison.Ordinal)))
+            if (path.Contains("/more_apps/") && Rows("moreapps.txt").Any(r => path.EndsWith("/more_apps/" + Col(r, 1), StringComparison.Ordinal) || path.EndsWith("/more_apps/" + Col(r, 2), StringComparison.Ordinal)))
                 return new Reply(200, "image/png", File.ReadAllBytes(Path.Combine(DataFolder, "placeholder.png")));
             return Html(404, "404 Not Found", new[] { Escape(path) });
         }
@@ -291,7 +294,7 @@ namespace VocaServer
                 .Where(l => l.Trim().Length > 0).Select(l => l.Split('\t')).ToList();
         }
 
-        static string Col(string[] r, int i) { return i < r.Length ? r[i].Trim() : ""; }
+        internal static string Col(string[] r, int i) { return i < r.Length ? r[i].Trim() : ""; }
 
         static string Field(Dictionary<string, string> f, string key) { string v; return f.TryGetValue(key, out v) && v != null ? v : ""; }
 
