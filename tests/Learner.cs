@@ -29,9 +29,14 @@ namespace VocaTests
         /// <summary>A standard word's index in the sample content, as the app stores it.</summary>
         public static int WordIndex(string word)
         {
-            string dir = Path.Combine(ReplacementServer.FindDataFolder(), "TextData");
-            return new[] { "GradeA.txt", "GradeB.txt", "GradeC.txt" }.SelectMany(f => File.ReadAllLines(Path.Combine(dir, f)).Skip(1))
-                .Select(l => l.Split('\t')).Where(r => r.Length > 8 && r[0].Length > 0 && r[8] == word).Select(r => int.Parse(r[0])).First();
+            return new[] { "GradeA.txt", "GradeB.txt", "GradeC.txt" }.SelectMany(TextRows)
+                .Where(r => r.Length > 8 && r[0].Length > 0 && r[8] == word).Select(r => int.Parse(r[0])).First();
+        }
+
+        /// <summary>The rows of a sample content file, after its header line.</summary>
+        static IEnumerable<string[]> TextRows(string file)
+        {
+            return File.ReadAllLines(Path.Combine(ReplacementServer.FindDataFolder(), "TextData", file)).Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t'));
         }
 
         /// <summary>Opens the side menu from the main screen and taps one of its items.</summary>
@@ -118,25 +123,23 @@ namespace VocaTests
 
             public AnswerKey()
             {
-                string dir = Path.Combine(ReplacementServer.FindDataFolder(), "TextData");
-                IEnumerable<string[]> Rows(string file) => File.ReadAllLines(Path.Combine(dir, file)).Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t'));
                 foreach (string g in new[] { "A", "B", "C", "E" })
                 {
-                    foreach (string[] r in Rows("Grade" + g + "ExamA.txt").Concat(Rows("Grade" + g + "ExamB.txt"))) choices[string.Join("|", r.Skip(3).Take(3))] = int.Parse(r[6]);
-                    foreach (string[] r in Rows("Grade" + g + "ExamD.txt")) choices[string.Join("|", r.Skip(r.Length - 4).Take(3))] = int.Parse(r[r.Length - 1]);
+                    foreach (string[] r in TextRows("Grade" + g + "ExamA.txt").Concat(TextRows("Grade" + g + "ExamB.txt"))) choices[string.Join("|", r.Skip(3).Take(3))] = int.Parse(r[6]);
+                    foreach (string[] r in TextRows("Grade" + g + "ExamD.txt")) choices[string.Join("|", r.Skip(r.Length - 4).Take(3))] = int.Parse(r[r.Length - 1]);
                 }
                 foreach (string file in new[] { "GradeDExamE0.txt", "GradeDExamE1.txt", "GradeDExamE2.txt" })
-                    foreach (string[] r in Rows(file)) choices[string.Join("|", r.Skip(6).Take(3))] = int.Parse(r[9]);
+                    foreach (string[] r in TextRows(file)) choices[string.Join("|", r.Skip(6).Take(3))] = int.Parse(r[9]);
                 foreach (string g in new[] { "A", "B", "C" })
                 {
-                    foreach (string[] r in Rows("Grade" + g + ".txt").Where(r => r[0].Length > 0))
+                    foreach (string[] r in TextRows("Grade" + g + ".txt").Where(r => r[0].Length > 0))
                     {
                         spellings.Add(Tuple.Create(r[10], r[8]));
                         sentences[r[14]] = r[13];
                     }
                 }
-                foreach (string[] r in Rows("GradeE.txt")) sentences[r[11]] = r[10];
-                foreach (string[] r in Rows("GradeEExamC.txt")) spellings.Add(Tuple.Create(r[3], r[4]));
+                foreach (string[] r in TextRows("GradeE.txt")) sentences[r[11]] = r[10];
+                foreach (string[] r in TextRows("GradeEExamC.txt")) spellings.Add(Tuple.Create(r[3], r[4]));
             }
 
             public IEnumerable<string> Answer(string screen, bool wrong)
