@@ -38,6 +38,7 @@ public class WordAudioModel
 
         VocaAudio.I.SetupWords(words);
         VocaAudio.I.SetVolume(1);
+        VocaAudio.I.SetRepeat(this.bRepeat);
         // The playlist is loaded and then stopped straight away, so the screen opens paused until
         // Play is pressed.
         VocaAudio.I.PlayAudio(auaudioPath);

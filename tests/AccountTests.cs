@@ -56,6 +56,8 @@ namespace VocaTests
                 Assert.Contains("utDataLink  toggle:off", screen);
                 app.Run("send " + Settings + " OnAudioType");
                 Assert.Contains("utgBoth  toggle:on", app.Screen());
+                app.Run("send " + Settings + " OnAudioRepeat");
+                Assert.Contains("objView/ulCount  \"2\"", app.Screen());
             }
         }
 

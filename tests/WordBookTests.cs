@@ -131,6 +131,16 @@ namespace VocaTests
                 app.Run("send " + Root + "P_WordAudioView OnRepeatButton");
                 app.Run("set " + Root + "P_WordAudioView/uslVolume 0.5");
                 Assert.Contains("uslVolume  value:0.50", app.Screen());
+
+                app.Run("send " + Root + "P_TopMenuView OnBackButton");
+                app.WaitFor(s => !s.Contains("P_WordAudioView"), 10f);
+                app.Run("send " + Root + "P_WordsListView OnSelectAll");
+                app.Run("send " + Root + "P_WordsListView OnListenAll");
+                Assert.Contains("P_WordAudioView/usRepeat  off", app.WaitFor("P_WordAudioView/ulProgress"));
+                app.Run("send " + Root + "P_WordAudioView OnPrevAudio");
+                app.WaitFor("ulProgress  \"3 / 3\"");
+                app.WaitFor("ulProgress  \"1 / 3\"");
+                Assert.DoesNotContain("a_family_01", app.Log.Substring(app.Log.LastIndexOf("plays b_travel_01")));
             }
         }
 

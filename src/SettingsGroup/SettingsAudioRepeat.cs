@@ -18,6 +18,8 @@ namespace SettingsGroup
 
         public void ToggleView(bool on)
         {
+            if (on) RefreshView();
+
             objView.SetActive(on);
         }
 

@@ -148,7 +148,7 @@ namespace UnityEngine
             { "_UI/P_WordsListView", View<WordsListController>().Prefab("udpHolder/ItemPrefab", "_UI/P_WordsListCell")
                 .Set("uplGradeSelection", "items", new List<string> { "전체", "3, 4학년", "5, 6학년", "예비 중학", "불규칙 변화 동사 / 구동사" }).On("uplGradeSelection", "onChange", "OnGradeSelection").Child("bottomView1/selectAll1", typeof(UILabel)).Child("bottomView2/selectAll2", typeof(UILabel)) },
             { "_UI/P_WordsListCell", Cell<WordsListGroup.WordsListCell>().On("utgSelect", "onChange", "OnToggled") },
-            { "_UI/P_WordAudioView", View<WordAudioController>().Set("uslVolume", "value", 1f).On("uslVolume", "onChange", "OnVolumeChange") },
+            { "_UI/P_WordAudioView", View<WordAudioController>().Set("uslVolume", "value", 1f).Set("usRepeat", "enabled", false).On("uslVolume", "onChange", "OnVolumeChange") },
             { "_UI/P_SettingsView", Settings() },
             { "_UI/P_MoreAppsView", View<MoreAppsController>().Prefab("moreAppCell", "_UI/P_MoreAppCell").Child("popup", typeof(MoreAppsPopUpController)).Hidden("popup") },
             { "_UI/P_MoreAppCell", Cell<MoreAppCell>() },
