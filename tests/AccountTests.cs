@@ -138,7 +138,7 @@ namespace VocaTests
                 "study_sdate\t2025-01-01,2025-01-01,2025-01-01,2025-01-01", "study_edate\t2026-01-01,2026-01-01,2026-01-01,2026-01-01"))
             {
                 app.Post("proc_flag", "STUDY_SAVE", "user_id", "sample", "cmi_list", "[" + Row + "]");
-                Assert.Contains("ulGradeA  \"0 / 10\"", app.WaitFor("P_MainView/ulGradeA"));
+                Assert.Contains("ulGradeA  \"0 / 10\"", app.WaitFor("ulGradeA  \"0 / 10\""));
                 new Learner(app).SideMenu("OnAudio");
                 app.WaitFor("P_LoginPopUpView/");
                 app.Run("send " + Root + "P_LoginPopUpView StartCoroutine ReadStudyData");

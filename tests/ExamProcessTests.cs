@@ -25,13 +25,13 @@ namespace VocaTests
             using (PlayerSession app = new PlayerSession())
             {
                 ChooseSubjects(app, "OnRandomExam", 0, 1);
-                Assert.Contains("uiCount  input:\"선택된 테스트 단어 수 : 10\"", app.WaitFor("P_QCountSelectorView/uiCount"));
+                Assert.Contains("uiCount  input:\"선택된 테스트 단어 수 : 10\"", app.WaitFor("uiCount  input:\"선택된 테스트 단어 수 : 10\""));
                 app.Run("set " + Root + "P_QCountSelectorView/uiCount 선택된 테스트 단어 수 : 50");
                 app.Run("send " + Root + "P_QCountSelectorView OnCountSubmit");
                 Assert.Contains("uiCount  input:\"선택된 테스트 단어 수 : 10\"", app.Screen());
                 app.Run("set " + Root + "P_QCountSelectorView/uiCount 선택된 테스트 단어 수 : 3");
                 app.Run("send " + Root + "P_QCountSelectorView OnNextMenu");
-                Assert.Contains("ulTitle_Text  \"자기 주도 테스트\"", app.WaitFor("P_StartView/aobjViewTypes1"));
+                Assert.Contains("ulTitle_Text  \"자기 주도 테스트\"", app.WaitFor("ulTitle_Text  \"자기 주도 테스트\""));
                 app.Run("send " + Root + "P_StartView OnNextButton");
                 Assert.Contains("/ 12[-]", app.WaitFor("P_ExamTypeAView/Scroll View/ubSelectionC/ulSelectionC  \""));
 
@@ -59,7 +59,7 @@ namespace VocaTests
             using (PlayerSession app = new PlayerSession())
             {
                 ChooseSubjects(app, "OnWritingPractice", 0);
-                Assert.Contains("ulTitle_Text  \"문장 연습\"", app.WaitFor("P_StartView/aobjViewTypes5"));
+                Assert.Contains("ulTitle_Text  \"문장 연습\"", app.WaitFor("ulTitle_Text  \"문장 연습\""));
                 app.Run("send " + Root + "P_StartView OnNextButton");
                 Assert.Contains("/ 5[-]", app.WaitFor("P_ExamSentenceView/ulTranslation"));
 

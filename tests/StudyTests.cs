@@ -36,7 +36,7 @@ namespace VocaTests
                 Assert.Contains("aobjViewTypes2/aulScoreLabel2  \"95\"", result);
 
                 app.Run("send UI Root/_Root/P_ExamResultView OnConfirm");
-                Assert.Contains("objTitle_Text/ulTitle_Text  \"틀린 단어 학습\"", app.WaitFor("P_StartView/aobjViewTypes4"));
+                Assert.Contains("objTitle_Text/ulTitle_Text  \"틀린 단어 학습\"", app.WaitFor("ulTitle_Text  \"틀린 단어 학습\""));
                 Assert.Equal(new[] { "morning" }, learner.StudyToGameDialog());
                 app.Run("send UI Root/_Root/P_GameDialogView OnSkipButton");
                 Assert.Contains("aulScoreLabel3  \"100\"", learner.TakeExam());
@@ -57,7 +57,7 @@ namespace VocaTests
                 Assert.Equal("Time", app.Pref("completedSubjects"));
                 Assert.Matches("\"inx\":36(?!\\d)", app.Pref("missedWordsList"));
                 Assert.Equal(5, Regex.Matches(app.Pref("completedWordsList"), "\"inx\"").Count);
-                Assert.Contains("ulGradeA  \"1 / 10\"", app.WaitFor("P_MainView/ulGradeA"));
+                Assert.Contains("ulGradeA  \"1 / 10\"", app.WaitFor("ulGradeA  \"1 / 10\""));
                 Assert.Contains("P_StudySubjectCell#4/usCheck\n", new Learner(app).OpenGrade('A').Replace("\r", ""));
             }
         }

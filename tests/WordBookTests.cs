@@ -65,7 +65,7 @@ namespace VocaTests
                 app.Run("send " + Root + "P_SubjectSelectorView/ugHolder/P_SubjectSelectorCell#0 OnSelectSubject");
                 app.Run("send " + Root + "P_SubjectSelectorView/ugHolder/P_SubjectSelectorCell#10 OnSelectSubject");
                 app.Run("send " + Root + "P_SubjectSelectorView OnAudioListen");
-                string audio = app.WaitFor("P_WordAudioView/ulProgress");
+                string audio = app.WaitFor("ulProgress  \"1 / 10\"");
                 Assert.Contains("ulWord  \"father\"", audio);
                 Assert.Contains("ulProgress  \"1 / 10\"", audio);
             }
@@ -99,7 +99,7 @@ namespace VocaTests
                 app.Run("send " + Root + "P_WordsListView/udpHolder/P_WordsListCell#1 OnListenButton");
                 app.Run("send " + Root + "P_WordsListView OnSelectAll");
                 app.Run("send " + Root + "P_WordsListView OnListenAll");
-                Assert.Contains("ulProgress  \"1 / 2\"", app.WaitFor("P_WordAudioView/ulProgress"));
+                Assert.Contains("ulProgress  \"1 / 2\"", app.WaitFor("ulProgress  \"1 / 2\""));
                 Assert.Contains("AudioSource plays a_family_02", app.Log);
 
                 app.Restart();
@@ -118,7 +118,7 @@ namespace VocaTests
                 app.WaitFor("P_WordsListCell#2/ulWord");
                 app.Run("send " + Root + "P_WordsListView OnSelectAll");
                 app.Run("send " + Root + "P_WordsListView OnListenAll");
-                app.WaitFor("P_WordAudioView/ulProgress");
+                app.WaitFor("ulProgress  \"1 / 3\"");
                 app.Run("send " + Root + "P_WordAudioView OnPlayButton");
                 Assert.Contains("ulProgress  \"2 / 3\"", app.WaitFor("ulProgress  \"2 / 3\"", 20f));
                 Assert.Equal(new[] { "a_family_01", "a_family_01_s", "a_family_01", "a_family_01_s", "a_family_02" },
@@ -136,7 +136,7 @@ namespace VocaTests
                 app.WaitFor(s => !s.Contains("P_WordAudioView"), 10f);
                 app.Run("send " + Root + "P_WordsListView OnSelectAll");
                 app.Run("send " + Root + "P_WordsListView OnListenAll");
-                Assert.Contains("P_WordAudioView/usRepeat  off", app.WaitFor("P_WordAudioView/ulProgress"));
+                Assert.Contains("P_WordAudioView/usRepeat  off", app.WaitFor("ulProgress  \"1 / 3\""));
                 app.Run("send " + Root + "P_WordAudioView OnPrevAudio");
                 app.WaitFor("ulProgress  \"3 / 3\"");
                 app.WaitFor("ulProgress  \"1 / 3\"");
