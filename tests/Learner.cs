@@ -36,7 +36,7 @@ namespace VocaTests
         /// <summary>The rows of a sample content file, after its header line.</summary>
         static IEnumerable<string[]> TextRows(string file)
         {
-            return File.ReadAllLines(Path.Combine(ReplacementServer.FindDataFolder(), "TextData", file)).Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t'));
+            return ReplacementServer.ReadRows(Path.Combine(ReplacementServer.FindDataFolder(), "TextData", file));
         }
 
         /// <summary>Opens the side menu from the main screen and taps one of its items.</summary>
