@@ -1,4 +1,6 @@
 using System.IO;
+using Belvovo;
+using UnityEngine;
 using Xunit;
 
 namespace VocaTests
@@ -35,6 +37,26 @@ namespace VocaTests
                 app.Server.Start();
                 app.Run("send UI Root/_Root/P_MessageBox_OkCancel/B_Ok OnClick");
                 app.WaitFor("콘텐츠 초기 데이터를 다운 받습니다.");
+            }
+        }
+
+        /// <summary>The splash's request while the server is down: its handler retries it, and each retry must give back its slot.</summary>
+        [Fact]
+        public void ARequestRetriedManyTimesLeavesRoomForTheNextRequest()
+        {
+            using (AppData data = new AppData())
+            {
+                Netko.Initialize();
+                string file = Path.Combine(data.Folder, "answer.txt");
+                int failures = 0;
+                Netko.RequestText(null, "file://" + file).OnFinished += r => { if (++failures < 40) r.item.Retry(); };
+                Assert.True(EngineLoop.RunUntil(() => failures == 40, 20f));
+
+                File.WriteAllText(file, "ok");
+                string text = null;
+                Netko.RequestText(null, "file://" + file, null, Netko.HttpVerbs.POST).OnFinished += r => text = r.textData;
+                Assert.True(EngineLoop.RunUntil(() => text != null, 20f));
+                Assert.Equal("ok", text);
             }
         }
 

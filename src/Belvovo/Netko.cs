@@ -244,10 +244,9 @@ namespace Belvovo
                     var item = session.downloads[j];
                     if (item.shouldTerminate)
                     {
-                        // Every terminated item gives back one slot, including items that never
-                        // got a slot, so the count can drop below the number of live requests and
-                        // let more than MaxConcurrentRequest run.
-                        CurRequestCount--;
+                        // Only an item whose request was sent holds a slot to give back.
+                        if (item.isProcessing)
+                            CurRequestCount--;
                         TerminateItem_Internal(item);
                         // The item is disposed before it leaves the list, so nothing touches its
                         // request after this frame.
@@ -643,15 +642,16 @@ namespace Belvovo
             /// Rebuilds the request from the old one's settings and leaves the time-out as it was,
             /// so a retry after a time-out finishes on the next frame unless the caller resets
             /// timeOut. The item is not terminated, so it stays in its session and waits for a slot
-            /// again.
+            /// again; the old request is disposed and gives its slot back.
             /// </summary>
             private void RetryInternal()
             {
                 retry = false;
-                // The url read back from the old request has already been escaped once, and for
-                // GET it holds the query string, which is appended again.
+                CurRequestCount--;
+                request.Dispose();
+                // The url as it was first given, before escaping and without the query string.
                 RequestBase.SetupRequest(this,
-                                         request.url,
+                                         request.requestUrl,
                                          request.requestParams,
                                          request.httpVerb,
                                          request.responseType,
@@ -710,6 +710,7 @@ namespace Belvovo
             public UnityWebRequest webRequest;
             public NetkoWWW wwwRequest;
             public Parameter requestParams;
+            public string requestUrl;
             public ResponseData responseData;
             public AssetProperties assetProperties;
             public HttpVerbs httpVerb;
@@ -758,7 +759,7 @@ namespace Belvovo
             {
                 if (webRequest != null)
                     webRequest.Dispose();
-                else
+                else if (wwwRequest.www != null)
                     wwwRequest.www.Dispose();
             }
 
@@ -791,8 +792,9 @@ namespace Belvovo
                     break;
                 }
                 item.request = request;
-                // The original Parameter is kept, not the cast result, so a retry can pass it back
-                // in.
+                // The original url and Parameter are kept, not the escaped url or the cast result,
+                // so a retry can pass them back in.
+                request.requestUrl = url;
                 request.requestParams = parameter;
                 return request;
             }
@@ -854,6 +856,8 @@ namespace Belvovo
                 this.httpVerb = HttpVerbs.POST;
                 this.responseType = responseType;
                 url = url.EscapeForURL();
+                if (parameters == null)
+                    parameters = PostParameter.Create();
 
                 // Only Text, JSON and Bytes get a web request here; any other response type leaves
                 // both webRequest and wwwRequest null.
