@@ -9,10 +9,10 @@ namespace Belvovo
         public static void ZipToPath(string sourcePath, string zipFilePath, int zipLevel = 9)
         {
             string filePath = zipFilePath;
-            FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.Write);
+            using FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.Write);
             string[] files = Directory.GetFiles(sourcePath, "*", SearchOption.AllDirectories);
 
-            ZipOutputStream outStream = new ZipOutputStream(fileStream);
+            using ZipOutputStream outStream = new ZipOutputStream(fileStream);
             outStream.SetLevel(zipLevel);
             byte[] buffer = new byte[2048];
 
@@ -25,7 +25,7 @@ namespace Belvovo
                 // separator, so sourcePath must not end in one: source "a/b" and file
                 // "a/b/c/d.txt" give "c/d.txt".
                 ZipEntry entry = new ZipEntry(f.Substring(sourcePath.Length + 1));
-                FileStream fs = new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.Read);
+                using FileStream fs = new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.Read);
                 // Setting the size before PutNextEntry lets the entry header record it.
                 entry.Size = fs.Length;
                 entry.DateTime = DateTime.Now;
@@ -43,8 +43,8 @@ namespace Belvovo
 
         public static void UnzipToDirectory(string zipFile, string targetDirectory)
         {
-            FileStream streamToUnzip = new FileStream(zipFile, FileMode.Open, FileAccess.Read, FileShare.Read);
-            ZipInputStream zipInputStream = new ZipInputStream(streamToUnzip);
+            using FileStream streamToUnzip = new FileStream(zipFile, FileMode.Open, FileAccess.Read, FileShare.Read);
+            using ZipInputStream zipInputStream = new ZipInputStream(streamToUnzip);
             ZipEntry zipEntry;
 
             byte[] buffer = new byte[2048];
@@ -62,7 +62,7 @@ namespace Belvovo
                     if (!IsInsideDirectory(targetDirectory, outFilePath)) continue;
                     if (!Directory.Exists(targetFolder)) Directory.CreateDirectory(targetFolder);
 
-                    FileStream streamWriter = new FileStream(outFilePath, FileMode.Create, FileAccess.Write, FileShare.Write);
+                    using FileStream streamWriter = new FileStream(outFilePath, FileMode.Create, FileAccess.Write, FileShare.Write);
 
                     int size;
                     while ((size = zipInputStream.Read(buffer, 0, buffer.Length)) > 0)
@@ -95,8 +95,8 @@ namespace Belvovo
 
         public static long GetUnzippedSize(string path)
         {
-            FileStream streamToUnzip = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-            ZipInputStream zipInputStream = new ZipInputStream(streamToUnzip);
+            using FileStream streamToUnzip = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
+            using ZipInputStream zipInputStream = new ZipInputStream(streamToUnzip);
             ZipEntry zipEntry;
 
             long size = 0;
@@ -105,7 +105,9 @@ namespace Belvovo
             {
                 if (!zipEntry.IsDirectory)
                 {
-                    // This adds up the sizes recorded in the entry headers.
+                    // This adds up the sizes recorded in the entry headers. An entry whose sizes
+                    // follow its data, in a data descriptor, reports -1 until it has been read.
+                    if (zipEntry.Size < 0) zipInputStream.CloseEntry();
                     size += zipEntry.Size;
                 }
             }

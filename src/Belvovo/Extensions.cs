@@ -474,29 +474,29 @@ namespace Belvovo
         }
 
         /// <summary>
-        /// Not a uniform Fisher-Yates: each slot swaps with any index in the whole list, so
-        /// orderings are not equally likely. Empty or single-item lists are left unchanged.
+        /// Fisher-Yates: each slot swaps with a random index from itself to the end, so every
+        /// ordering is equally likely. Empty or single-item lists are left unchanged.
         /// </summary>
         public static void Randomize<T>(this List<T> src)
         {
             for (int i = 0; i < src.Count; ++i)
             {
                 var temp = src[i];
-                int index = src.GetRandomIndex();
+                int index = UnityEngine.Random.Range(i, src.Count);
                 src[i] = src[index];
                 src[index] = temp;
             }
         }
 
         /// <summary>
-        /// Same whole-range swap as the list version, done in place on the array.
+        /// Same shuffle as the list version, done in place on the array.
         /// </summary>
         public static void Randomize<T>(this T[] src)
         {
             for (int i = 0; i < src.Length; ++i)
             {
                 var temp = src[i];
-                int index = src.GetRandomIndex();
+                int index = UnityEngine.Random.Range(i, src.Length);
                 src[i] = src[index];
                 src[index] = temp;
             }

@@ -17,9 +17,9 @@ namespace Belvovo
         private const int ciMaxRequestCount = 20;
         private static HTTP m_Instance;
         /// <summary>
-        /// Raised by LoadTexture, LoadToTexture, LoadAudio and LoadBytes and lowered when any
-        /// request finishes. Text, GET and POST requests lower it but never raise it, so it can
-        /// drop below zero.
+        /// Raised by LoadTexture, LoadToTexture, LoadAudio, LoadBytes, DoGetRequest and
+        /// DoPostRequest and lowered when each of those requests finishes. Text requests leave it
+        /// as it is.
         /// </summary>
         public static int iTotalRequestCount = 0;
         private int iRequestCount = 0;
@@ -291,13 +291,16 @@ namespace Belvovo
                 if (string.IsNullOrEmpty(www.error))
                 {
                     // With no error but no decodable texture, the request still counts as a
-                    // success and onSuccess gets null.
-                    if (www.texture == null)
+                    // success and onSuccess gets null. Each read of www.texture makes a new
+                    // texture, so the one read for this check is destroyed.
+                    Texture2D decoded = www.texture;
+                    if (decoded == null)
                     {
                         nullSuccess = true;
                     }
                     else
                     {
+                        Destroy(decoded);
                         // LoadImageIntoTexture resizes and reformats the texture, so the 1x1 RGB24
                         // size here only matters until the image loads.
                         tx = new Texture2D(1, 1, TextureFormat.RGB24, false);
@@ -353,8 +356,9 @@ namespace Belvovo
                 if (string.IsNullOrEmpty(www.error))
                 {
                     // When the response holds no texture, the caller's texture is destroyed and
-                    // onSuccess receives null.
-                    if (www.texture == null)
+                    // onSuccess receives null. The texture read for this check is destroyed too.
+                    Texture2D decoded = www.texture;
+                    if (decoded == null)
                     {
                         nullSuccess = true;
                         Destroy(targetTexture);
@@ -362,6 +366,7 @@ namespace Belvovo
                     }
                     else
                     {
+                        Destroy(decoded);
                         // A new texture is made only when none was supplied; otherwise the
                         // caller's texture is loaded into in place.
                         if (targetTexture == null)
@@ -646,6 +651,7 @@ namespace Belvovo
         public static void DoGetRequest(string url, GetParameter param, Action<string> onSuccess, Action<string> onFail)
         {
             url = url.EscapeForURL();
+            iTotalRequestCount++;
 
             Instance.lcQueuedRequests.Add(Request.Create(url, param, onSuccess, onFail));
         }
@@ -658,6 +664,7 @@ namespace Belvovo
         public static void DoPostRequest(string url, Header header, PostParameter param, Action<string> onSuccess, Action<string> onFail)
         {
             url = url.EscapeForURL();
+            iTotalRequestCount++;
 
             Instance.lcQueuedRequests.Add(Request.Create(url, header, param, onSuccess, onFail));
         }

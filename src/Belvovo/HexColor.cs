@@ -18,7 +18,7 @@ namespace Belvovo {
 		//   #FF3E6DF4
 		public static Color Create(string str) {
 			// remove hash tag.
-			if (str[0] == '#') str = str.Substring(1);
+			if (str.Length > 0 && str[0] == '#') str = str.Substring(1);
 			
 			int r = 255;
 			int g = 255;

@@ -427,7 +427,9 @@ namespace Belvovo
 						}
 						else
 						{
-							child.SetKeyValue(null, value);
+							// A new key-value takes the element's place, which may hold a node or array.
+							Children[ index ] = CreateKeyValue(null, value);
+							Children.RemoveAt( Children.Count - 1 );
 						}
 					}
 				}
@@ -487,7 +489,8 @@ namespace Belvovo
 					{
 						if( Children[ i ].Key.Equals( key ) )
 						{
-							return Children[ i ].Value;
+							// A nested node or array holds no value: the child itself is returned.
+							return Children[ i ].GetType().Equals( typeof( Object ) ) ? Children[ i ].Value : Children[ i ];
 						}
 					}
 
@@ -537,7 +540,9 @@ namespace Belvovo
 					{
 						if( child != null )
 						{
-							child.SetKeyValue( key, value );
+							// A new key-value takes the child's place, which may hold a node or array.
+							Children[ child_index ] = CreateKeyValue( key, value );
+							Children.RemoveAt( Children.Count - 1 );
 						}
 						else
 						{

@@ -8,12 +8,19 @@ namespace Belvovo
 
 	public static class MD5Encryption
 	{
-		//Let key default value.
-		private static string szKey = "changeme";
+		//No key until SetKey gives one: Encrypt and Decrypt throw before it.
+		private static string szKey;
 
 		public static void SetKey(string key)
 		{
 			szKey = key;
+		}
+
+		//DES takes an eight-byte key: a key of another length is turned into one with MD5.
+		private static byte[] KeyBytes()
+		{
+			byte[] key = Encoding.UTF8.GetBytes(szKey);
+			return key.Length == 8 ? key : MD5.HashData(key).AsSpan(0, 8).ToArray();
 		}
 
 		public static string Decrypt(string encryptedString)
@@ -24,7 +31,7 @@ namespace Belvovo
 			//Set the mode, padding and the key.
 			oDES.Mode = CipherMode.CBC;
 			oDES.Padding = PaddingMode.PKCS7;
-			oDES.Key = Encoding.UTF8.GetBytes(szKey);
+			oDES.Key = KeyBytes();
 
 			//The first block of the input holds the IV.
 			byte[] encryptedBytes = Convert.FromBase64String(encryptedString);
@@ -60,7 +67,7 @@ namespace Belvovo
 			//Set the mode, padding and the key.
 			oDES.Mode = CipherMode.CBC;
 			oDES.Padding = PaddingMode.PKCS7;
-			oDES.Key = Encoding.UTF8.GetBytes(szKey);
+			oDES.Key = KeyBytes();
 			
 			using (MemoryStream oMemoryStream = new MemoryStream())
 			{

@@ -20,28 +20,29 @@ namespace Belvovo
 
 		public static AudioClip LoadAudio(string path, bool cache = true)
 		{
-			if(dictCaches.ContainsKey(path))
+			// A texture at the same path may hold the cache entry; it is then loaded and replaced.
+			if(dictCaches.ContainsKey(path) && dictCaches[path] is AudioClip)
 			{
 				return dictCaches[path] as AudioClip;
 			}
 			else
 			{
 				var obj = Resources.Load(path, typeof(AudioClip)) as AudioClip;
-				if(cache)	dictCaches.Add(path, obj);
+				if(cache)	dictCaches[path] = obj;
 				return obj;
 			}
 		}
 
 		public static Texture2D LoadTexture(string path, bool cache = true)
 		{
-			if(dictCaches.ContainsKey(path))
+			if(dictCaches.ContainsKey(path) && dictCaches[path] is Texture2D)
 			{
 				return dictCaches[path] as Texture2D;
 			}
 			else
 			{
 				var obj = Resources.Load(path, typeof(Texture2D)) as Texture2D;
-				if(cache)	dictCaches.Add(path, obj);
+				if(cache)	dictCaches[path] = obj;
 				return obj;
 			}
 		}
