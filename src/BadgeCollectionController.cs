@@ -596,8 +596,7 @@ public class BadgeCollectionController : MonoBehaviour
             Debug.Log(requesst.downloadHandler.text);
             JSONNode valuejson = JSON.Parse(requesst.downloadHandler.text);
 
-            // If parsing fails, badgeInfo keeps its previous value, which can be null, before
-            // SetBadge_Online runs.
+            // If parsing fails, badgeInfo keeps its previous value, which can be null.
             if (valuejson != null)
             {
                 Debug.Log(valuejson["badge_list"]);
@@ -606,13 +605,20 @@ public class BadgeCollectionController : MonoBehaviour
                 for (int i = 0; i < valuejson["badge_list"].Count; i++)
                 {
 
-                    // The server must return at least three badge_list entries, because
-                    // SetBadge_Online indexes 0 to 2.
                     badgeInfo[i] = valuejson["badge_list"][i]["badge_info"].Value.ToString();
                 }
             }
-            SetBadge_Online(badgeInfo);
+            // SetBadge_Online reads grades 0 to 2; a reply without all three shows the local progress.
+            if (badgeInfo != null && badgeInfo.Length >= 3)
+            {
+                SetBadge_Online(badgeInfo);
+            }
+            else
+            {
+                SetBadge_Offline();
+            }
         }
+        requesst.Dispose();
     }
 
     /// <summary>

@@ -175,6 +175,13 @@ namespace VocaTests
                 Assert.DoesNotContain("grade0/", screen);
                 Assert.Contains("wordCSprite0  sprite:badgeOff", screen);
                 Assert.Contains("wordCSprite1  sprite:badgeOn", screen);
+
+                // An account the server no longer holds gets no badge list: the local progress shows.
+                app.Restart("user_id\tformer", "completedSubjects\tFamily");
+                new Learner(app).SideMenu("OnBadgeCollection");
+                screen = app.WaitFor("totalScore  \"10\"");
+                Assert.Contains("wordASprite0  sprite:badgeOn", screen);
+                Assert.Contains("scoreA  \"10\"", screen);
             }
         }
 
