@@ -28,8 +28,12 @@ public class MoreAppsPopUpController : MonoBehaviour
     {
         WWW www = new WWW(imgUrl);
         yield return www;
-        Texture2D tex = new Texture2D(www.texture.width, www.texture.height, TextureFormat.RGBA32, true);
+        // Each read of www.texture makes a new texture, so the one read for the size is destroyed.
+        Texture2D size = www.texture;
+        Texture2D tex = new Texture2D(size.width, size.height, TextureFormat.RGBA32, true);
+        Destroy(size);
         www.LoadImageIntoTexture(tex);
+        www.Dispose();
         Color32[] temp_tex = tex.GetPixels32();
 
         // GetPixels32 starts at the bottom row, so the first tex.width entries are the bottom row,
@@ -75,8 +79,9 @@ public class MoreAppsPopUpController : MonoBehaviour
 
     public void OnClose()
     {
-        // Clears the global popup flag and drops the texture before hiding.
+        // Clears the global popup flag and destroys the texture before hiding.
         AppController.isPopUp = false;
+        Destroy(imgtexture.mainTexture);
         imgtexture.mainTexture = null;
         gameObject.SetActive(false);
     }
