@@ -112,6 +112,7 @@ public class MoreAppsController : MonoBehaviour
             cView.ulgrid.GetComponent<UIGrid>().Reposition();
             cView.ulholder.ResetPosition();
         }
+        requesst.Dispose();
     }
 
     public void LinkGroup(MoreAppsView view, MoreAppsModel model)

@@ -100,7 +100,7 @@ public class NoticeListController : MonoBehaviour
             cView.ulgrid.GetComponent<UIGrid>().Reposition();
             cView.ulholder.ResetPosition();
         }
-
+        requesst.Dispose();
 
     }
 

@@ -350,6 +350,7 @@ public class TopMenuController : MonoBehaviour
                 print(N["result_message"]);
             }
         }
+        requesst.Dispose();
     }
 
     /// <summary>

@@ -104,6 +104,7 @@ namespace SettingsGroup
                     AppController.isReset = true;
                 }
             }
+            requesst.Dispose();
 
             FastMessage.Show("초기화가 완료되었습니다.");
             OnResetCancel();
