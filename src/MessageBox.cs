@@ -30,9 +30,10 @@ public class MessageBox : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Escape only answers the most recently shown box, so stacked boxes close one at a time
-		// from the top. A Timer box ignores Escape but still swallows the key for this frame.
-		if (Input.GetKeyDown (KeyCode.Escape) && this == lcMessages [lcMessages.Count - 1]) {
+		// Escape only answers the most recently shown box, once a frame, so stacked boxes close one
+		// at a time from the top. A Timer box ignores Escape but still swallows the key for this frame.
+		if (Input.GetKeyDown (KeyCode.Escape) && this == lcMessages [lcMessages.Count - 1] && iEscapeFrame != Time.frameCount) {
+			iEscapeFrame = Time.frameCount;
 			switch (emMessageType) {
 			case Types.Ok:
 				OnOk ();
@@ -67,6 +68,7 @@ public class MessageBox : MonoBehaviour
 	/// over once every box is closed.
 	/// </summary>
 	static int iMessageDepth = 5000000;
+	static int iEscapeFrame = -1;
 
 	public static bool IsAnyOpened {
 		get { return lcMessages.Count > 0; }

@@ -46,10 +46,11 @@ public class MessageBoxOK : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Escape only answers the most recently shown box of this class. Boxes shown through
-        // MessageBox sit in a separate list and do not block it.
-        if (Input.GetKeyDown(KeyCode.Escape) && this == lcMessages[lcMessages.Count - 1])
+        // Escape only answers the most recently shown box of this class, once a frame. Boxes shown
+        // through MessageBox sit in a separate list and do not block it.
+        if (Input.GetKeyDown(KeyCode.Escape) && this == lcMessages[lcMessages.Count - 1] && iEscapeFrame != Time.frameCount)
         {
+            iEscapeFrame = Time.frameCount;
             switch (emMessageType)
             {
                 case Types.Ok:
@@ -81,6 +82,7 @@ public class MessageBoxOK : MonoBehaviour
     /// </summary>
     static List<MessageBoxOK> lcMessages = new List<MessageBoxOK>();
     static int iMessageDepth = 5000000;
+    static int iEscapeFrame = -1;
 
     public static bool IsAnyOpened
     {
@@ -252,7 +254,7 @@ public class MessageBoxOK : MonoBehaviour
 
     }   // Close
 
-    public static void Close(MessageBox inst)
+    public static void Close(MessageBoxOK inst)
     {
         inst.Close();
     }   // Close
