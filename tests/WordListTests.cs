@@ -37,5 +37,22 @@ namespace VocaTests
                 Assert.Equal(new[] { 1, 61, 2 }, Enumerable.Range(0, PDFavWords.Count()).Select(i => PDFavWords.Get(i).iInx));
             }
         }
+
+        [Fact]
+        public void ARowsSecondMeaningIsLaidOutForItsOwnType()
+        {
+            using (AppData data = new AppData())
+            {
+                data.WriteText("GradeA.txt", "No\tDay\tSubject\tSubjectKorean\tImage\tWordAudio\tSentenceAudio\tNum\tWord\tType\tMeaning\tRelType\tRelWord\tSentence\tSentenceKorean",
+                    "1\tDay1\tGreetings\t인사\ta\ta\ta_s\t1\thello\t감탄사\t안녕\t\t\tHello, Tom.\t안녕, 톰.",
+                    "\t\t\t\t\t\t\t\thello\t명사\t인사\t\t\t\t");
+                PackManager.Initialize();
+
+                WordsListGroup.WordsListCell cell = Object.Instantiate((GameObject)Resources.Load("_UI/P_WordsListCell")).GetComponent<WordsListGroup.WordsListCell>();
+                cell.Initialize(new WordsListModel.Item(PackManager.FindStandardWord2("hello")));
+                Assert.Equal(new object[] { "voca_icon_08", 100, "voca_icon_01_2", 42, 464 },
+                    new object[] { cell.usType.spriteName, cell.usType.width, cell.usType2.spriteName, cell.usType2.width, cell.ulDefinition2.width });
+            }
+        }
     }
 }

@@ -126,7 +126,7 @@ namespace WordsListGroup
                                     {
                                         Debug.Log("1.........................................." + word.szWord);
                                         Debug.Log("alterWord.szDefinition : " + tmpWord.szDefinition);
-                                        if (alterWord.emType == WordType.None)
+                                        if (tmpWord.emType == WordType.None)
                                         {
                                             usType2.SetDimensions(100, 42);
                                             ulDefinition2.transform.localPosition = new Vector2(-142, -51);
