@@ -131,6 +131,7 @@ public class ExamResultController : MonoBehaviour
 				print(result["result_message"]);
 			}
 		}
+		requesst.Dispose();
 	}
 	/// <summary>
 	/// Set by SetSendDate2 just before SendStudyData2 starts, and read by it.
@@ -263,6 +264,7 @@ public class ExamResultController : MonoBehaviour
 				print(result["result_message"]);
 			}
 		}
+		requesst.Dispose();
 	}
 
 	public void SetSendDate()

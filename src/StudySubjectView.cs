@@ -107,10 +107,10 @@ public class StudySubjectView : BaseView
 
     public void SetupCells()
     {
-        // Old cells are destroyed first so that calling this again, for example after a purchase,
-        // does not duplicate them.
+        // Old cells and subjects are cleared first so that calling this again, for example after a
+        // purchase, does not duplicate them.
         RemoveCells();
-
+        cModel.lcSubjects.Clear();
 
 		switch (cModel.TargetMode) {
 		case ViewTargets.StudyGradeA:
@@ -148,8 +148,6 @@ public class StudySubjectView : BaseView
 		int iSpecialCellCount = 0;
 
 		for (int i = 0; i < lcPDSubjects.Count; i++) {
-			// cModel.lcSubjects is only ever added to, so repeated setups add the same subjects
-			// again.
 			cModel.lcSubjects.Add (lcPDSubjects [i]);
 
 			// A normal cell is always created. A review cell, when one is due, is added after it
@@ -348,6 +346,7 @@ public class StudySubjectView : BaseView
 
                 }
             }
+            requesst.Dispose();
         }
 
         dark.SetActive(false);

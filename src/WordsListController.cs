@@ -186,7 +186,7 @@ public class WordsListController : MonoBehaviour
                     Debug.Log(N["result_message"]);
                 }
             }
-
+            requesst.Dispose();
         }
 
 
