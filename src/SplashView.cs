@@ -146,6 +146,7 @@ public class SplashView : BaseView
         if (requesst.isError)
         {
             Debug.Log(requesst.error);
+            OnSplashFinalize();
         }
         else
         {
@@ -190,7 +191,12 @@ public class SplashView : BaseView
                     OnSplashFinalize();
                 }
             }           
+            else
+            {
+                OnSplashFinalize();
+            }
         }       
+        requesst.Dispose();
     }
 
     void AppDownload()
@@ -224,7 +230,7 @@ public class SplashView : BaseView
         ulProgress.text = "새로운 버전 APP 실행 중...";
         uslProgress.value = 1f;
 
-        if (!err || www.bytes.Length > 0)
+        if (!err && www.error == null)
         {            
             File.WriteAllBytes(path, www.bytes);
 
@@ -247,7 +253,9 @@ public class SplashView : BaseView
         else
         {
             Debug.Log("SW_DEBUG :  " + www.error);
+            cController.OnDownloadFail();
         }
+        www.Dispose();
     }
 
     #endregion
@@ -291,11 +299,13 @@ public class SplashView : BaseView
 
 
 		bool downloaded = false;
+		bool failed = false;
 		Netko.Item item = Netko.RequestBytes( null, packURL, null, Netko.HttpVerbs.GET, 300f );
 		item.OnFinished += ( Netko.ResponseData obj ) =>
 		{
 			if(!obj.isSuccess)
 			{
+				failed = true;
 				cController.OnDownloadFail();
 
 				return;
@@ -307,6 +317,8 @@ public class SplashView : BaseView
 
 		while(!downloaded)
 		{
+			// A failed download is offered again by the failure prompt, which starts a new one.
+			if(failed) yield break;
 			ulProgress.text = string.Format( downloadingTextFormat, item.downloadProgress );
 			uslProgress.value = item.downloadProgress;
 			yield return null;

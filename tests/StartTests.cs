@@ -37,6 +37,40 @@ namespace VocaTests
                 app.Server.Start();
                 app.Run("send UI Root/_Root/P_MessageBox_OkCancel/B_Ok OnClick");
                 app.WaitFor("콘텐츠 초기 데이터를 다운 받습니다.");
+
+                app.Server.Stop();
+                app.Run("send UI Root/_Root/P_MessageBox_OkCancel/B_Ok OnClick");
+                screen = app.WaitFor(s => s.Contains("ulProgress") && s.Contains("P_MessageBox_OkCancel"), 20f, "the download's failure prompt");
+                Assert.DoesNotContain("(100.00 %)", screen);
+                app.Server.Start();
+                app.Run("send UI Root/_Root/P_MessageBox_OkCancel/B_Ok OnClick");
+                app.WaitFor("P_MainView");
+            }
+        }
+
+        [Fact]
+        public void AVersionCheckThatFailsStillOpensTheMainScreen()
+        {
+            using (PlayerSession app = new PlayerSession(serverUp: true, packsInPlace: false))
+            {
+                app.Server.Log = new StopsAt(app.Server, "APP_UPDATE");
+                app.WaitFor("P_MessageBox_OkCancel/B_Ok");
+                app.Run("send UI Root/_Root/P_MessageBox_OkCancel/B_Ok OnClick");
+                app.WaitFor("P_MainView");
+            }
+        }
+
+        [Fact]
+        public void TheTempFolderIsEmptiedWithItsSubfolders()
+        {
+            using (AppData data = new AppData())
+            {
+                Directory.CreateDirectory(AppPath.TempPath("AudioData"));
+                File.WriteAllText(Path.Combine(AppPath.TempPath("AudioData"), "a.mp3"), "");
+
+                AppPath.FlushTempDirectory();
+
+                Assert.Empty(Directory.GetFileSystemEntries(AppPath.TempPath()));
             }
         }
 
@@ -68,6 +102,15 @@ namespace VocaTests
                 string screen = app.WaitFor("P_MainView");
                 Assert.DoesNotContain("P_MessageBox", screen);
             }
+        }
+
+        /// <summary>Stops the server as it answers the request named, as a server that goes down then.</summary>
+        sealed class StopsAt : StringWriter
+        {
+            readonly VocaServer.ReplacementServer server;
+            readonly string request;
+            public StopsAt(VocaServer.ReplacementServer server, string request) { this.server = server; this.request = request; }
+            public override void WriteLine(string line) { if (line.Contains(request)) server.Stop(); }
         }
     }
 }
