@@ -99,8 +99,8 @@ public static class AppPath
     }
 
     /// <summary>
-    /// Deletes everything under Temp and keeps going past failures, logging each one;
-    /// Directory.Delete without recursion fails on folders that are not empty.
+    /// Deletes everything under Temp, folders with their contents, and keeps going past failures,
+    /// logging each one.
     /// </summary>
     public static void FlushTempDirectory()
     {
@@ -123,7 +123,7 @@ public static class AppPath
         {
             try
             {
-                Directory.Delete(folders[i]);
+                Directory.Delete(folders[i], true);
             }
             catch (Exception e)
             {
