@@ -364,6 +364,7 @@ public class LoginPopUpController : MonoBehaviour
             }
 
         }
+        requesst.Dispose();
         print(LoginPopUpView.viewmode);
     }
 
@@ -547,12 +548,13 @@ public class LoginPopUpController : MonoBehaviour
                 }
             }
         }
+        requesst.Dispose();
     }
 
     IEnumerator ReadStudyData()
     {
         // 3차년도 : 4개 차수 구매
-        for (int j = 0; j < 4; j++)
+        for (int j = 0; j < 4 && j < PDLogin.al_idx.Count; j++)
         {
             WWWForm form = new WWWForm();
             form.AddField("proc_flag", "STUDY_CALL");
@@ -625,6 +627,7 @@ public class LoginPopUpController : MonoBehaviour
                     AppController.LoadTermData();
                 }
             }
+            requesst.Dispose();
             MainView.I.SetupView();
         }
     }

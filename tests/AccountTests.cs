@@ -150,6 +150,13 @@ namespace VocaTests
                 app.Restart();
                 Assert.Equal("Family", app.Pref("completedSubjects"));
                 Assert.Matches("\"inx\":5(?!\\d)", app.Pref("favWordsList"));
+
+                app.Restart("lec_code\tVOC01", "al_idx\t1");
+                new Learner(app).SideMenu("OnAudio");
+                app.WaitFor("P_LoginPopUpView/");
+                app.Run("send " + Root + "P_LoginPopUpView StartCoroutine ReadStudyData");
+                app.Run("wait 3");
+                Assert.DoesNotContain("ArgumentOutOfRangeException", app.Log);
             }
         }
 
