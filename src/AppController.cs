@@ -516,7 +516,7 @@ public class AppController : MonoBehaviour
 
             // Whole seconds of this session. For example, 1 h 2 min 5 s gives 3600 + 120 + 5 =
             // 3725. startTime must be set before this runs.
-            int tmp = span.Hours * 3600 + span.Minutes * 60 + span.Seconds;
+            int tmp = span.Days * 86400 + span.Hours * 3600 + span.Minutes * 60 + span.Seconds;
             Debug.Log(tmp);
 
             // Read-modify-write on the row picked by testNum. int.Parse throws if the stored

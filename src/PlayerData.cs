@@ -86,7 +86,7 @@ public static class PlayerData {
 	{
 		System.DateTime currentTime = System.DateTime.Now;
 		PlayerPrefs.SetString(KEY_LAST_TIME, string.Format("{0:00}.{1:00}.{2:00} {3:00}:{4:00} ({5})",
-			currentTime.Year % 100, currentTime.Month, currentTime.Day, currentTime.Hour > 12 ? (currentTime.Hour - 12) : currentTime.Hour,
+			currentTime.Year % 100, currentTime.Month, currentTime.Day, currentTime.Hour % 12 == 0 ? 12 : currentTime.Hour % 12,
 			currentTime.Minute, currentTime.Hour >= 12 ? "PM" : "AM"));
 	}
 	public static int GetAccessCount()

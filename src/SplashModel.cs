@@ -96,13 +96,14 @@ public class SplashModel
                 bDownloadText = NewTextVersion != PlayerData.TextDataVersion || !dataExists;
 
                 int totalByteSize = 0;
+                bool[] downloads = { bDownloadAudio, bDownloadImage, bDownloadText };
 
                 for (int i = 0; i < cPackInfo["content_list"].Count; ++i)
                 {
-                    // Adds the sizes of all listed packs, including ones whose version has not
-                    // changed. The sum is in bytes despite the name iSizeKB, which is why it is
-                    // divided by 1024 twice for MB.
-                    totalByteSize += int.Parse(cPackInfo["content_list"][i]["size"].Value);
+                    // Adds the sizes of the packs that will be downloaded. The sum is in bytes
+                    // despite the name iSizeKB, which is why it is divided by 1024 twice for MB.
+                    if (i < downloads.Length && downloads[i])
+                        totalByteSize += int.Parse(cPackInfo["content_list"][i]["size"].Value);
                 }
                 iSizeKB = totalByteSize;
                 fSizeMB = (float)iSizeKB / 1024.0f / 1024.0f;
