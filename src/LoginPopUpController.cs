@@ -174,7 +174,8 @@ public class LoginPopUpController : MonoBehaviour
 
                     PDLogin.sess_id = json["sess_id"].Value;
                     PlayerPrefs.SetString("user_id", PDLogin.id);
-                    PlayerPrefs.SetString("user_pw", PDLogin.pwd);
+                    // The password is only sent with a log-in from the form, so it is not kept on the device.
+                    PlayerPrefs.SetString("user_pw", string.Empty);
                     PDLogin.lec_code.Clear();
                     PDLogin.al_idx.Clear();
                     PDLogin.study_edate.Clear();

@@ -101,6 +101,7 @@ namespace VocaTests
                 string coupon = app.WaitFor("loginPopUp1/couponNum");
                 Assert.DoesNotContain("loginPopUp0", coupon);
                 Assert.Equal("sample", app.Pref("user_id"));
+                Assert.Equal("", app.Pref("user_pw"));
 
                 app.Run("set " + Popup + "/loginPopUp1/couponNum VOCA-2026-FREE");
                 app.Run("send " + Popup + " OnCouponCheck");
