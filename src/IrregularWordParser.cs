@@ -19,10 +19,10 @@ public static class IrregularWordParser
 		{
 			string szFilePath = filePaths[i];
 
-			// A missing file stops the whole parse, so later files are not read.
+			// A missing file is skipped, and later files are still read.
 			if (!File.Exists(szFilePath))
 			{
-				return;
+				continue;
 			}
 
 			string szSubject = null;
@@ -30,7 +30,7 @@ public static class IrregularWordParser
 
 			if (!lineReader.IsReady)
 			{
-				return;
+				continue;
 			}
 			lineReader.Read(false);
 
@@ -59,7 +59,7 @@ public static class IrregularWordParser
 				PackManager.IrregularWords.Add(cNewWord);
 
 				// A new subject is made only when the subject name changes and no subject of that
-				// name exists yet; only the first word of a new subject gets cSubject set.
+				// name exists yet.
 				if (szSubject != cNewWord.szSubject)
 				{
 					szSubject = cNewWord.szSubject;
@@ -74,9 +74,9 @@ public static class IrregularWordParser
 						cTerm.AddSubject(cSubject);
 					}
 				}
-				// Each word goes to the most recently added subject, so rows for one subject must
-				// be contiguous.
-				Subject cLastSubject = PackManager.Subjects.GetLast();
+				// Each word goes to the subject of its name, wherever its row stands.
+				Subject cLastSubject = PackManager.FindSubject(cNewWord.szSubject);
+				cNewWord.cSubject = cLastSubject;
 				cLastSubject.AddWord(cNewWord);
 			}
 		}

@@ -15,12 +15,12 @@ public static class PhrasalWordParser {
 		{
 			string path = filePaths[f];
 			if (!File.Exists(path))
-				return;
+				continue;
 			
 			string prevSubject = null;
 			TextLineReader reader = new TextLineReader(path);
 			if (!reader.IsReady)
-				return;
+				continue;
 			reader.Read();
 			string line = null;
 			Word prevWord = null;
@@ -59,7 +59,8 @@ public static class PhrasalWordParser {
 					}
 				}
 
-				PackManager.Subjects.GetLast().AddWord(word);
+				word.cSubject = PackManager.FindSubject(word.szSubject);
+				word.cSubject.AddWord(word);
 			}
 		}
 	}

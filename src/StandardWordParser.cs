@@ -10,7 +10,7 @@ public static class StandardWordParser {
 		{
 			string path = filePaths[f];
 			if (!File.Exists(path))
-				return;
+				continue;
 
 			Grade gr = new Grade(PackManager.Grades.Count);
 			PackManager.Grades.Add(gr);
@@ -18,7 +18,10 @@ public static class StandardWordParser {
 			string prevSubject = null;
 			TextLineReader reader = new TextLineReader(path);
 			if (!reader.IsReady)
-				return;
+			{
+				PackManager.Grades.Remove(gr);
+				continue;
+			}
 			reader.Read();
 			string line = null;
 			Word prev = null;
@@ -94,7 +97,8 @@ public static class StandardWordParser {
 						}	
 					}
 
-					PackManager.Subjects.GetLast().AddWord(word);
+					word.cSubject = PackManager.FindSubject(word.szSubject);
+					word.cSubject.AddWord(word);
 				}
 				else
 				{

@@ -42,6 +42,8 @@ public class TextLineReader : System.IDisposable
     public void Dispose()
     {
         IsReady = false;
+        if (cReader == null)
+            return;
         cReader.Close();
         cReader.Dispose();
     }

@@ -92,8 +92,7 @@ public class Word
 	{
 		this.szDay = str;
 
-		// The result of Replace is discarded, so spaces remain in str.
-		str.Replace(" ", string.Empty);
+		str = str.Replace(" ", string.Empty);
 		if (str.Length > 3 && str.Substring(0, 3) == "Day")
 		{
 			str = str.Substring(3);

@@ -48,6 +48,31 @@ namespace VocaTests
         }
 
         [Fact]
+        public void AMissingFileIsPassedOverAndEachWordJoinsTheSubjectOfItsName()
+        {
+            using (AppData data = new AppData())
+            {
+                data.WriteText("GradeB.txt", Header,
+                    "1\tDay1\tFamily\t가족\ta\ta\ta_s\t1\tfather\t명사\t아버지\t\t\tMy father is tall.\t",
+                    "2\tDay1\tSchool\t학교\tb\tb\tb_s\t1\tbook\t명사\t책\t\t\tI read a book.\t",
+                    "3\tDay1\tFamily\t가족\tc\tc\tc_s\t1\tmother\t명사\t어머니\t\t\tMy mother cooks.\t");
+                data.WriteText("GradeD.txt", "No\tDay\tSubject\tImage\tWordAudio\tBase\tPast\tPastParticiple\tMeaning",
+                    "1\tDay1\tVerbs 1\td1\td1\tgo\twent\tgone\t가다",
+                    "2\tDay1\tVerbs 2\td2\td2\teat\tate\teaten\t먹다",
+                    "3\tDay1\tVerbs 1\td3\td3\tsee\tsaw\tseen\t보다");
+
+                PackManager.Initialize();
+
+                Subject family = PackManager.FindSubject("Family");
+                Assert.Equal(new[] { "father", "mother" }, family.lcWords.Select(w => w.szWord));
+                Assert.Same(family, PackManager.FindStandardWord2("mother").cSubject);
+                Subject verbs = PackManager.FindSubject("Verbs 1");
+                Assert.Equal(new[] { "go", "see" }, verbs.lcWords.Select(w => w.szWord));
+                Assert.Same(verbs, PackManager.IrregularWords[2].cSubject);
+            }
+        }
+
+        [Fact]
         public void TheSampleContentMakesTheGradesReviewsAndExamsTheAppExpects()
         {
             using (AppData data = new AppData())
