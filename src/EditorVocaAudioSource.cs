@@ -17,6 +17,7 @@ public class EditorVocaAudioSource : MonoBehaviour
     private bool bRepeat;
 
     private Netko.Session cSession;
+    private Netko.Item cLoadItem;
     private bool bIsLoading;
     private bool bStopped;
 
@@ -61,8 +62,13 @@ public class EditorVocaAudioSource : MonoBehaviour
         this.bSingleAudio = singleAudio;
 
         // Stop resets iCurIndex to 0 and frees the old clip, so a new playlist always starts at
-        // its first path.
+        // its first path. A clip still loading for the old playlist is dropped.
         this.Stop();
+        if (this.bIsLoading)
+        {
+            Netko.TerminateItem(this.cLoadItem);
+            this.bIsLoading = false;
+        }
 
         this.aszPaths = paths;
         this.Play();
@@ -70,8 +76,9 @@ public class EditorVocaAudioSource : MonoBehaviour
 
     public void Play()
     {
-        // A load is pending, and OnAudioLoaded will start playback when it arrives.
-        if (this.bIsLoading) { return; }
+        // A load is pending, and OnAudioLoaded will start playback when it arrives. An empty
+        // playlist has nothing to load.
+        if (this.bIsLoading || this.aszPaths.Length == 0) { return; }
 
         this.bIsPlaying = true;
         this.bStopped = false;
@@ -94,9 +101,9 @@ public class EditorVocaAudioSource : MonoBehaviour
                 Destroy(this.cAudio.clip);
             }
 
-            // Paths must hold at least one entry, since iCurIndex indexes the array directly.
             var item = Netko.RequestAudio(this.cSession, "file://" + this.aszPaths[this.iCurIndex], null, AudioType.MPEG, 1f);
             item.OnFinished += OnAudioLoaded;
+            this.cLoadItem = item;
         }
     }
 
@@ -195,9 +202,8 @@ public class EditorVocaAudioSource : MonoBehaviour
     {
         if (response.isSuccess == false)
         {
-            // A failed load retries and leaves bIsLoading set, so Play, Prev and Next are ignored
-            // until a load succeeds.
-            response.item.Retry();
+            // A file that cannot be loaded ends the load, and Update moves on as after a clip's end.
+            this.bIsLoading = false;
             Debug.Log(string.Format("{0}.{1} - {2}", GetType().Name, "OnAudioLoaded", response.errorMessage));
             return;
         }

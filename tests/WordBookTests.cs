@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -141,6 +142,33 @@ namespace VocaTests
                 app.WaitFor("ulProgress  \"3 / 3\"");
                 app.WaitFor("ulProgress  \"1 / 3\"");
                 Assert.DoesNotContain("a_family_01", app.Log.Substring(app.Log.LastIndexOf("plays b_travel_01")));
+            }
+        }
+
+        [Fact]
+        public void AMissingFileEndsItsLoadAndAWordAskedForWhileAnotherLoadsIsPlayed()
+        {
+            using (AppData data = new AppData())
+            {
+                string[] files = new[] { "missing", "first", "second" }.Select(f => Path.Combine(data.Folder, f + ".mp3")).ToArray();
+                File.Copy(Path.Combine(VocaServer.ReplacementServer.FindDataFolder(), "placeholder.mp3"), files[1]);
+                File.Copy(files[1], files[2]);
+                Belvovo.Netko.Initialize();
+                EditorVocaAudioSource audio = EditorVocaAudioSource.Initialize();
+                UnityEngine.AudioSource source = audio.GetComponent<UnityEngine.AudioSource>();
+                try
+                {
+                    audio.Play(new[] { files[0] }, true);
+                    Assert.True(UnityEngine.EngineLoop.RunUntil(() => !audio.IsPlaying(), 2f));
+                    audio.Play(new[] { files[1] }, true);
+                    audio.Play(new[] { files[2] }, true);
+                    Assert.True(UnityEngine.EngineLoop.RunUntil(() => source.isPlaying, 2f));
+                    Assert.Equal("second", source.clip.name);
+                }
+                finally
+                {
+                    UnityEngine.EngineLoop.Reset();
+                }
             }
         }
 
