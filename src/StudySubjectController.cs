@@ -52,11 +52,12 @@ public class StudySubjectController : MonoBehaviour
 					Extensions.AddList (lcWordsResult, missedWords);
 				}
 
-				// Standard and Irregular reviews always end with exactly this many words.
+				// Standard and Irregular reviews end with this many words, or all of the term's
+				// words when it holds fewer.
 				const int cMaximumWordsPerTypeA = 20;
             
 				// Too few missed words: random words that were not missed are added until the
-				// total is 20. Duplicates are skipped by the Contains check.
+				// total is 20 or none are left. Duplicates are skipped by the Contains check.
 				if (lcWordsResult.Count < cMaximumWordsPerTypeA) {
 					List<Word> allWords = new List<Word>();
 	            
@@ -75,8 +76,9 @@ public class StudySubjectController : MonoBehaviour
                     }
 				}
             
-				while (lcWordsResult.Count < cMaximumWordsPerTypeA) {
+				while (lcWordsResult.Count < cMaximumWordsPerTypeA && allWords.Count > 0) {
 					Word random = allWords.GetRandom ();
+					allWords.Remove (random);
 					if (!lcWordsResult.Contains (random)) {
 						lcWordsResult.Add (random);
 					}

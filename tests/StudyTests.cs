@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -98,6 +99,22 @@ namespace VocaTests
 
                 app.Restart();
                 Assert.Contains("\"range_max\":5", app.Pref("completedTerms"));
+            }
+        }
+
+        [Fact]
+        public void AReviewOfFewerThanTwentyWordsAsksEachOfThem()
+        {
+            using (PlayerSession app = new PlayerSession(true, true, PlayerSession.StoredLecture.Append("completedSubjects\tA-B-C Verbs 1^A-B-C Verbs 2").ToArray()))
+            {
+                string verbs = Path.Combine(app.Data, "Data", "TextData", "GradeD.txt");
+                File.WriteAllLines(verbs, File.ReadAllLines(verbs).Take(11));
+                app.Restart();
+                Learner learner = new Learner(app);
+                learner.OpenGrade('D');
+                Assert.Contains("ulTitle_Text  \"Irregular Verb Test\"", learner.SelectCell(4));
+                app.Run("send UI Root/_Root/P_StartView OnNextButton");
+                Assert.Contains("/ 30[-]", app.WaitFor("P_ExamContainerView/ulProgress"));
             }
         }
 
