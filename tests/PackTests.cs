@@ -6,7 +6,7 @@ namespace VocaTests
     /// <summary>The text pack as the app's parsers read it.</summary>
     public class PackTests
     {
-        const string Header = "No\tDay\tSubject\tSubjectKorean\tImage\tWordAudio\tSentenceAudio\tNum\tWord\tType\tMeaning\tRelType\tRelWord\tSentence\tSentenceKorean";
+        internal const string Header = "No\tDay\tSubject\tSubjectKorean\tImage\tWordAudio\tSentenceAudio\tNum\tWord\tType\tMeaning\tRelType\tRelWord\tSentence\tSentenceKorean";
 
         [Fact]
         public void PackManagerReadsAWordBackFromTheTextPack()

@@ -43,7 +43,7 @@ namespace VocaTests
         {
             using (AppData data = new AppData())
             {
-                data.WriteText("GradeA.txt", "No\tDay\tSubject\tSubjectKorean\tImage\tWordAudio\tSentenceAudio\tNum\tWord\tType\tMeaning\tRelType\tRelWord\tSentence\tSentenceKorean",
+                data.WriteText("GradeA.txt", PackTests.Header,
                     "1\tDay1\tGreetings\t인사\ta\ta\ta_s\t1\thello\t감탄사\t안녕\t\t\tHello, Tom.\t안녕, 톰.",
                     "\t\t\t\t\t\t\t\thello\t명사\t인사\t\t\t\t");
                 PackManager.Initialize();
