@@ -8,7 +8,7 @@ public class AppController : MonoBehaviour
 {
       private static AppController I;
 
-      public static bool fisrtStart = true;
+      public static bool firstStart = true;
       public static string dbName = "VOCA_TEST.db";
 
       private Dictionary<ViewTypes, DG_ViewInitializer> dictViewInit;
