@@ -11,13 +11,13 @@ public class SplashController : MonoBehaviour
     /// </summary>
     public void OnRequireDownload()
     {
-        int sizeKb = SplashView.I.cModel.iSizeKB;
+        int sizeBytes = SplashView.I.cModel.iSizeBytes;
         float sizeMb = SplashView.I.cModel.fSizeMB;
         bool isKb = sizeMb <= 1.0f;
 
         MessageBox messageBox;
 
-        messageBox = MessageBox.Show(string.Format("콘텐츠 초기 데이터를 다운 받습니다.\n총 {0}{1} 데이터로 \nWIFI 환경이 아닌 경우\n데이터 이용료가 부과될 수 있습니다.", isKb ? (sizeKb / 1024).ToString("N0") : sizeMb.ToString("N1"), isKb ? "KB" : "MB")
+        messageBox = MessageBox.Show(string.Format("콘텐츠 초기 데이터를 다운 받습니다.\n총 {0}{1} 데이터로 \nWIFI 환경이 아닌 경우\n데이터 이용료가 부과될 수 있습니다.", isKb ? (sizeBytes / 1024).ToString("N0") : sizeMb.ToString("N1"), isKb ? "KB" : "MB")
                                       , MessageBox.Types.OkCancel, 2.0f,
                                       SplashView.I.cModel.DetermineDownloadAction,
                                       OnRequireDownload_Cancel);

@@ -19,7 +19,7 @@ public class SplashModel
     public bool bDownloadAudio;
     public bool bDownloadImage;
     public bool bDownloadText;
-    public int iSizeKB;
+    public int iSizeBytes;
     public float fSizeMB;
     public bool bPackInfoFetched;
     public bool bRetrying;
@@ -42,7 +42,7 @@ public class SplashModel
         bDownloadAudio = false;
         bDownloadImage = false;
         bDownloadText = false;
-        iSizeKB = 0;
+        iSizeBytes = 0;
         bPackInfoFetched = false;
         bRetrying = false;
     }
@@ -100,13 +100,13 @@ public class SplashModel
 
                 for (int i = 0; i < cPackInfo["content_list"].Count; ++i)
                 {
-                    // Adds the sizes of the packs that will be downloaded. The sum is in bytes
-                    // despite the name iSizeKB, which is why it is divided by 1024 twice for MB.
+                    // Adds the sizes of the packs that will be downloaded. The sum is in bytes,
+                    // which is why it is divided by 1024 twice for MB.
                     if (i < downloads.Length && downloads[i])
                         totalByteSize += int.Parse(cPackInfo["content_list"][i]["size"].Value);
                 }
-                iSizeKB = totalByteSize;
-                fSizeMB = (float)iSizeKB / 1024.0f / 1024.0f;
+                iSizeBytes = totalByteSize;
+                fSizeMB = (float)iSizeBytes / 1024.0f / 1024.0f;
             }
         };
     }
@@ -147,7 +147,7 @@ public class SplashModel
 
         // On any platform other than Android or the Windows editor, availableSize stays at 0, so
         // this check fails.
-        if (iSizeKB + 1 > availableSize)
+        if (iSizeBytes + 1 > availableSize)
         {
             SplashView.I.cController.OnDownloadFail("콘텐츠를 다운로드할 용량이 부족하므로 기기의 용량을 확보한 후\n재시도해주시기 바랍니다.");
         }
