@@ -139,23 +139,23 @@ public class SplashView : BaseView
         form.AddField("unit_id", SystemInfo.deviceUniqueIdentifier);
         form.AddField("pdt_id", "YOUR_PRODUCT_ID");
 
-        UnityWebRequest requesst = UnityWebRequest.Post(BASE_URL + "appDataCommService.php", form);
+        UnityWebRequest request = UnityWebRequest.Post(BASE_URL + "appDataCommService.php", form);
 
-        yield return requesst.Send();
+        yield return request.Send();
 
-        if (requesst.isError)
+        if (request.isError)
         {
-            Debug.Log(requesst.error);
+            Debug.Log(request.error);
             OnSplashFinalize();
         }
         else
         {
-            Debug.Log(requesst.downloadHandler.text); 
+            Debug.Log(request.downloadHandler.text); 
 
             string curVersion = string.Empty;
             string newVersion = string.Empty;
 
-            var version = JSON.Parse(requesst.downloadHandler.text);
+            var version = JSON.Parse(request.downloadHandler.text);
 
             if (version != null)
             {
@@ -196,7 +196,7 @@ public class SplashView : BaseView
                 OnSplashFinalize();
             }
         }       
-        requesst.Dispose();
+        request.Dispose();
     }
 
     void AppDownload()
