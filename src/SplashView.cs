@@ -44,19 +44,19 @@ public class SplashView : BaseView
             switch (Application.systemLanguage.ToString())
             {
                 case "Korean":
-                    PlayerPrefs.SetInt("languageType", 0);
+                    PlayerPrefs.SetInt("languageType", (int)Utility.LANGUAGE_NATIONS.KR);
                     break;
                 case "Chinese":
-                    PlayerPrefs.SetInt("languageType", 1);
+                    PlayerPrefs.SetInt("languageType", (int)Utility.LANGUAGE_NATIONS.CH);
                     break;
                 case "Japanese":
-                    PlayerPrefs.SetInt("languageType", 2);
+                    PlayerPrefs.SetInt("languageType", (int)Utility.LANGUAGE_NATIONS.JP);
                     break;
                 case "Spanish":
-                    PlayerPrefs.SetInt("languageType", 3);
+                    PlayerPrefs.SetInt("languageType", (int)Utility.LANGUAGE_NATIONS.ES);
                     break;
                 default:
-                    PlayerPrefs.SetInt("languageType", 0);
+                    PlayerPrefs.SetInt("languageType", (int)Utility.LANGUAGE_NATIONS.KR);
                     break;
             }
         }        
