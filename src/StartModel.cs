@@ -34,21 +34,21 @@ public class StartModel
     {
 		switch(StartViewMode)
 		{
-			case 0:
+			case (int)StartView.NextModes.ShortTermIdiomStart:
                 return "Irregular Verb Test";
-            case 1:
+            case (int)StartView.NextModes.RandomExamStart:
                 return "자기 주도 테스트";
-            case 2:
+            case (int)StartView.NextModes.ShortTermWordStart:
                 return "Weekly Review";
-            case 3:
+            case (int)StartView.NextModes.LongTermWordStart:
                 return "Long-Term Review";
-			case 4:
+			case (int)StartView.NextModes.Retry:
 				return "틀린 단어 학습";
-			case 5:
+			case (int)StartView.NextModes.WritingPracticeStart:
 				return "문장 연습";
-			case 6:
+			case (int)StartView.NextModes.NormalStart:
 				return "단어 학습";
-            case 7:
+            case (int)StartView.NextModes.LongTermIdiomStart:
                 return "Phrasal Verb Test";
         }
 
