@@ -9,13 +9,13 @@ public static class PDTerms
 {
 	private static List<Term> lcTerms;
 	
-	private const string KEY_COMPLETE_SUBJECT = "completedTerms";
+	private const string KEY_COMPLETE_TERMS = "completedTerms";
 	
 	public static void Initialize()
 	{
 		lcTerms = new List<Term>();
 		
-		string jsonString = PlayerPrefs.GetString(KEY_COMPLETE_SUBJECT, string.Empty);
+		string jsonString = PlayerPrefs.GetString(KEY_COMPLETE_TERMS, string.Empty);
 		if(!string.IsNullOrEmpty(jsonString))
 		{
 			JSONArray jsonArray = JSON.Parse(jsonString).AsArray;
@@ -46,7 +46,7 @@ public static class PDTerms
 			node.CreateKeyValue("range_max", term.iMaxInx);
 		}
 		
-		PlayerPrefs.SetString(KEY_COMPLETE_SUBJECT, root.ToString());
+		PlayerPrefs.SetString(KEY_COMPLETE_TERMS, root.ToString());
 	}
 
 	public static bool IsTermComplete(Term term)
