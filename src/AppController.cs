@@ -508,7 +508,7 @@ public class AppController : MonoBehaviour
       {
             print("SaveStudyTime");
 
-            endTime = Convert.ToDateTime(DateTime.Now);
+            endTime = DateTime.Now;
 
             Debug.Log(endTime);
             Debug.Log(startTime);
@@ -780,11 +780,8 @@ public class AppController : MonoBehaviour
             int min = count / 60;
             count = count % 60;
             int sec = count;
-            string tempTime;
 
-            tempTime = hour.ToString("00") + ":" + min.ToString("00") + ":" + sec.ToString("00");
-
-            return tempTime;
+            return hour.ToString("00") + ":" + min.ToString("00") + ":" + sec.ToString("00");
       }
 
       public static void LoadContent(int _num)
