@@ -81,7 +81,7 @@ public class AppController : MonoBehaviour
             Belvovo.Resolutions.Initialize(true, desiredWidth: 800f, screenRatio: 0.625f);
             VocaAudio.Initialize();
 
-            Belvovo.Netko.RemoveNetwokCache();
+            Belvovo.Netko.RemoveNetworkCache();
 
             // CreateDirectory also creates missing parent folders, so these checks can run in any
             // order.

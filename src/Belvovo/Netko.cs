@@ -404,7 +404,7 @@ namespace Belvovo
             Debug.LogError("Netko - " + message);
         }
 
-        public static void RemoveNetwokCache()
+        public static void RemoveNetworkCache()
         {
         }
 
