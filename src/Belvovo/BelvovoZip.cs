@@ -8,8 +8,7 @@ namespace Belvovo
     {
         public static void ZipToPath(string sourcePath, string zipFilePath, int zipLevel = 9)
         {
-            string filePath = zipFilePath;
-            using FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.Write);
+            using FileStream fileStream = new FileStream(zipFilePath, FileMode.Create, FileAccess.Write, FileShare.Write);
             string[] files = Directory.GetFiles(sourcePath, "*", SearchOption.AllDirectories);
 
             using ZipOutputStream outStream = new ZipOutputStream(fileStream);

@@ -114,9 +114,7 @@ namespace Belvovo
         public static Quaternion ConvertToQuaternion(float[] fArray)
         {
             // The array needs at least four elements; a shorter one throws.
-            Quaternion q = new Quaternion(fArray[0], fArray[1], fArray[2], fArray[3]);
-
-            return q;
+            return new Quaternion(fArray[0], fArray[1], fArray[2], fArray[3]);
         }
 
         public static void ResetQuaternion(Transform tm)
@@ -131,14 +129,12 @@ namespace Belvovo
 
         public static Vector3 ConvertToVector3(float[] fArray)
         {
-            Vector3 v3 = new Vector3(fArray[0], fArray[1], fArray[2]);
-            return v3;
+            return new Vector3(fArray[0], fArray[1], fArray[2]);
         }
 
         public static Color ConvertToColor(float[] fArray)
         {
-            Color color = new Color(fArray[0], fArray[1], fArray[2], fArray[3]);
-            return color;
+            return new Color(fArray[0], fArray[1], fArray[2], fArray[3]);
         }
 
         public static void CopyLocalPosition(Transform source, float[] dest)

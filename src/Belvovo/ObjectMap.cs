@@ -44,10 +44,7 @@ namespace Belvovo
 		{
 			try
 			{
-				System.Object obj = dictRaw[key];
-				T value = (T)obj;
-
-				return value;
+				return (T)dictRaw[key];
 			}
 			catch (Exception)
 			{

@@ -73,9 +73,7 @@ namespace Belvovo
 		/// <param name="path">Path.</param>
 		public static TextAsset LoadTextFile(string path)
 		{
-			TextAsset textFile = (TextAsset)Resources.Load(path, typeof(TextAsset));
-			
-			return textFile;
+			return (TextAsset)Resources.Load(path, typeof(TextAsset));
 		}
 
 		public static void Unload(Object obj)
