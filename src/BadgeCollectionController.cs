@@ -583,18 +583,18 @@ public class BadgeCollectionController : MonoBehaviour
         form.AddField("sess_id", PDLogin.sess_id);
         form.AddField("al_idxs", temp_s);
 
-        UnityWebRequest requesst = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
+        UnityWebRequest request = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
         // On a network error nothing is drawn, so the badges keep their prefab sprites.
-        yield return requesst.Send();
+        yield return request.Send();
 
-        if (requesst.isError)
+        if (request.isError)
         {
-            Debug.Log(requesst.error);
+            Debug.Log(request.error);
         }
         else
         {
-            Debug.Log(requesst.downloadHandler.text);
-            JSONNode valuejson = JSON.Parse(requesst.downloadHandler.text);
+            Debug.Log(request.downloadHandler.text);
+            JSONNode valuejson = JSON.Parse(request.downloadHandler.text);
 
             // If parsing fails, badgeInfo keeps its previous value, which can be null.
             if (valuejson != null)
@@ -618,7 +618,7 @@ public class BadgeCollectionController : MonoBehaviour
                 SetBadge_Offline();
             }
         }
-        requesst.Dispose();
+        request.Dispose();
     }
 
     /// <summary>

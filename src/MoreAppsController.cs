@@ -70,17 +70,17 @@ public class MoreAppsController : MonoBehaviour
         form.AddField("sess_id", PDLogin.sess_id);
         form.AddField("lang", "KO");
 
-        UnityWebRequest requesst = UnityWebRequest.Post(_url, form);
-        yield return requesst.Send();
+        UnityWebRequest request = UnityWebRequest.Post(_url, form);
+        yield return request.Send();
 
-        if (requesst.isError)
+        if (request.isError)
         {
-            Debug.Log(requesst.error);
+            Debug.Log(request.error);
         }
         else
         {
-            Debug.Log(requesst.downloadHandler.text);
-            var Resizelist = SimpleJSON.JSON.Parse(requesst.downloadHandler.text);
+            Debug.Log(request.downloadHandler.text);
+            var Resizelist = SimpleJSON.JSON.Parse(request.downloadHandler.text);
 
             string _baseUrl = string.Empty;
             string _appName = string.Empty;
@@ -112,7 +112,7 @@ public class MoreAppsController : MonoBehaviour
             cView.ulgrid.GetComponent<UIGrid>().Reposition();
             cView.ulholder.ResetPosition();
         }
-        requesst.Dispose();
+        request.Dispose();
     }
 
     public void LinkGroup(MoreAppsView view, MoreAppsModel model)

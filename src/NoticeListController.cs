@@ -66,18 +66,18 @@ public class NoticeListController : MonoBehaviour
         form.AddField("event_flag", "Y");
         form.AddField("lang", "KO");
 
-        UnityWebRequest requesst = UnityWebRequest.Post(_url, form);
-        yield return requesst.Send();
+        UnityWebRequest request = UnityWebRequest.Post(_url, form);
+        yield return request.Send();
 
-        if (requesst.isError)
+        if (request.isError)
         {
-            Debug.Log(requesst.error);
+            Debug.Log(request.error);
         }
         else
         {
-            Debug.Log(requesst.downloadHandler.text);
+            Debug.Log(request.downloadHandler.text);
 
-            var Resizelist = JSON.Parse(requesst.downloadHandler.text);
+            var Resizelist = JSON.Parse(request.downloadHandler.text);
 
             string _bbsID = string.Empty;
             string _subject = string.Empty;
@@ -100,7 +100,7 @@ public class NoticeListController : MonoBehaviour
             cView.ulgrid.GetComponent<UIGrid>().Reposition();
             cView.ulholder.ResetPosition();
         }
-        requesst.Dispose();
+        request.Dispose();
 
     }
 

@@ -332,25 +332,25 @@ public class TopMenuController : MonoBehaviour
         form.AddField("sess_id", PDLogin.sess_id);
         form.AddField("cmi_list",jsonstring);
 
-        UnityWebRequest requesst = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
+        UnityWebRequest request = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
 
-        yield return requesst.Send();
+        yield return request.Send();
 
         // A failed request is only logged; the data is not kept or sent again.
-        if (requesst.isError)
+        if (request.isError)
         {
-            Debug.Log(requesst.error);
+            Debug.Log(request.error);
         }
         else
         {
-            Debug.Log(requesst.downloadHandler.text);
-            var N = JSON.Parse(requesst.downloadHandler.text);
+            Debug.Log(request.downloadHandler.text);
+            var N = JSON.Parse(request.downloadHandler.text);
             if (N != null)
             {
                 print(N["result_message"]);
             }
         }
-        requesst.Dispose();
+        request.Dispose();
     }
 
     /// <summary>

@@ -83,20 +83,20 @@ namespace SettingsGroup
             form.AddField("sess_id", PDLogin.sess_id);
             form.AddField("al_idxs", _al_idx);
 
-            UnityWebRequest requesst = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
+            UnityWebRequest request = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
 
-            yield return requesst.Send();
+            yield return request.Send();
 
             // isReset is set only when the response parses. The completion message and closing of
             // the panel still happen after an error.
-            if (requesst.isError)
+            if (request.isError)
             {
-                Debug.Log(requesst.error);
+                Debug.Log(request.error);
             }
             else
             {
-                Debug.Log(requesst.downloadHandler.text);
-                SimpleJSON.JSONNode obj = SimpleJSON.JSON.Parse(requesst.downloadHandler.text);
+                Debug.Log(request.downloadHandler.text);
+                SimpleJSON.JSONNode obj = SimpleJSON.JSON.Parse(request.downloadHandler.text);
 
                 if (obj != null)
                 {
@@ -104,7 +104,7 @@ namespace SettingsGroup
                     AppController.isReset = true;
                 }
             }
-            requesst.Dispose();
+            request.Dispose();
 
             FastMessage.Show("초기화가 완료되었습니다.");
             OnResetCancel();
