@@ -80,7 +80,7 @@ public class MoreAppsController : MonoBehaviour
         else
         {
             Debug.Log(request.downloadHandler.text);
-            var Resizelist = SimpleJSON.JSON.Parse(request.downloadHandler.text);
+            var json = SimpleJSON.JSON.Parse(request.downloadHandler.text);
 
             string _baseUrl = string.Empty;
             string _appName = string.Empty;
@@ -90,14 +90,14 @@ public class MoreAppsController : MonoBehaviour
 
             // Image paths in the list are relative and get prefixed with base_url. link_url is
             // used as sent.
-            _baseUrl = Resizelist["base_url"].Value.ToString();
+            _baseUrl = json["base_url"].Value.ToString();
             // A missing more_app_list key gives Count 0, so no cells are made.
-            for (int i = 0; i < Resizelist["more_app_list"].Count; i++)
+            for (int i = 0; i < json["more_app_list"].Count; i++)
             {
-                _appName = Resizelist["more_app_list"][i]["name"].Value.ToString();
-                _img = _baseUrl + Resizelist["more_app_list"][i]["img"].Value.ToString();
-                _detailImg = _baseUrl + Resizelist["more_app_list"][i]["detail_img"].Value.ToString();
-                _downLoad = Resizelist["more_app_list"][i]["link_url"].Value.ToString();
+                _appName = json["more_app_list"][i]["name"].Value.ToString();
+                _img = _baseUrl + json["more_app_list"][i]["img"].Value.ToString();
+                _detailImg = _baseUrl + json["more_app_list"][i]["detail_img"].Value.ToString();
+                _downLoad = json["more_app_list"][i]["link_url"].Value.ToString();
 
                 print(_appName);
                 print(_img);

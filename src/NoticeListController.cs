@@ -77,7 +77,7 @@ public class NoticeListController : MonoBehaviour
         {
             Debug.Log(request.downloadHandler.text);
 
-            var Resizelist = JSON.Parse(request.downloadHandler.text);
+            var json = JSON.Parse(request.downloadHandler.text);
 
             string _bbsID = string.Empty;
             string _subject = string.Empty;
@@ -85,13 +85,13 @@ public class NoticeListController : MonoBehaviour
             string _tag = string.Empty;
 
             // A missing bbs_list key gives Count 0, so no cells are made.
-            for (int i = 0; i < Resizelist["bbs_list"].Count; i++)
+            for (int i = 0; i < json["bbs_list"].Count; i++)
             {
-                _bbsID = Resizelist["bbs_list"][i]["bbs_id"].Value.ToString();
+                _bbsID = json["bbs_list"][i]["bbs_id"].Value.ToString();
                 // The subject is taken from subject_en, even though the request asks for KO.
-                _subject = Resizelist["bbs_list"][i]["subject_en"].Value.ToString();
-                _seq = Resizelist["bbs_list"][i]["data_idx"].Value.ToString();
-                _tag = Resizelist["bbs_list"][i]["category_name"].Value.ToString();
+                _subject = json["bbs_list"][i]["subject_en"].Value.ToString();
+                _seq = json["bbs_list"][i]["data_idx"].Value.ToString();
+                _tag = json["bbs_list"][i]["category_name"].Value.ToString();
                 CreateNoticeCell(_bbsID, _seq, _subject, _tag);
             }
 
