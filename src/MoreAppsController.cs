@@ -34,7 +34,7 @@ public class MoreAppsController : MonoBehaviour
     /// <summary>
     /// inx is accepted but not used. Each cell loads its own thumbnail after its fields are set.
     /// </summary>
-    public void CreateNoticeCell(int inx, string _name, string _img, string _detailImg, string _downLoad)
+    public void CreateAppCell(int inx, string _name, string _img, string _detailImg, string _downLoad)
     {
         GameObject _cell = Instantiate<GameObject>(cView.moreAppCell, cView.ulgrid.transform);
         // Parents the cell again under the grid, the same parent Instantiate already gave it.
@@ -104,7 +104,7 @@ public class MoreAppsController : MonoBehaviour
                 print(_detailImg);
                 print(_downLoad);
 
-                CreateNoticeCell(i, _appName, _img, _detailImg, _downLoad);
+                CreateAppCell(i, _appName, _img, _detailImg, _downLoad);
             }
 
             // UIGrid lays the new cells out only when Reposition is called, and the scroll view is
