@@ -67,7 +67,7 @@ public class OverlayAni : MonoBehaviour
 
 		public Session (GameObject oldView, GameObject newView, DG_OnEnd callback)
 		{
-			this.fCurTime = 0.5f;
+			this.fCurTime = cfDuration;
 
 			if (oldView != null)
 			{

@@ -70,7 +70,7 @@ public class TransitionAni : MonoBehaviour
 
 		public Session (GameObject oldView, GameObject newView, bool reverse, DG_OnEnd callback)
 		{
-			this.fCurTime = 0.5f;
+			this.fCurTime = cfDuration;
 			this.bReverse = reverse;
 
 			if (oldView != null)
