@@ -166,7 +166,7 @@ namespace Stores.Connect
             // screen is hidden along with it.
             if (bHide)
             {
-                AppController.TransitionView((BaseView)ProcessView.I, targetView, true, parameters);
+                AppController.TransitionView(ProcessView.I, targetView, true, parameters);
             }
             else
             {
@@ -202,7 +202,7 @@ namespace Stores.Connect
                     parameters.Combine(I.cModel.cPrevParameters);
                     break;
             }
-            AppController.TransitionView((BaseView)ProcessView.I, targetView, true, parameters);
+            AppController.TransitionView(ProcessView.I, targetView, true, parameters);
         }
 
         // - Private Methods -

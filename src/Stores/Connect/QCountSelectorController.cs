@@ -32,7 +32,7 @@ namespace Stores.Connect
 
         public void OnPrevMenu() 
         {
-            AppController.TransitionView((BaseView)cView, ViewTypes.SubjectSelectorView, true, cModel.cPrevParameters);
+            AppController.TransitionView(cView, ViewTypes.SubjectSelectorView, true, cModel.cPrevParameters);
         }
 
         public void OnNextMenu()
@@ -40,7 +40,7 @@ namespace Stores.Connect
             // The word list must be trimmed before the transition, because ProcessView reads the
             // same list.
             cModel.ApplyQuestionCount();
-            AppController.TransitionView((BaseView)cView, ViewTypes.ProcessView, false, cModel.cPrevParameters);
+            AppController.TransitionView(cView, ViewTypes.ProcessView, false, cModel.cPrevParameters);
         }
 
         // - Private Methods -
