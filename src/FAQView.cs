@@ -117,9 +117,9 @@ public class FAQView : BaseView
 
     public void OnTopMenuBack()
     {
-        ViewTypes cView = ViewTypes.NoticeView;
+        ViewTypes _viewType = ViewTypes.NoticeView;
 
         // The true argument marks this as a back transition, as in the other views' back handlers.
-        AppController.TransitionView(I, cView, true, null);
+        AppController.TransitionView(I, _viewType, true, null);
     }
 }
