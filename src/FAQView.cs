@@ -19,9 +19,9 @@ public class FAQView : BaseView
 
     public FAQView() { }
 
-    /// <ard>
+    /// <summary>
     /// Setup the view.
-    /// </ard>
+    /// </summary>
     public override void Awake()
     {
         // Set before base.Awake so OnTopMenuBack can pass this instance to the transition.

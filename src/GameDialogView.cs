@@ -21,9 +21,9 @@ public class GameDialogView : BaseView
 
     public GameDialogView() { }
 
-    /// <ard>
+    /// <summary>
     /// Setup the view.
-    /// </ard>
+    /// </summary>
     public override void Awake()
     {
         I = this;
