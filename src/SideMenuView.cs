@@ -58,9 +58,6 @@ public class SideMenuView : BaseView
         // NGUI colour tags: the number in orange, the unit text in grey.
         ulCount.text = string.Format("[FF971C]{0}[-][6a6a6a]회 / 월[-]", count);
 
-        int v1 = Screen.width / 3;
-        int v2 = Screen.height / 4;
-
         // Child 1's scroll view is turned off, so the menu content does not scroll.
         transform.GetChild(1).GetComponent<UIScrollView>().enabled = false;
 
