@@ -560,20 +560,20 @@ public class BadgeCollectionController : MonoBehaviour
     {
         print("BadegeStart");
 
-        string temp_s = string.Empty;
+        string alIdxs = string.Empty;
         for (int i = 0; i < PDLogin.al_idx.Count; i++)
         {
             if (i == PDLogin.al_idx.Count - 1)
             {
-                temp_s += PDLogin.al_idx[i];
+                alIdxs += PDLogin.al_idx[i];
             }
             else
             {
-                temp_s += PDLogin.al_idx[i] + ",";
+                alIdxs += PDLogin.al_idx[i] + ",";
             }
         }
 
-        print(temp_s);
+        print(alIdxs);
 
         WWWForm form = new WWWForm();
         form.AddField("proc_flag", "BADGE_CALL");
@@ -581,7 +581,7 @@ public class BadgeCollectionController : MonoBehaviour
         form.AddField("pdt_id", "AP100002");
         form.AddField("user_id", PDLogin.id);
         form.AddField("sess_id", PDLogin.sess_id);
-        form.AddField("al_idxs", temp_s);
+        form.AddField("al_idxs", alIdxs);
 
         UnityWebRequest request = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
         // On a network error nothing is drawn, so the badges keep their prefab sprites.
