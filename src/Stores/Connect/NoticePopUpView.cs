@@ -39,9 +39,9 @@ namespace Stores.Connect
 
             // The url and tag come from P_NoticeListView, so that object must exist and be filled
             // in before this popup is created.
-            NoticeListView noticePopUp = GameObject.Find("P_NoticeListView").GetComponent<NoticeListView>();
+            NoticeListView noticeList = GameObject.Find("P_NoticeListView").GetComponent<NoticeListView>();
             Debug.Log("Title");
-            title.text = noticePopUp.noticeTag;
+            title.text = noticeList.noticeTag;
 
             // tempA starts as the short side and tempB as the long side; the loop swaps them on
             // its first pass.
@@ -77,7 +77,7 @@ namespace Stores.Connect
             result2 = Screen.height / tempC;
             Debug.Log(result1);
             Debug.Log(result2);
-            webView.GetComponent<WebViewController>().url = noticePopUp.url;
+            webView.GetComponent<WebViewController>().url = noticeList.url;
 
             // The switch keys only on the reduced width. Any other ratio falls through with no
             // case, and the web view is never started.
