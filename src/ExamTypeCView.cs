@@ -94,7 +94,7 @@ public class ExamTypeCView : BaseView
 
         // First pass counts the word types that exist; the count bounds the wordCount values
         // collected next.
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < (int)WordType.End; i++)
         {
             Word word = cheat.cWord.GetWordFromType((WordType) i);
 
@@ -109,7 +109,7 @@ public class ExamTypeCView : BaseView
         // or above count is never shown.
         for (int i = 0; i < count; i++)
         {
-            for (int t = 0; t < 8; t++)
+            for (int t = 0; t < (int)WordType.End; t++)
             {
                 Word word = cheat.cWord.GetWordFromType((WordType)t);
 
@@ -124,7 +124,7 @@ public class ExamTypeCView : BaseView
                         }
                         else
                         {
-                            for (int q = 0; q < 8; q++)
+                            for (int q = 0; q < (int)WordType.End; q++)
                             {
                                 Word word2 = cheat.cWord.GetWordFromType((WordType)q);
 

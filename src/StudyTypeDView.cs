@@ -405,7 +405,7 @@ public class StudyTypeDView : BaseView
 					bool hasAlterWord = false;
 
 					// 대체어
-					for (int i = 0; i < 8; i++)
+					for (int i = 0; i < (int)WordType.End; i++)
 					{
 						Word target = word.GetWordFromType((WordType)i);
 						if (target != null)

@@ -97,7 +97,7 @@ public class WordAudioView : BaseView
             this.tempString.Length = 0;
             // Counts how many of the 8 word types have an entry; this count limits the wordCount
             // values looked for below.
-            for (int i = 0; i < 8; ++i)
+            for (int i = 0; i < (int)WordType.End; ++i)
             {
                 Word getWord = word.GetWordFromType((WordType)i);
 
@@ -112,7 +112,7 @@ public class WordAudioView : BaseView
             // and 1 give "def0;\ndef1".
             for (int i = 0; i < wordCount; ++i)
             {
-                for (int j = 0; j < 8; ++j)
+                for (int j = 0; j < (int)WordType.End; ++j)
                 {
                     Word getWord = word.GetWordFromType((WordType)j);
 
@@ -131,7 +131,7 @@ public class WordAudioView : BaseView
                                 // A later definition is added only once some non-empty type with a
                                 // different definition is found, and break stops it being added
                                 // twice.
-                                for (int k = 0; k < 8; ++k)
+                                for (int k = 0; k < (int)WordType.End; ++k)
                                 {
                                     Word dupWord = word.GetWordFromType((WordType)k);
 
