@@ -116,22 +116,22 @@ public class ExamResultController : MonoBehaviour
 		form.AddField("cmi_list", Data);
 
 		// Request failures are only logged; the record is not retried or queued.
-		UnityWebRequest requesst = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
-		yield return requesst.Send();
-		if (requesst.isError)
+		UnityWebRequest request = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
+		yield return request.Send();
+		if (request.isError)
 		{
-			Debug.Log(requesst.error);
+			Debug.Log(request.error);
 		}
 		else
 		{
-			Debug.Log(requesst.downloadHandler.text);
-			JSONNode result = JSON.Parse(requesst.downloadHandler.text);
+			Debug.Log(request.downloadHandler.text);
+			JSONNode result = JSON.Parse(request.downloadHandler.text);
 			if (result != null)
 			{
 				print(result["result_message"]);
 			}
 		}
-		requesst.Dispose();
+		request.Dispose();
 	}
 	/// <summary>
 	/// Set by SetSendDate2 just before SendStudyData2 starts, and read by it.
@@ -249,22 +249,22 @@ public class ExamResultController : MonoBehaviour
 
 		print(Data);
 
-		UnityWebRequest requesst = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
-		yield return requesst.Send();
-		if (requesst.isError)
+		UnityWebRequest request = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
+		yield return request.Send();
+		if (request.isError)
 		{
-			Debug.Log(requesst.error);
+			Debug.Log(request.error);
 		}
 		else
 		{
-			Debug.Log(requesst.downloadHandler.text);
-			JSONNode result = JSON.Parse(requesst.downloadHandler.text);
+			Debug.Log(request.downloadHandler.text);
+			JSONNode result = JSON.Parse(request.downloadHandler.text);
 			if (result != null)
 			{
 				print(result["result_message"]);
 			}
 		}
-		requesst.Dispose();
+		request.Dispose();
 	}
 
 	public void SetSendDate()

@@ -255,21 +255,21 @@ public class StudySubjectView : BaseView
             form.AddField("sess_id", PDLogin.sess_id);
             form.AddField("al_idx", PDLogin.al_idx[i]);
 
-            UnityWebRequest requesst = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
-            yield return requesst.Send();
+            UnityWebRequest request = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
+            yield return request.Send();
 
             #region network error
-            if (requesst.isError)
+            if (request.isError)
             {
-                Debug.Log(requesst.error);
+                Debug.Log(request.error);
             }
             #endregion
             else
             {
-                Debug.Log(requesst.downloadHandler.text);
+                Debug.Log(request.downloadHandler.text);
 
 
-                var json = SimpleJSON.JSON.Parse(requesst.downloadHandler.text);
+                var json = SimpleJSON.JSON.Parse(request.downloadHandler.text);
 
 
                 if (json != null)
@@ -346,7 +346,7 @@ public class StudySubjectView : BaseView
 
                 }
             }
-            requesst.Dispose();
+            request.Dispose();
         }
 
         dark.SetActive(false);

@@ -168,25 +168,25 @@ public class WordsListController : MonoBehaviour
             form.AddField("sess_id", PDLogin.sess_id);
             form.AddField("cmi_list", jsonstring);
 
-            UnityWebRequest requesst = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
+            UnityWebRequest request = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
 
             // A failed upload is only logged and the loop goes on to the next subject.
-            yield return requesst.Send();
+            yield return request.Send();
 
-            if (requesst.isError)
+            if (request.isError)
             {
-                Debug.Log(requesst.error);
+                Debug.Log(request.error);
             }
             else
             {
-                Debug.Log(requesst.downloadHandler.text);
-                var N = JSON.Parse(requesst.downloadHandler.text);
+                Debug.Log(request.downloadHandler.text);
+                var N = JSON.Parse(request.downloadHandler.text);
                 if (N != null)
                 {
                     Debug.Log(N["result_message"]);
                 }
             }
-            requesst.Dispose();
+            request.Dispose();
         }
 
 
