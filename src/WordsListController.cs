@@ -31,7 +31,7 @@ public class WordsListController : MonoBehaviour
     
     public void OnGradeSelection()
     {
-        string selected = (string)UIPopupList.current.value;
+        string selected = UIPopupList.current.value;
         int i;
         int selectedIndex = 0;
         string itemName = String.Empty;
@@ -39,7 +39,7 @@ public class WordsListController : MonoBehaviour
         // Looks up the position of the selected text; when no item matches, the index stays 0.
         for (i = 0; i < UIPopupList.current.items.Count; i++)
         {
-            itemName = (string)UIPopupList.current.items[i];
+            itemName = UIPopupList.current.items[i];
             if (selected.Equals(itemName))
             {
                 selectedIndex = i;

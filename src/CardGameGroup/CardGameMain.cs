@@ -45,7 +45,7 @@ namespace CardGameGroup
             {
                 // Team colour index cycles 0-3 and shifts by one every four cards, so card 0 gets
                 // 0, card 4 gets 1, card 5 gets 2; the subtraction folds 4-6 back into 0-3.
-                int teamNum = i % 4 + (int)(i / 4);
+                int teamNum = i % 4 + i / 4;
                 if (teamNum >= 4)
                     teamNum -= 4;
 
