@@ -222,8 +222,6 @@ public class EditorVocaAudioSource : MonoBehaviour
         // Each call creates its own GameObject. OnDestroy frees the clip and the object and ends
         // the session.
         var gobj = new GameObject(string.Empty);
-        var cVocaAudioSource = gobj.AddComponent<EditorVocaAudioSource>();
-
-        return cVocaAudioSource;
+        return gobj.AddComponent<EditorVocaAudioSource>();
     }
 }

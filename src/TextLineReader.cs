@@ -54,9 +54,7 @@ public class TextLineReader : System.IDisposable
     /// </summary>
     public string Read(bool trimStart = false, bool trimEnd = false)
     {
-        string sLine = null;
-
-        sLine = cReader.ReadLine();
+        string sLine = cReader.ReadLine();
 
         if (sLine == null)
             return null;

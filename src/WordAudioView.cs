@@ -32,7 +32,7 @@ public class WordAudioView : BaseView
         base.Awake();
 
         this.cModel = new WordAudioModel();
-        this.cController = base.GetComponent<WordAudioController>();
+        this.cController = GetComponent<WordAudioController>();
 
         this.cModel.LinkGroup(this, this.cController);
         this.cController.LinkGroup(this, this.cModel);
@@ -168,11 +168,11 @@ public class WordAudioView : BaseView
     * ==================================================================================================== */
     public static BaseView Initializer(Belvovo.ObjectMap parameters)
     {
-        WordAudioView WordAudioView = ResourceLoader.LoadUI(Root.Object, cszResourcePath, true).GetComponent<WordAudioView>();
+        WordAudioView view = ResourceLoader.LoadUI(Root.Object, cszResourcePath, true).GetComponent<WordAudioView>();
 
-        WordAudioView.CallLateAwake(parameters);
+        view.CallLateAwake(parameters);
 
-        return WordAudioView;
+        return view;
     }
 
     public static ObjectMap Destroyer()

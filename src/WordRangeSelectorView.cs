@@ -19,7 +19,7 @@ public class WordRangeSelectorView : BaseView
         base.Awake();
 
         this.cModel = new WordRangeSelectorModel();
-        this.cController = base.GetComponent<WordRangeSelectorController>();
+        this.cController = GetComponent<WordRangeSelectorController>();
 
         this.cModel.LinkGroup(this, this.cController);
         this.cController.LinkGroup(this, this.cModel);
@@ -59,11 +59,11 @@ public class WordRangeSelectorView : BaseView
     * ==================================================================================================== */
     public static BaseView Initializer(Belvovo.ObjectMap parameters)
     {
-        WordRangeSelectorView WordRangeSelectorView = ResourceLoader.LoadUI(Root.Object, cszResourcePath, true).GetComponent<WordRangeSelectorView>();
+        WordRangeSelectorView view = ResourceLoader.LoadUI(Root.Object, cszResourcePath, true).GetComponent<WordRangeSelectorView>();
 
-        WordRangeSelectorView.CallLateAwake(parameters);
+        view.CallLateAwake(parameters);
 
-        return WordRangeSelectorView;
+        return view;
     }
 
     public static ObjectMap Destroyer()

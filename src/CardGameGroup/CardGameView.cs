@@ -256,9 +256,8 @@ namespace CardGameGroup
             Transform tm3 = us3.transform;
             Transform tm2 = us2.transform;
             Transform tm1 = us1.transform;
-            UISprite usStart2 = usStart;
             // All four sprites are hidden before the one-second pause.
-            us3.alpha = us2.alpha = us1.alpha = usStart2.alpha = 0f;
+            us3.alpha = us2.alpha = us1.alpha = usStart.alpha = 0f;
 
             yield return new WaitForSeconds(1f);
 
