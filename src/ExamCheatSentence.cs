@@ -57,7 +57,7 @@ public class ExamCheatSentence : ExamCheatSheet
 			int iRand = aSelections.GetRandomIndex();
 
 			// Shuffle!
-			SentenceWord szBuffer = acWords[i];
+			SentenceWord cBuffer = acWords[i];
 
 			// Each swap keeps iInx tied to the array position, so the index a button reports
 			// always points back at its own slot.
@@ -67,7 +67,7 @@ public class ExamCheatSentence : ExamCheatSheet
 			acWords[i]    = acWords[iRand];
 			acWords[i].iInx = i_Buffer;
 
-			acWords[iRand] = szBuffer;
+			acWords[iRand] = cBuffer;
 			acWords[iRand].iInx = iRand_Buffer;
 		}
 	}

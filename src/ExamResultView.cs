@@ -109,32 +109,32 @@ public class ExamResultView : BaseView
 		}    
 
 		StringBuilder sb = new StringBuilder();
-		List<string> temp = new List<string>();
+		List<string> studyWordSubject = new List<string>();
 		sb.Length = 0;
 
 		// This method check the number of subject.
 		for(int i=0; i<ProcessModel.I.lcCompleteWords.Count; i++)
 		{
-			if(temp.Contains(ProcessModel.I.lcCompleteWords[i].szSubject) == false)
+			if(studyWordSubject.Contains(ProcessModel.I.lcCompleteWords[i].szSubject) == false)
 			{
-				temp.Add(ProcessModel.I.lcCompleteWords[i].szSubject);
+				studyWordSubject.Add(ProcessModel.I.lcCompleteWords[i].szSubject);
 			}
 		}
 
-		List<string> temp2 = new List<string>();
+		List<string> missWordSubject = new List<string>();
 		sb.Length = 0;
 		Debug.Log("ProcessModel.I.lcMissedWords.Count" + ProcessModel.I.lcMissedWords.Count);
 		// This method check the number of subject.
 		for (int j=0; j<ProcessModel.I.lcMissedWords.Count; j++)
 		{
-			if(temp2.Contains(ProcessModel.I.lcMissedWords[j].szSubject) == false)
+			if(missWordSubject.Contains(ProcessModel.I.lcMissedWords[j].szSubject) == false)
 			{
 				Debug.Log("ProcessModel.I.lcMissedWords[i].szSubject" + ProcessModel.I.lcMissedWords[j].szSubject);
-				temp2.Add(ProcessModel.I.lcMissedWords[j].szSubject);
+				missWordSubject.Add(ProcessModel.I.lcMissedWords[j].szSubject);
 			}
 		}
 
-		print(temp.Count);
+		print(studyWordSubject.Count);
 
 		// If confirm button changes color on diverse condition
 		if( aubConfirm[inx] != null )
@@ -145,24 +145,24 @@ public class ExamResultView : BaseView
 		List<string> word = new List<string>();
 		List<string> fav_word = new List<string>();
 		// Save study-word and fav-word each subject
-		for (int i=0; i<temp.Count; i++)
+		for (int i=0; i<studyWordSubject.Count; i++)
 		{
-			word = PDCompletedWords.GetWordFromSubject(temp[i]);
-			fav_word = PDFavWords.GetWordFromSubject(temp[i]);
-			AppController.SaveStudyWordCountFromSubject(word.Count, temp[i]);
-			AppController.SaveFavWordListFromSubject(fav_word, temp[i]);
+			word = PDCompletedWords.GetWordFromSubject(studyWordSubject[i]);
+			fav_word = PDFavWords.GetWordFromSubject(studyWordSubject[i]);
+			AppController.SaveStudyWordCountFromSubject(word.Count, studyWordSubject[i]);
+			AppController.SaveFavWordListFromSubject(fav_word, studyWordSubject[i]);
 		}
 
 		List<string> missed_word = new List<string>();
 		List<string> longterm_word = new List<string>();
 
 		// Save missed-word each subject
-		Debug.Log("studyWordSubject.Count : " + temp.Count);
-		for (int i=0; i<temp.Count; ++i)
+		Debug.Log("studyWordSubject.Count : " + studyWordSubject.Count);
+		for (int i=0; i<studyWordSubject.Count; ++i)
 		{
 			sb.Length = 0;
-			missed_word = PDMissedWords.GetWordFromSubject(temp[i]);
-			longterm_word = PDLongTermWords.GetWordFromSubject(temp[i]);
+			missed_word = PDMissedWords.GetWordFromSubject(studyWordSubject[i]);
+			longterm_word = PDLongTermWords.GetWordFromSubject(studyWordSubject[i]);
 			if (missed_word.Count > 0)
 			{
 				// Words already in the long-term list are left out of the saved missed list; j is
@@ -182,10 +182,10 @@ public class ExamResultView : BaseView
 						sb.Append(missed_word[k]);
 					else
 						sb.Append(',').Append(missed_word[k]);
-					print(temp[i]);
+					print(studyWordSubject[i]);
 					print(sb);
 				}
-				AppController.SaveMissedWordFromSubject(sb.ToString(), temp[i]);
+				AppController.SaveMissedWordFromSubject(sb.ToString(), studyWordSubject[i]);
 			}			
 		}
 
@@ -204,7 +204,7 @@ public class ExamResultView : BaseView
 		{
 			// Random exams send one record per studied subject rather than the single record of
 			// the study processes.
-			cController.SetSendDate2(temp, temp.Count);
+			cController.SetSendDate2(studyWordSubject, studyWordSubject.Count);
 		}
 	}
 

@@ -243,16 +243,16 @@ public class SubjectSelectorView : BaseView
 			// 만약 불린(가지고 있나?)리스트에 체크가 된 학년이라면
 			if (gradeSelection[i])
 			{
-				List<Subject> originWords = PackManager.Grades[i].lcSubjects;
+				List<Subject> originSubjects = PackManager.Grades[i].lcSubjects;
 
 				// 해당 학년의 모든 단어를 받아온다.
-				for (int j = 0; j < originWords.Count; j++)
+				for (int j = 0; j < originSubjects.Count; j++)
 				{
 					// 구구 일 때 불규칙 동사는 셀을 생성하지 않습니다.
-					if (cModel.ViewMode == (int)LearningViewModes.Writing && originWords[j].emCategory == Categories.Irregular) continue;
+					if (cModel.ViewMode == (int)LearningViewModes.Writing && originSubjects[j].emCategory == Categories.Irregular) continue;
 
 					// 모델에 단어 추가
-					cModel.lcSubjects.Add(originWords[j]);
+					cModel.lcSubjects.Add(originSubjects[j]);
 
 					
 					// 셀 프리펩 인스턴스 추가
@@ -270,7 +270,7 @@ public class SubjectSelectorView : BaseView
 						space = true;
 					}
 
-					cellInstance.Initialize(originWords[j], space);
+					cellInstance.Initialize(originSubjects[j], space);
 					// 모델에 추가
 					cModel.lcCells.Add(cellInstance);
 

@@ -73,16 +73,16 @@ public class Word
 	/// </summary>
 	public void SetIrregularWord (string line)
 	{
-		var colonSplits = line.Split("\\n");
-		if (colonSplits.Length != 3)
+		var lineSplits = line.Split("\\n");
+		if (lineSplits.Length != 3)
 		{
-			Debug.LogWarning("Word.SetIrregularWord - Invalid split count: " + colonSplits.Length + " and line: " + line);
+			Debug.LogWarning("Word.SetIrregularWord - Invalid split count: " + lineSplits.Length + " and line: " + line);
 			return;
 		}
 
-		this.szWord = colonSplits[0].Trim();
-		this.szPastWord = colonSplits[1].Trim();
-		this.szContWord = colonSplits[2].Trim();
+		this.szWord = lineSplits[0].Trim();
+		this.szPastWord = lineSplits[1].Trim();
+		this.szContWord = lineSplits[2].Trim();
 	}
 
 	/// <summary>

@@ -30,10 +30,10 @@ public class WordAudioModel
         lcWords = words;
 
         // One audio path per word, in the same order, so the player index matches lcWords.
-        string[] auaudioPath = new string[words.Count];
+        string[] audioPaths = new string[words.Count];
         for(int i = 0; i < words.Count; i++)
         {
-            auaudioPath[i] = AppPath.GetAudioPath(words[i]);
+            audioPaths[i] = AppPath.GetAudioPath(words[i]);
         }
 
         VocaAudio.I.SetupWords(words);
@@ -41,7 +41,7 @@ public class WordAudioModel
         VocaAudio.I.SetRepeat(this.bRepeat);
         // The playlist is loaded and then stopped straight away, so the screen opens paused until
         // Play is pressed.
-        VocaAudio.I.PlayAudio(auaudioPath);
+        VocaAudio.I.PlayAudio(audioPaths);
         VocaAudio.I.StopAudio();
     }
 

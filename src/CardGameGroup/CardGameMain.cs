@@ -61,7 +61,7 @@ namespace CardGameGroup
             for (int i = 0; i < acCard.Length; i++)
             {
                 //	현재 카드의 캐릭터 종류
-                string cStoreType = acCard[i].szCardType;
+                string szStoreType = acCard[i].szCardType;
 
                 //	무작위 인덱스(INT)
                 int iRandom = acCard.GetRandomIndex();
@@ -70,7 +70,7 @@ namespace CardGameGroup
                 acCard[i].SetCardType(acCard[iRandom].szCardType);
                 
                 //	2번째 카드에 현재 카드의 캐릭터 종류를 대입
-                acCard[iRandom].SetCardType(cStoreType);
+                acCard[iRandom].SetCardType(szStoreType);
             }
         }
 

@@ -32,19 +32,19 @@ namespace WordsListGroup
 
             // Counts how many of the word's type variants exist, looking only below
             // WordType.End.
-            int wcont = 0;
+            int variantCount = 0;
             for (int i = 0; i < (int)WordType.End; i++)
             {
                 Word tmp = word.GetWordFromType((WordType)i);
                 if (tmp != null)
-                    ++wcont;
+                    ++variantCount;
             }
 
-            Debug.Log("count : " + wcont);
+            Debug.Log("count : " + variantCount);
 
             // With more than one variant, the layout moves everything up to make room for a second
             // icon and definition.
-            if (wcont > 1)
+            if (variantCount > 1)
             {
                 ulWord.gameObject.transform.localPosition = new Vector2(-250, 53);
                 usType.transform.localPosition = new Vector2(-251, -16);
@@ -65,7 +65,7 @@ namespace WordsListGroup
 
             // Fills the slots in wordCount order: the variant with wordCount 0 goes in the first
             // slot, and any higher one goes in the second.
-            for (int i = 0; i < wcont; i++)
+            for (int i = 0; i < variantCount; i++)
             {
                 for (int k = 0; k < (int)WordType.End; k++)
                 {
@@ -82,7 +82,7 @@ namespace WordsListGroup
                             {
                                 usType.SetDimensions(100, 42);
 
-                                if (wcont > 1)
+                                if (variantCount > 1)
                                 	ulDefinition.transform.localPosition = new Vector2(-142, -3);
                                 else
                                 	ulDefinition.transform.localPosition = new Vector2(-142, -19);
@@ -92,7 +92,7 @@ namespace WordsListGroup
                             else
                             {
                                 usType.SetDimensions(42, 42);
-                                if (wcont > 1)
+                                if (variantCount > 1)
                                 	ulDefinition.transform.localPosition = new Vector2(-200, -3);
                                 else
                                 	ulDefinition.transform.localPosition = new Vector2(-200, -19);
