@@ -23,9 +23,9 @@ public class ExamTypeEView : BaseView
 
     public ExamTypeEView() { }
 
-    /// <ard>
+    /// <summary>
     /// Setup the view.
-    /// </ard>
+    /// </summary>
     public override void Awake()
     {
         // Set before base.Awake so the static instance is reachable while the base setup runs.

@@ -20,9 +20,9 @@ public class GradeSelectorView : BaseView
 
     public GradeSelectorView() { }
 
-    /// <ard>
+    /// <summary>
     /// Setup the view.
-    /// </ard>
+    /// </summary>
     public override void Awake()
     {
         I = this;
