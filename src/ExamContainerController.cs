@@ -42,7 +42,6 @@ public class ExamContainerController : MonoBehaviour
     public void OnExamWordNext()
     {
         VocaAudio.I.StopAudio();
-        ExamSentenceView sentence = cModel.cCurSubview as ExamSentenceView;
         //	다음 문제로 넘어감
         cModel.iCurPageInx++;
 
