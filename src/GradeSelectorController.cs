@@ -27,9 +27,9 @@ public class GradeSelectorController : MonoBehaviour
         ViewTypes viewType = ViewTypes.None;
         switch (cModel.ViewMode)
         {
-            case 0: viewType = ViewTypes.MainView; break;
-            case 1: viewType = ViewTypes.MainView; break;
-            case 2: viewType = ViewTypes.WordRangeSelectorView; break;
+            case (int)GradeSelectorModes.RandomExam: viewType = ViewTypes.MainView; break;
+            case (int)GradeSelectorModes.WritingPractice: viewType = ViewTypes.MainView; break;
+            case (int)GradeSelectorModes.Home: viewType = ViewTypes.WordRangeSelectorView; break;
         }
 
         // Any other mode leaves ViewTypes.None as the target.
@@ -106,9 +106,9 @@ public class GradeSelectorController : MonoBehaviour
         switch (cModel.ViewMode)
         {
             // The mode number is passed on so the subject selector knows which flow it came from.
-            case 0: viewType = ViewTypes.SubjectSelectorView; parameters.SetValue("subject_selector_last_view", 0); break;
-            case 1: viewType = ViewTypes.SubjectSelectorView; parameters.SetValue("subject_selector_last_view", 1); break;
-            case 2: viewType = ViewTypes.SubjectSelectorView; parameters.SetValue("subject_selector_last_view", 2); break;
+            case (int)GradeSelectorModes.RandomExam: viewType = ViewTypes.SubjectSelectorView; parameters.SetValue("subject_selector_last_view", (int)LearningViewModes.Test); break;
+            case (int)GradeSelectorModes.WritingPractice: viewType = ViewTypes.SubjectSelectorView; parameters.SetValue("subject_selector_last_view", (int)LearningViewModes.Writing); break;
+            case (int)GradeSelectorModes.Home: viewType = ViewTypes.SubjectSelectorView; parameters.SetValue("subject_selector_last_view", (int)LearningViewModes.Spelling); break;
         }
 
         if (viewType == ViewTypes.None)

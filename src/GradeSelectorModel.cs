@@ -24,7 +24,7 @@ public class GradeSelectorModel
         get
         {
             // Mode 2 allows picking several grades and shows the Next button.
-            return (ViewMode == 2);
+            return (ViewMode == (int)GradeSelectorModes.Home);
         }
     }
 

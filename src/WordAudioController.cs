@@ -20,10 +20,10 @@ public class WordAudioController : MonoBehaviour
         // the audio but stay on this screen.
         switch (cModel.ViewMode)
         {
-            case 0:
+            case (int)WordAudioModes.Custom:
                 AppController.TransitionView(cView, ViewTypes.WordsListView, true, cModel.cPrevParameters);
                 break;
-            case 1:
+            case (int)WordAudioModes.SubjectInGrade:
                 AppController.TransitionView(cView, ViewTypes.SubjectSelectorView, true, cModel.cPrevParameters);
                 break;
         }
