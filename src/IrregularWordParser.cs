@@ -35,7 +35,6 @@ public static class IrregularWordParser
 			lineReader.Read(false);
 
 			string szLine = null;
-			Word cLast = null;
 
 			while ((szLine = lineReader.Read(false)) != null)
 			{
@@ -53,7 +52,6 @@ public static class IrregularWordParser
 				cNewWord.szDefinition = aszSplit[8].Trim();
 				// Irregular verbs come with no example sentence.
 				cNewWord.szSentence = cNewWord.szSentenceTrans = string.Empty;
-				cLast = cNewWord;
 				cNewWord.cGrade = cGrade;
 
 				PackManager.IrregularWords.Add(cNewWord);
@@ -75,9 +73,9 @@ public static class IrregularWordParser
 					}
 				}
 				// Each word goes to the subject of its name, wherever its row stands.
-				Subject cLastSubject = PackManager.FindSubject(cNewWord.szSubject);
-				cNewWord.cSubject = cLastSubject;
-				cLastSubject.AddWord(cNewWord);
+				Subject cWordSubject = PackManager.FindSubject(cNewWord.szSubject);
+				cNewWord.cSubject = cWordSubject;
+				cWordSubject.AddWord(cNewWord);
 			}
 		}
 	}

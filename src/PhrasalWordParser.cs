@@ -23,7 +23,6 @@ public static class PhrasalWordParser {
 				continue;
 			reader.Read();
 			string line = null;
-			Word prevWord = null;
 			while ((line = reader.Read()) != null)
 			{
 				Word word = new Word(Categories.Phrasal);
@@ -42,7 +41,6 @@ public static class PhrasalWordParser {
 				word.szSentence = atts[10].Trim();
 				word.szSentenceTrans = atts[11].Trim();
 				
-				prevWord = word;
 				word.cGrade = gr;
 				PackManager.PhrasalWords.Add(word);
 
