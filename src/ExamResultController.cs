@@ -134,7 +134,7 @@ public class ExamResultController : MonoBehaviour
 		request.Dispose();
 	}
 	/// <summary>
-	/// Set by SetSendDate2 just before SendStudyData2 starts, and read by it.
+	/// Set by SetSendData2 just before SendStudyData2 starts, and read by it.
 	/// </summary>
 	private List<string> subject_name;
 	private int subject_count;
@@ -267,7 +267,7 @@ public class ExamResultController : MonoBehaviour
 		request.Dispose();
 	}
 
-	public void SetSendDate()
+	public void SetSendData()
 	{
 
 		// Uploads only when data linking is on and the process is one of the three study types.
@@ -278,7 +278,7 @@ public class ExamResultController : MonoBehaviour
 		}
 	}
 
-	public void SetSendDate2(List<string> _subject, int _subject_count)
+	public void SetSendData2(List<string> _subject, int _subject_count)
 	{
 		if (PlayerData.SettingsDataLink)
 		{

@@ -198,13 +198,13 @@ public class ExamResultView : BaseView
 
 		if ((ProcessModel.I.ProcessType == ProcessTypes.Normal) || (ProcessModel.I.ProcessType == ProcessTypes.ShortTerm) || (ProcessModel.I.ProcessType == ProcessTypes.LongTerm))
 		{
-			cController.SetSendDate();
+			cController.SetSendData();
 		}
 		else if(ProcessModel.I.ProcessType == ProcessTypes.RandomExam)
 		{
 			// Random exams send one record per studied subject rather than the single record of
 			// the study processes.
-			cController.SetSendDate2(studyWordSubject, studyWordSubject.Count);
+			cController.SetSendData2(studyWordSubject, studyWordSubject.Count);
 		}
 	}
 

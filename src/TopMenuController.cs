@@ -203,7 +203,7 @@ public class TopMenuController : MonoBehaviour
                 AppController.SaveFavWordListFromSubject(getWords, ProcessModel.I.CurSubject.szSubject);            // 자동저장
                     // The upload coroutine runs on this component while the transition to main
                     // starts right after, so the request finishes in the background.
-                    SetSendDate();
+                    SetSendData();
                 }
             }
         }
@@ -260,7 +260,7 @@ public class TopMenuController : MonoBehaviour
 
 
 
-    public void SetSendDate()
+    public void SetSendData()
     {
         // Nothing is uploaded unless data linking is on in the settings and the process is a study
         // session.
