@@ -565,14 +565,14 @@ public class LoginPopUpController : MonoBehaviour
             form.AddField("sess_id", PDLogin.sess_id);
             form.AddField("al_idx", PDLogin.al_idx[j]);
 
-            UnityWebRequest requesst = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
-            yield return requesst.Send();
-            if (requesst.isError)
-                Debug.Log(requesst.error);
+            UnityWebRequest request = UnityWebRequest.Post(PDLogin.BASE_URL + "appDataCommService.php", form);
+            yield return request.Send();
+            if (request.isError)
+                Debug.Log(request.error);
             else
             {
-                Debug.Log(requesst.downloadHandler.text);
-                JSONNode json = JSON.Parse(requesst.downloadHandler.text);
+                Debug.Log(request.downloadHandler.text);
+                JSONNode json = JSON.Parse(request.downloadHandler.text);
 
                 if (json != null)
                 {
@@ -628,7 +628,7 @@ public class LoginPopUpController : MonoBehaviour
                     AppController.LoadTermData();
                 }
             }
-            requesst.Dispose();
+            request.Dispose();
             MainView.I.SetupView();
         }
     }
